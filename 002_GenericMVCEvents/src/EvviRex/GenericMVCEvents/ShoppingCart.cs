@@ -1,0 +1,15 @@
+namespace EvviRex
+{
+    public class ShoppingCart
+    {
+        public ShoppingCart()
+        {
+            
+        }
+
+        public void ExecuteBuy(int AccountID)
+        {
+            
+        }
+    }
+}

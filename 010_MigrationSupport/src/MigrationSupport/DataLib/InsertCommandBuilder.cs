@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Linq;
+
+namespace MigrationSupport.DataLib
+{
+	public class InsertCommandBuilder : RecordsetCommandBuilder
+	{
+		protected override IRecordsetCommand CreateRecordsetCommand(IRecordset recordset,
+			IEnumerable<DataRow> affectedRows,
+			DbCommand dbCommand,
+			IList<IStatementBuilder> statementBuilderList)
+		{
+			return new InsertCommand(recordset, affectedRows, dbCommand, statementBuilderList.Count);
+		}
+
+		protected override IStatementBuilder CreateStatementBuilder(TableInfo tableInfo, DataRow row)
+		{
+			return new InsertStatementBuilder(tableInfo, row);
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace MigrationSupport.DataLib.SqlClient
+{
+    public delegate void RecordsetChangeCompleteEventHandler(object sender, RecordsetChangeCompleteEvent e);
+}

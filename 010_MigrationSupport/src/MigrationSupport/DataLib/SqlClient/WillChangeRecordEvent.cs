@@ -1,0 +1,6 @@
+using MigrationSupport.DataLib;
+
+namespace MigrationSupport.DataLib.SqlClient
+{
+    public delegate void WillChangeRecordEventHandler(object sender, WillChangeRecordEvent e);
+}

@@ -1,0 +1,11 @@
+namespace MigrationSupport.Utilities.ILInjection
+{
+    internal enum ErrorHandlingType
+    {
+        Try,
+        Catch,
+        Finally,
+        EndTry,
+        EndCatch
+    }
+}
