@@ -488,7 +488,7 @@ public class Form: MonitoredForm
 
     internal IEnumerable<System.Windows.Forms.Form> LiveForms()
     {
-        return Utils.Forms.Where(f =>
+        return MigrationSupport.Utils.Forms.Where(f =>
         {
             if (f is Form)
             {

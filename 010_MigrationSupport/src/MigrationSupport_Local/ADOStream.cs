@@ -222,7 +222,7 @@ namespace MigrationSupport.ADO
 			public override Type BindToType(string assemblyName, string typeName)
 			{
 				if (typeName == "System.Char" || typeName == "System.String")
-					return Type.GetType(typeName);
+					return System.Type.GetType(typeName);
 				throw new System.Runtime.Serialization.SerializationException("Unexpected type in text stream: " + typeName);
 			}
 		}

@@ -118,3 +118,101 @@ namespace MigrationSupport.DataLib
         adClipString = 2
     }
 }
+
+namespace MigrationSupport.DataLib
+{
+    public enum AffectEnum
+    {
+        adAffectCurrent = 1,
+        adAffectGroup = 2,
+        adAffectAll = 3,
+        adAffectAllChapters = 4
+    }
+
+    public enum BookmarkEnum
+    {
+        adBookmarkCurrent = 0,
+        adBookmarkFirst = 1,
+        adBookmarkLast = 2
+    }
+
+    public enum ConnectModeEnum
+    {
+        adModeUnknown = 0,
+        adModeRead = 1,
+        adModeWrite = 2,
+        adModeReadWrite = 3
+    }
+
+    public enum CursorLocationEnum
+    {
+        adUseNone = 1,
+        adUseServer = 2,
+        adUseClient = 3
+    }
+
+    public enum CursorTypeEnum
+    {
+        adOpenUnspecified = -1,
+        adOpenForwardOnly = 0,
+        adOpenKeyset = 1,
+        adOpenDynamic = 2,
+        adOpenStatic = 3
+    }
+
+    public enum EditModeEnum
+    {
+        adEditNone = 0,
+        adEditInProgress = 1,
+        adEditAdd = 2,
+        adEditDelete = 4
+    }
+
+    public enum EventReasonEnum
+    {
+        adRsnAddNew = 1,
+        adRsnDelete = 2,
+        adRsnUpdate = 3,
+        adRsnUndoUpdate = 4,
+        adRsnUndoAddNew = 5,
+        adRsnUndoDelete = 6,
+        adRsnRequery = 7,
+        adRsnResynch = 8,
+        adRsnClose = 9,
+        adRsnMove = 10,
+        adRsnFirstChange = 11,
+        adRsnMoveFirst = 12,
+        adRsnMoveNext = 13,
+        adRsnMovePrevious = 14,
+        adRsnMoveLast = 15
+    }
+
+    public enum EventStatusEnum
+    {
+        adStatusOK = 1,
+        adStatusErrorsOccurred = 2,
+        adStatusCantDeny = 3,
+        adStatusCancel = 4,
+        adStatusUnwantedEvent = 5
+    }
+
+    public enum ExecuteOptionEnum
+    {
+        adOptionUnspecified = -1,
+        adAsyncExecute = 0x10,
+        adAsyncFetch = 0x20,
+        adAsyncFetchNonBlocking = 0x40,
+        adExecuteNoRecords = 0x80,
+        adExecuteStream = 0x400,
+        adExecuteRecord = 0x800
+    }
+
+    public enum SchemaEnum
+    {
+        adSchemaColumns = 4,
+        adSchemaIndexes = 12,
+        adSchemaProcedures = 16,
+        adSchemaTables = 20,
+        adSchemaPrimaryKeys = 28
+    }
+}

@@ -129,12 +129,9 @@ namespace MigrationSupport.DataLib
 				if (Recordset.Table.Rows == null || Recordset.Table.Rows.Count == 0)
 				{
 					Recordset.Table.Rows.Add(Recordset.Table.NewRow());
-					Recordset.AbsolutePosition = Recordset.Table.Rows.Count - 1;
+					Recordset.AbsolutePosition = Recordset.Table.Rows.Count;
 				}
-				else
-				{
-					Recordset.Table.Rows[Recordset.AbsolutePosition][dataColumn] = fieldValue;
-				}
+				Recordset.Table.Rows[Recordset.AbsolutePosition - 1][dataColumn] = fieldValue;
 			}
 		}
 		public TField TryGet(string columnName)

@@ -638,7 +638,7 @@ namespace MigrationSupport.DataLib {
         public DataRow AddNew() {
             DataRow newRow = Table.NewRow();
             //  Initialize the fields that do not allow null with a default value.
-            DataTable schema = RecordsetData.Tables["SchemaTable"];
+            DataTable schema = SchemaTable;
             foreach (DataRow schemaRow in schema.Rows) {
                 if ((bool)schemaRow["AllowDBNull"] == false) {
                     switch (schemaRow["DataType"].ToString()) {
@@ -718,6 +718,11 @@ namespace MigrationSupport.DataLib {
             AttemptRaiseMoveComplete();
         }
 
+
+        //  A clone shares the data of this recordset and starts on its first record.
+        public TRecordset Clone() {
+            return CreateRecordset(RecordsetData, ActiveConnection, CursorLocation, LockType, DataSetQueue);
+        }
 
         public void CancelUpdate() {
             Table.RejectChanges();
@@ -1113,7 +1118,7 @@ namespace MigrationSupport.DataLib {
         }
 
         //  Overload that emulates only the XML format
-        public void  Save(MigrationSupport.Stream saveToStream,  PersistFormatEnum persistFormat)
+        public void  Save(MigrationSupport.ADO.Stream saveToStream,  PersistFormatEnum persistFormat)
         {
             var anInternalStream = new System.IO.MemoryStream();
             Table.WriteXml(anInternalStream, XmlWriteMode.WriteSchema);

@@ -155,7 +155,7 @@ namespace System
 
         public override bool TryInvokeMember(InvokeMemberBinder binder, object[] args, out object result)
         {
-            var typeArguments = GetTypeArguments(binder).ToArray();
+            var typeArguments = Enumerable.ToArray(GetTypeArguments(binder));
 
             var flag = TryRunMethod(binder.Name, args, out result, typeArguments);
             return flag;
