@@ -851,7 +851,7 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 			return true;
 		}
 
-		static bool ShouldCatch(IList<ILInstruction> instructions,
+		internal static bool ShouldCatch(IList<ILInstruction> instructions,
 		                       int curindex)
 		{
 			var iRet = false;

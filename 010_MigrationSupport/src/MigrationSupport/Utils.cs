@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
+using MigrationSupport.ILInjection.Classes.Emit;
 
 namespace MigrationSupport
 {
@@ -62,6 +63,12 @@ namespace MigrationSupport
         }
 
         public static readonly DateTime MinDate = new DateTime(1899, 12, 30);
+
+        /// <summary>
+        /// How ResumeNext runs its actions: by default each statement that fails records the error in
+        /// GlobalException and execution goes on with the next statement.
+        /// </summary>
+        public static Options ErrorHandlingOptions = new Options();
 
         private static readonly List<System.Windows.Forms.Form> _forms = new List<System.Windows.Forms.Form>();
         private static readonly Dictionary<Control, Image> _paintedImages = new Dictionary<Control, Image>();
@@ -150,6 +157,17 @@ namespace MigrationSupport
         {
             if (args != null && args.Length > 0) message += " (" + string.Join(", ", args) + ")";
             throw new NotImplementedException(message);
+        }
+
+        /// <summary>
+        /// Runs VB6 "On Error Resume Next" code: clears the error, then runs each action with every
+        /// statement that throws recorded in GlobalException and skipped.
+        /// </summary>
+        public static void ResumeNext(params Action[] actions)
+        {
+            GlobalException.Clear();
+            foreach (var action in actions)
+                ILBuilder.ILInjectResumeNext(action, ErrorHandlingOptions)();
         }
 
         public static void SetTime(DateTime time)
