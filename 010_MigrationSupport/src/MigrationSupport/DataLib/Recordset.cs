@@ -1169,6 +1169,7 @@ namespace MigrationSupport.DataLib {
                             {
                                 RecordsetData = _child.Copy();
                             }
+                            if (Table.Rows[RowIndex].RowState == DataRowState.Added) _insertPending = false;
                             UpdateCurrentRow();
                             if (ActiveConnection != null && ActiveConnection.HasErrors) throw new Exception(ActiveConnection.Errors.First().Description);
                         }
@@ -1295,6 +1296,7 @@ namespace MigrationSupport.DataLib {
                 }
             }
             catch (DbException ex) {
+                ActiveConnection.Errors.Clear();
                 ActiveConnection.AddError(ex);
                 throw ex;
             }
@@ -1564,6 +1566,7 @@ namespace MigrationSupport.DataLib {
 
         private void ExecuteRecordsetCommands(IEnumerable<IRecordsetCommand> recordsetCommands) {
             if (recordsetCommands != null && recordsetCommands.Any()) {
+                ActiveConnection.Errors.Clear();
                 foreach (IRecordsetCommand command in recordsetCommands) {
                     if (command.IsValid) {
                         Debug.WriteLine("recordsetCommand +VALID = " + command.Command.CommandText);

@@ -42,7 +42,8 @@ namespace MigrationSupport.DataLib
                 currentValue != null && !currentValue.Equals(originalValue))
             {
                 fieldUpdated = true;
-                parameterCount = AddToQueryClauseAndCreateParameterInfo(schemaRow, providerType, originalValue, this.SetClause, parameterCount, "[{0}]={1}");
+                if (originalValue is DBNull) SetClause.Add(String.Format("[{0}]=NULL", schemaRow[SchemaTableColumn.BaseColumnName]));
+                else parameterCount = AddToQueryClauseAndCreateParameterInfo(schemaRow, providerType, originalValue, this.SetClause, parameterCount, "[{0}]={1}");
             }
 
             // Create where clause

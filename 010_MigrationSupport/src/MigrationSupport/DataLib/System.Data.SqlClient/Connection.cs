@@ -16,7 +16,7 @@ namespace MigrationSupport.DataLib.SqlClient
 
         public Connection(DbConnection connection)
             : base(connection)
-        { }
+        { ConnectionString = connection.ConnectionString; }
 
         public Connection(Connection connection)
             : base(connection.ConnectionString)
@@ -25,7 +25,7 @@ namespace MigrationSupport.DataLib.SqlClient
 
         public Connection(string connectionString)
             : base(connectionString)
-        { }
+        { ConnectionString = connectionString; }
 
         // intentionally type-specific
         public override void AddError(DbException dbException)
