@@ -1,14 +1,15 @@
 using System;
+using System.Configuration;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 namespace FMStocks.Tests
 {
     /// <summary>
-    /// Starts the SQL Server stand-in (stubs/SqlServer) with a fresh database from database/FMStocks.sql.
+    /// Starts the SQL Server stand-in (stubs/SqlServer) with a fresh database from database/FMStocks.sql,
+    /// on the port of the tests' connection string (App.config), which the data layer reads too.
     /// </summary>
     public class DatabaseFixture : IDisposable
     {
@@ -22,10 +23,8 @@ namespace FMStocks.Tests
             var configuration = AppDomain.CurrentDomain.BaseDirectory.Contains("Release") ? "Release" : "Debug";
             var server = Path.Combine(root, "stubs", "SqlServer", "bin", configuration, "net10.0", "SqlServerStandIn.dll");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            ConnectionString = ConfigurationManager.ConnectionStrings["FMStocks"].ConnectionString;
+            Port = int.Parse(new SqlConnectionStringBuilder(ConnectionString).DataSource.Split(',')[1]);
 
             _server = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + Path.Combine(root, "database", "FMStocks.sql") + "\"")
             {
@@ -35,7 +34,6 @@ namespace FMStocks.Tests
             });
             var line = _server.StandardOutput.ReadLine();
             if (line == null || !line.Contains("listening")) throw new Exception("The SQL Server stand-in did not start: " + _server.StandardError.ReadToEnd());
-            ConnectionString = "Data Source=127.0.0.1," + Port + ";Initial Catalog=FMStocks;User ID=fmstocks;Password=fmstocks;Encrypt=false;MultipleActiveResultSets=True";
         }
 
         public string RepositoryRoot { get; private set; }

@@ -115,7 +115,7 @@ namespace FMSTest
 		public void RunTests()
 		{
 			
-			logPath = System.Windows.Forms.Application.StartupPath + "\\FMSTest.rpt";
+			logPath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "FMSTest.rpt");
 			if (System.IO.File.Exists(logPath))
 			{
 				System.IO.File.Delete(logPath);

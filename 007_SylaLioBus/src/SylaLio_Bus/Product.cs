@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using static MigrationSupport.GlobalMethods;
 using static MigrationSupport.VB6Support;
-using static MigrationSupport.DataLib.Database;
+using static MigrationSupport.DataLib.SqlClient.Database;
 using static FMStocks_DB.Helpers;
 using static FMStocks_DB.Constants;
 

@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using MigrationSupport;
+using Recordset = MigrationSupport.DataLib.SqlClient.Recordset;
+using static FMStocks_DB.Helpers;
+
+namespace FMStocks_DB
+{
+	public class Ticker : DBase
+	{
+		private const string m_modName = "FMStocks_DB.Ticker";
+
+		public bool VerifySymbol(string ticker)
+		{
+			try
+			{
+				GlobalException.Clear();
+				var rs = m_db.RunSPReturnRS(DBProcedures.TickerVerifySymbol, mp("@Ticker", SqlDbType.VarChar, 12, ticker));
+				return !rs.EOF;
+			}
+			catch (Exception ex)
+			{
+				GlobalException.Initialize(ex);
+				RaiseError(m_modName, "VerifySymbol(" + ticker + ")");
+				return false;
+			}
+		}
+
+		/// <summary>The stocks whose ticker starts with the text.</summary>
+		public Recordset ListByTicker(string ticker)
+		{
+			return List(DBProcedures.TickerListByTicker, "@Ticker", 12, ticker, "ListByTicker");
+		}
+
+		/// <summary>The stocks whose company name holds the text.</summary>
+		public Recordset ListByCompany(string company)
+		{
+			return List(DBProcedures.TickerListByCompany, "@Company", 80, company, "ListByCompany");
+		}
+
+		/// <summary>Company, Exchange, Price and the fundamentals of one stock.</summary>
+		public Recordset GetFundamentals(string ticker)
+		{
+			return List(DBProcedures.TickerGetFundamentals, "@Ticker", 12, ticker, "GetFundamentals");
+		}
+
+		private Recordset List(string spName, string parameter, int size, string value, string functionName)
+		{
+			try
+			{
+				GlobalException.Clear();
+				return m_db.RunSPReturnRS(spName, mp(parameter, SqlDbType.VarChar, size, value));
+			}
+			catch (Exception ex)
+			{
+				GlobalException.Initialize(ex);
+				RaiseError(m_modName, functionName + "(" + value + ")");
+				return null;
+			}
+		}
+	}
+}
