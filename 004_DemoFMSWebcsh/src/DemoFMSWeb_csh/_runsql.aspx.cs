@@ -64,7 +64,8 @@ namespace DemoFMSWeb_csh
                 dsn = db.ConnectionString();
                 Response.Write("<p>(Using DSN: " + dsn + ")</p>");
                 conn.Open(dsn);
-                rs = conn.Execute(sql);
+                try { rs = conn.Execute(sql); }
+                catch (System.Data.Common.DbException ex) { Response.Write("<p class=\"error\">" + HttpUtility.HtmlEncode(ex.Message) + "</p>"); }
                 if (rs == null)
                 {
                     Response.Write("<b>rs is nothing</b><br>");

@@ -6,12 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using FM.MasterFramework;
-using FM.FMSystem;
-using FM.FinanceGlobals;
-using FM.Framework.Actions;
-using FM.Framework;
-using FM.Framework.Stocks;
 
 
 namespace DemoFMSWeb_csh

@@ -1,0 +1,1 @@
+// Client-side helpers of the FMStocks pages.

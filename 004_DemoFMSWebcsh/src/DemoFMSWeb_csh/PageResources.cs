@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Web.UI;
+
+namespace DemoFMSWeb_csh
+{
+    /// <summary>
+    /// The static HTML that the compiled pages write from their string resources, by page and offset.
+    /// The pages' Win32 string resource is not part of the site, so the chunks are written here.
+    /// </summary>
+    public static class PageResources
+    {
+        private static readonly Dictionary<string, string> Chunks = new Dictionary<string, string>
+        {
+            ["~/default.aspx:12357"] = "\r\n\t<title>FMStocks Login</title>\r\n</head>\r\n<body>\r\n<p class=\"logo\">FMStocks</p>\r\n<p class=\"section\">Welcome to FMStocks</p>\r\n",
+            ["~/default.aspx:12763"] = "\r\n<p>Log in with your email address and password.</p>\r\n<form method=\"post\" action=\"default.aspx\">\r\n<table border=\"0\">\r\n\t\t\t\t<tr>\r\n\t\t\t\t\t<td colspan=\"2\" class=\"error\">",
+            ["~/default.aspx:13739"] = "\"></td>\r\n\t\t\t\t<tr>\r\n\t\t\t\t\t<td colspan=\"2\"><input type=\"submit\" value=\"Log in\"></td>\r\n</table>\r\n</form>\r\n<p>New to FMStocks? <a href=\"_NewAccount.aspx\">Open an account</a>.</p>\r\n<p><a href=\"_about.aspx\">About FMStocks</a></p>\r\n</body>\r\n</html>\r\n",
+            ["~/_NewAccount.aspx:15055"] = "\r\n</head>\r\n<body>\r\n",
+            ["~/_NewAccount.aspx:15582"] = "\r\n<p class=\"section\">New Account</p>\r\n<form method=\"post\" action=\"_NewAccount.aspx\">\r\n<table border=\"0\">\r\n\t<tr>\r\n\t\t<td>First name\r\n\t\t<td><input id=\"FirstName\" name=\"FirstName\" maxlength=\"30\" size=\"30\" value=\"",
+            ["~/_NewAccount.aspx:15856"] = "\">\r\n\t<tr>\r\n\t\t<td>&nbsp;\r\n\t\t<td><input type=\"submit\" value=\"Open account\">\r\n</table>\r\n</form>\r\n<p><a href=\"default.aspx\">Back to the login page</a></p>\r\n",
+            ["~/t_end.ascx:0"] = "\r\n<br>\r\n<table width=\"100%\" border=\"0\">\r\n<tr><td class=\"footer\"><hr>\r\n<a href=\"default.aspx\">home</a> | <a href=\"_about.aspx\">about FMStocks</a> | <a href=\"Logout.aspx\">log out</a>\r\n<div class=\"error\">"
+        };
+
+        public static string Get(string page, int offset)
+        {
+            string chunk;
+            return Chunks.TryGetValue(page + ":" + offset, out chunk) ? chunk : "";
+        }
+    }
+
+    /// <summary>A page whose static HTML comes from PageResources.</summary>
+    public class ResourcePage : Page
+    {
+        protected new object ReadStringResource()
+        {
+            return AppRelativeVirtualPath;
+        }
+
+        public new void SetStringResourcePointer(object stringResourcePointer, int maxResourceOffset)
+        {
+        }
+
+        protected new void WriteUTF8ResourceString(HtmlTextWriter output, int offset, int size, bool fAsciiOnly)
+        {
+            output.Write(PageResources.Get(AppRelativeVirtualPath, offset));
+        }
+    }
+
+    /// <summary>A user control whose static HTML comes from PageResources; it reaches the page's header as _t_head1.</summary>
+    public class ResourceUserControl : UserControl
+    {
+        protected _t_head _t_head1
+        {
+            get { return (_t_head)Page.FindControl("_t_head1"); }
+        }
+
+        protected new object ReadStringResource()
+        {
+            return AppRelativeVirtualPath;
+        }
+
+        public new void SetStringResourcePointer(object stringResourcePointer, int maxResourceOffset)
+        {
+        }
+
+        protected new void WriteUTF8ResourceString(HtmlTextWriter output, int offset, int size, bool fAsciiOnly)
+        {
+            output.Write(PageResources.Get(AppRelativeVirtualPath, offset));
+        }
+    }
+}
