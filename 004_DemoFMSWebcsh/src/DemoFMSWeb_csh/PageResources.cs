@@ -17,6 +17,12 @@ namespace DemoFMSWeb_csh
             ["~/_NewAccount.aspx:15055"] = "\r\n</head>\r\n<body>\r\n",
             ["~/_NewAccount.aspx:15582"] = "\r\n<p class=\"section\">New Account</p>\r\n<form method=\"post\" action=\"_NewAccount.aspx\">\r\n<table border=\"0\">\r\n\t<tr>\r\n\t\t<td>First name\r\n\t\t<td><input id=\"FirstName\" name=\"FirstName\" maxlength=\"30\" size=\"30\" value=\"",
             ["~/_NewAccount.aspx:15856"] = "\">\r\n\t<tr>\r\n\t\t<td>&nbsp;\r\n\t\t<td><input type=\"submit\" value=\"Open account\">\r\n</table>\r\n</form>\r\n<p><a href=\"default.aspx\">Back to the login page</a></p>\r\n",
+            ["~/TickerDetail.aspx:2914"] = "\r\n<table class=\"data\" border=\"1\" cellspacing=\"0\">\r\n\t<tr bgcolor=\"#D8D8D8\"><th>Fundamental<th>Criteria<th>Value<th>Meets criteria\r\n",
+            ["~/BuyStock.aspx:1927"] = "\r\n</head>\r\n<body>\r\n",
+            ["~/BuyStock.aspx:2323"] = "\r\n<form method=\"post\" action=\"BuyStock.aspx\">\r\n<table border=\"0\">\r\n\t<tr>\r\n\t\t<td>Ticker\r\n\t\t<td><input id=\"Ticker\" name=\"Ticker\" maxlength=\"12\" size=\"10\" value=\"",
+            ["~/BuyStock.aspx:2599"] = "\">\r\n\t<tr>\r\n\t\t<td>&nbsp;\r\n\t\t<td><input type=\"submit\" value=\"Buy\">\r\n</table>\r\n</form>\r\n<p><a href=\"TickerList.aspx\">Research a company</a></p>\r\n",
+            ["~/ChartPortfolio.aspx:3173"] = "\r\n\t<title>Chart Portfolio</title>\r\n<script language=\"JavaScript\">\r\n// Draws the market value of each position of the data island as a bar.\r\nfunction drawChart() {\r\n\tvar stocks = document.getElementsByTagName(\"stock\");\r\n\tvar values = [], max = 0;\r\n\tfor (var i = 0; i < stocks.length; i++) {\r\n\t\tvar field = function (name) { return stocks[i].getElementsByTagName(name)[0].textContent; };\r\n\t\tvar value = parseFloat(field(\"qty\")) * parseFloat(field(\"last_price\"));\r\n\t\tvalues.push({ symbol: field(\"symbol\"), name: field(\"name\"), value: value });\r\n\t\tif (value > max) max = value;\r\n\t}\r\n\tvar html = \"<table class='chart'>\";\r\n\tfor (var j = 0; j < values.length; j++) {\r\n\t\tvar width = max > 0 ? Math.round(400 * values[j].value / max) : 0;\r\n\t\thtml += \"<tr><td>\" + values[j].symbol + \"<td><div class='bar' style='width:\" + width + \"px'></div><td align='right'>$\" + values[j].value.toFixed(2);\r\n\t}\r\n\tdocument.getElementById(\"chart\").innerHTML = html + \"</table>\";\r\n}\r\n</script>\r\n</head>\r\n<body onload=\"drawChart()\">\r\n",
+            ["~/ChartPortfolio.aspx:9545"] = "</span><br>\r\n<div id=\"chart\">(The chart needs JavaScript.)</div>\r\n</body>\r\n<xml id=\"portfolio\">\r\n<portfolio>\r\n   ",
             ["~/t_end.ascx:0"] = "\r\n<br>\r\n<table width=\"100%\" border=\"0\">\r\n<tr><td class=\"footer\"><hr>\r\n<a href=\"default.aspx\">home</a> | <a href=\"_about.aspx\">about FMStocks</a> | <a href=\"Logout.aspx\">log out</a>\r\n<div class=\"error\">"
         };
 
@@ -30,6 +36,16 @@ namespace DemoFMSWeb_csh
     /// <summary>A page whose static HTML comes from PageResources.</summary>
     public class ResourcePage : Page
     {
+        protected const int IDS_HELPPAGELOGO = 1;
+        protected const int IDS_ORDERPAGELOGO = 2;
+
+        /// <summary>Writes a page's logo block with its text; the order pages' block also ends the head.</summary>
+        protected void WriteResourceString(HtmlTextWriter output, int id, string text)
+        {
+            if (id == IDS_ORDERPAGELOGO) output.Write("\r\n\t<title>" + text + "</title>\r\n</head>\r\n<body>\r\n");
+            output.Write("\r\n<p class=\"logo\">FMStocks</p>\r\n<p class=\"section\">" + text + "</p>\r\n");
+        }
+
         protected new object ReadStringResource()
         {
             return AppRelativeVirtualPath;

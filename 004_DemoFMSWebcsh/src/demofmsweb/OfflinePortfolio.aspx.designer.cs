@@ -37,9 +37,9 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::t_head_ascx @__BuildControl_t_head1() {
-            global::t_head_ascx @__ctrl;
-            @__ctrl = new global::t_head_ascx();
+        private global::ASP.t_head_ascx @__BuildControl_t_head1() {
+            global::ASP.t_head_ascx @__ctrl;
+            @__ctrl = new global::ASP.t_head_ascx();
             this._t_head1 = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
             @__ctrl.ID = "_t_head1";
@@ -81,9 +81,9 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::t_begin_ascx @__BuildControl_t_begin1() {
-            global::t_begin_ascx @__ctrl;
-            @__ctrl = new global::t_begin_ascx();
+        private global::ASP.t_begin_ascx @__BuildControl_t_begin1() {
+            global::ASP.t_begin_ascx @__ctrl;
+            @__ctrl = new global::ASP.t_begin_ascx();
             this._t_begin1 = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
             @__ctrl.ID = "_t_begin1";
@@ -97,9 +97,9 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::t_end_ascx @__BuildControl_t_end1() {
-            global::t_end_ascx @__ctrl;
-            @__ctrl = new global::t_end_ascx();
+        private global::ASP.t_end_ascx @__BuildControl_t_end1() {
+            global::ASP.t_end_ascx @__ctrl;
+            @__ctrl = new global::ASP.t_end_ascx();
             this._t_end1 = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
             @__ctrl.ID = "_t_end1";
@@ -115,12 +115,12 @@ namespace ASP {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void @__BuildControlTree(global::ASP.offlineportfolio_aspx @__ctrl) {
             this.InitializeCulture();
-            global::t_head_ascx @__ctrl1 = this.@__BuildControl_t_head1();
+            global::ASP.t_head_ascx @__ctrl1 = this.@__BuildControl_t_head1();
             System.Web.UI.IParserAccessor @__parser = ((System.Web.UI.IParserAccessor)(@__ctrl));
             @__parser.AddParsedSubObject(@__ctrl1);
-            global::t_begin_ascx @__ctrl2 = this.@__BuildControl_t_begin1();
+            global::ASP.t_begin_ascx @__ctrl2 = this.@__BuildControl_t_begin1();
             @__parser.AddParsedSubObject(@__ctrl2);
-            global::t_end_ascx @__ctrl3 = this.@__BuildControl_t_end1();
+            global::ASP.t_end_ascx @__ctrl3 = this.@__BuildControl_t_end1();
             @__parser.AddParsedSubObject(@__ctrl3);
             @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.@__Render__control1));
         }

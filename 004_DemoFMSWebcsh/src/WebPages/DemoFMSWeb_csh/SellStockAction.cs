@@ -1,5 +1,5 @@
 using System;
-using System.SystemExtensions;
+using static System.SystemExtensions;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;

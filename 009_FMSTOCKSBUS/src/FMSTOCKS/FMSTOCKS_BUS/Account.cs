@@ -123,5 +123,35 @@ namespace FMStocks_Bus
 
 			return result;
 		}
+
+		public void GetSummary(int AccountID, ref decimal MarketValue, ref decimal TotalInvested, ref decimal Balance)
+		{
+			FMStocks_DB.Account o_AccountDb = null;
+			try
+			{
+
+				MigrationSupport.GlobalException.Clear();
+
+				o_AccountDb = new FMStocks_DB.Account();
+
+				MigrationSupport.DataLib.SqlClient.Recordset rs = o_AccountDb.Summary(AccountID);
+				if (!rs.EOF)
+				{
+					MarketValue = System.SystemExtensions.ToDec(rs.Fields["MarketValue"].Value);
+					TotalInvested = System.SystemExtensions.ToDec(rs.Fields["TotalInvested"].Value);
+					Balance = System.SystemExtensions.ToDec(rs.Fields["Balance"].Value);
+				}
+
+				o_AccountDb = null;
+
+			}
+			catch (System.Exception recException)
+			{
+				MigrationSupport.GlobalException.Initialize(recException);
+				o_AccountDb = null;
+
+				FMStocks_DB.Helpers.RaiseError(m_modName, "GetSummary(" + AccountID + ")", string.Empty, 0, false);
+			}
+		}
 	}
 }

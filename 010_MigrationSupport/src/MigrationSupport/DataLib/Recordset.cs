@@ -1131,6 +1131,7 @@ namespace MigrationSupport.DataLib {
             using (var stream = new System.IO.MemoryStream())
             {
                 Table.WriteXml(stream, XmlWriteMode.WriteSchema);
+                stream.Position = 0;
                 document.Load(stream);
             }
         }
