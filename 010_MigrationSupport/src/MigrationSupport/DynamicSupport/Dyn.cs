@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
+using System.Linq.Expressions;
 using System.Linq;
 using System.Reflection;
 using Microsoft.CSharp.RuntimeBinder;
@@ -77,9 +78,28 @@ namespace System
 
         public override bool TryBinaryOperation(BinaryOperationBinder binder, object arg, out object result)
         {
-            var val = base.TryBinaryOperation(binder, arg, out result);
+            dynamic left = _obj;
+            dynamic right = arg is Dyn ? ((Dyn)arg)._obj : arg;
+            switch (binder.Operation)
+            {
+                case ExpressionType.Add: result = left + right; break;
+                case ExpressionType.Subtract: result = left - right; break;
+                case ExpressionType.Multiply: result = left * right; break;
+                case ExpressionType.Divide: result = left / right; break;
+                case ExpressionType.Modulo: result = left % right; break;
+                case ExpressionType.Equal: result = left == right; break;
+                case ExpressionType.NotEqual: result = left != right; break;
+                case ExpressionType.LessThan: result = left < right; break;
+                case ExpressionType.LessThanOrEqual: result = left <= right; break;
+                case ExpressionType.GreaterThan: result = left > right; break;
+                case ExpressionType.GreaterThanOrEqual: result = left >= right; break;
+                case ExpressionType.And: result = left & right; break;
+                case ExpressionType.Or: result = left | right; break;
+                case ExpressionType.ExclusiveOr: result = left ^ right; break;
+                default: return base.TryBinaryOperation(binder, arg, out result);
+            }
             result = Inject(result);
-            return val;
+            return true;
         }
 
         public override bool TryConvert(ConvertBinder binder, out object result)
@@ -174,7 +194,12 @@ namespace System
 
         public override bool TrySetMember(SetMemberBinder binder, object value)
         {
-            return base.TrySetMember(binder, value);
+            var mem = _obj == null ? null : _obj.GetType().GetMembers().FirstOrDefault(m => m.Name.ToLower() == binder.Name.ToLower() && (m is PropertyInfo || m is FieldInfo));
+            if (value is Dyn) value = ((Dyn)value)._obj;
+            if (mem is PropertyInfo) ((PropertyInfo)mem).SetValue(_obj, value, null);
+            else if (mem is FieldInfo) ((FieldInfo)mem).SetValue(_obj, value);
+            else return base.TrySetMember(binder, value);
+            return true;
         }
 
         public override bool TryUnaryOperation(UnaryOperationBinder binder, out object result)
@@ -195,7 +220,7 @@ namespace System
             var ilgen = DynamicMethod.GetILGenerator();
             ilgen.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
             ilgen.Emit(System.Reflection.Emit.OpCodes.Castclass, csharpInvokeMemberType);
-            ilgen.Emit(System.Reflection.Emit.OpCodes.Call, csharpInvokeMemberType.GetProperty("Microsoft.CSharp.RuntimeBinder.ICSharpInvokeOrInvokeMemberBinder.TypeArguments", BindingFlags.NonPublic | BindingFlags.Instance).GetGetMethod(true));
+            ilgen.Emit(System.Reflection.Emit.OpCodes.Call, csharpInvokeMemberType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).First(p => p.Name.EndsWith("TypeArguments")).GetGetMethod(true));
             ilgen.Emit(System.Reflection.Emit.OpCodes.Ret);
 
             GetTypeArguments = (Func<InvokeMemberBinder, IList<Type>>)DynamicMethod.CreateDelegate(typeof(Func<InvokeMemberBinder, IList<Type>>));
@@ -263,7 +288,7 @@ namespace System
                 if (m.ContainsGenericParameters)
                 {
                     var gm = m.MakeGenericMethod(genericTypes);
-                    result = gm.Invoke(null, eargs);
+                    result = gm.Invoke(target, eargs);
 
                     // casting a type should return the specifed type
                     if (gm.Name != "Cast") result = Inject(result);

@@ -28,14 +28,14 @@ namespace MigrationSupport
 
         public static AutoStringBuilder operator +(AutoStringBuilder op1, string op2)
         {
-            op1.Buffer.Append(op2);
-            return op1;
+            AutoStringBuilder result = new AutoStringBuilder();
+            result.Buffer.Append(op1.Buffer).Append(op2);
+            return result;
         }
 
         public static AutoStringBuilder op_Concatenate(AutoStringBuilder op1, string op2)
         {
-            op1.Buffer.Append(op2);
-            return op1;
+            return op1 + op2;
         }
 
         public override string ToString()

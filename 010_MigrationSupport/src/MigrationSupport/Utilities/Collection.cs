@@ -96,6 +96,8 @@ namespace MigrationSupport
         public void Clear()
         {
             keyData.Clear();
+            listData.Clear();
+            if(OneBased) listData.Add(default(T));
         }
           
         public List<T>.Enumerator GetEnumerator() //Function for iterating through collection values
@@ -129,8 +131,8 @@ namespace MigrationSupport
             }
             else {
                 var theIndex = -1;
-                if (beforeIndex != null) theIndex = GetFromIndex(beforeIndex);
-                if (afterIndex != null) theIndex = GetFromIndex(afterIndex) + 1;
+                if (beforeIndex != null) theIndex = GetIndex(beforeIndex);
+                if (afterIndex != null) theIndex = GetIndex(afterIndex) + 1;
 
                 if (theIndex == -1)
                     listData.Add(value);
@@ -195,6 +197,7 @@ namespace MigrationSupport
             if(keyData.ContainsKey(key)) 
             {
                 listData.Remove(keyData[key]);
+                keyData.Remove(key);
             }
         }
 
@@ -272,7 +275,7 @@ namespace MigrationSupport
         }
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)keyData.GetEnumerator();
+            return listData.Skip(OneBased ? 1 : 0).GetEnumerator();
         }
 
         ICollection<string> IDictionary<string, T>.Keys

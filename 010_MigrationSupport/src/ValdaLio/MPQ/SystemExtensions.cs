@@ -215,11 +215,11 @@ namespace System
 						if (setting)
 							pattern.Append(like[i]);
 						else
-							pattern.Append(".?");
+							pattern.Append(".");
 						break;
 
 					default:
-						pattern.Append(like[i]);
+						pattern.Append(setting ? like[i].ToString() : Regex.Escape(like[i].ToString()));
 						break;
 				}
 			}
@@ -318,7 +318,7 @@ namespace System
 
 		public static int Len(this object obj)
 		{
-			return obj.ToString().Length;
+			return obj == null ? 0 : obj.ToString().Length;
 		}
 
 		/// <summary>
@@ -864,7 +864,7 @@ namespace System
 			}
 			if (obj is Enum)
 			{
-				return Convert.ToString((int)obj);
+				return Convert.ToString(Convert.ToInt64(obj));
 			}
 			if (obj is DateTime)
 			{
@@ -962,7 +962,7 @@ namespace System
 			}
 			if (obj is DateTime && obj != null)
 			{
-				return -1L;
+				return ToLng(((DateTime)obj).ToOADate());
 			}
 			if (obj == null || Convert.IsDBNull(obj) || !obj.IsNumeric())
 			{
@@ -1289,7 +1289,7 @@ namespace System
 			if (ignoreCase != StringComparison.CurrentCultureIgnoreCase)
 				return Split(str, parse, count);
 
-			return Microsoft.VisualBasic.Strings.Split(str, parse, count, Microsoft.VisualBasic.CompareMethod.Text);
+			return new Regex(Regex.Escape(parse), RegexOptions.IgnoreCase).Split(str ?? "", count < 0 ? 0 : count);
 		}
 
 		/// <summary>
@@ -1422,7 +1422,7 @@ namespace System
 
 				case Utils.DateInterval.DayOfYear:
 				case Utils.DateInterval.Day:
-					return (int)Math.Round((double)(int)timespan.TotalDays);
+					return (int)(Date2.Date - Date1.Date).TotalDays;
 
 				case Utils.DateInterval.WeekOfYear:
 					Date1 = Date1.AddDays(0 - (int)Date1.DayOfWeek);
@@ -1433,13 +1433,13 @@ namespace System
 					return (int)(long)((int)Math.Round((double)(int)timespan.TotalDays) / 7L);
 
 				case Utils.DateInterval.Hour:
-					return (int)Math.Round((double)(int)timespan.TotalHours);
+					return (int)(Date2.Ticks / TimeSpan.TicksPerHour - Date1.Ticks / TimeSpan.TicksPerHour);
 
 				case Utils.DateInterval.Minute:
-					return (int)Math.Round((double)(int)timespan.TotalMinutes);
+					return (int)(Date2.Ticks / TimeSpan.TicksPerMinute - Date1.Ticks / TimeSpan.TicksPerMinute);
 
 				case Utils.DateInterval.Second:
-					return (int)Math.Round((double)(int)timespan.TotalSeconds);
+					return (int)(Date2.Ticks / TimeSpan.TicksPerSecond - Date1.Ticks / TimeSpan.TicksPerSecond);
 			}
 
 			throw new ArgumentException("Argument_InvalidValue1 Interval");
@@ -1696,7 +1696,7 @@ namespace System
 		public static int Ubound<T>(this SortedList<int, T> controlArray)
 				where T : ComponentModel.Component
 		{
-			return controlArray.Count - 1;
+			return controlArray.Count == 0 ? -1 : controlArray.Keys[controlArray.Count - 1];
 		}
 
 		#endregion
