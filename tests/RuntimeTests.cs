@@ -85,7 +85,7 @@ namespace FMStocks.Tests
             Assert.Equal(new[] { "a", "c", "d" }, ToList(collection));
 
             collection.Clear();
-            Assert.Equal(0, collection.Count);
+            Assert.Empty(collection);
             Assert.Empty(ToList(collection));
         }
 

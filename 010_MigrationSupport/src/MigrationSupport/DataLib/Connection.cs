@@ -102,12 +102,10 @@ namespace MigrationSupport.DataLib
 
 		public void CommitTrans()
 		{
-			if (DbConnection != null)
-			{
-				if (_transaction != null)
-					_transaction.Commit();
-				DisposeTransaction();
-			}
+			if (_transaction == null)
+				throw new InvalidOperationException("No transaction is active.");
+			_transaction.Commit();
+			DisposeTransaction();
 		}
 		public DbCommand CreateCommand()
 		{

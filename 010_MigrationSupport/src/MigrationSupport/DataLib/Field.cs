@@ -141,7 +141,7 @@ namespace MigrationSupport.DataLib
 
 		private object CleanValue(object val)
 		{
-			if (DataType == typeof(DateTime))
+			if (DataType == typeof(DateTime) && !(val is DBNull))
 			{
 				DateTime temp;
 				if (DateTime.TryParse(val.ToString(), out temp))

@@ -890,22 +890,14 @@ namespace MigrationSupport.DataLib {
         }
 
         public object[,] GetRows(int maxrows, int startrow, object[] fields) {
-            object[,] rowsArray;
-            int numberRows;
-            int numberCols;
-            DataRowCollection rows = Table.Rows;
-            numberRows = rows.Count;
-            numberCols = Table.Columns.Count;
-            rowsArray = new object[numberRows, numberCols];
+            var columns = fields == null || fields.Length == 0 ? Enumerable.Range(0, Table.Columns.Count).ToList()
+                : fields.Select(f => f is string ? Table.Columns[(string)f].Ordinal : Convert.ToInt32(f)).ToList();
+            var rows = Table.Rows.Cast<DataRow>().Skip(Math.Max(startrow, 1) - 1).Take(maxrows >= 0 ? maxrows : int.MaxValue).ToList();
+            object[,] rowsArray = new object[rows.Count, columns.Count];
 
-            for (int curRow = 0; curRow < numberRows; curRow++) {
-                if (curRow + 1 < startrow) continue;  // <- Doesn't work, if we choose "fields" to copy. Then all fields are copied. (the problem is within the following loop)
-                if (maxrows >= 0 && curRow + 1 >= Math.Max(startrow, 1) + maxrows) break;
-                else {
-                    DataRow source = rows[curRow];
-                    for (int curCol = 0; curCol < numberCols; curCol++) {
-                        rowsArray[curRow, curCol] = source[curCol];
-                    }
+            for (int curRow = 0; curRow < rows.Count; curRow++) {
+                for (int curCol = 0; curCol < columns.Count; curCol++) {
+                    rowsArray[curRow, curCol] = rows[curRow][columns[curCol]];
                 }
             }
 
@@ -944,6 +936,7 @@ namespace MigrationSupport.DataLib {
             System.Text.StringBuilder dump = new System.Text.StringBuilder(initialCapacity);
 
             for (int Row = 0; Row < numRows; Row++) {
+                if (EOF) break;
                 for (int Col = 0; Col < columns; Col++) {
                     Value = this.Fields[Col].Value;
                     if (Value == null || Value == DBNull.Value) dump.Append(nullExpr);
@@ -1015,6 +1008,8 @@ namespace MigrationSupport.DataLib {
         public void MoveLast() {
             if (CursorLocation == CursorLocationEnum.adUseServer) throw new Exception("Rowset does not support fetching backward.");
             _absolutePosition = Table.Rows.Count;
+            EOF = false;
+            BOF = false;
             AttemptRaiseMoveComplete();
         }
 
@@ -1039,6 +1034,7 @@ namespace MigrationSupport.DataLib {
         public void MovePrevious() {
             if (CursorLocation == CursorLocationEnum.adUseServer) throw new Exception("Rowset does not support fetching backward.");
             AbsolutePosition--;
+            if (_absolutePosition < 1) BOF = true;
             AttemptRaiseMoveComplete();
         }
 
@@ -1122,6 +1118,7 @@ namespace MigrationSupport.DataLib {
         {
             var anInternalStream = new System.IO.MemoryStream();
             Table.WriteXml(anInternalStream, XmlWriteMode.WriteSchema);
+            anInternalStream.Position = 0;
             saveToStream.LoadFromStream(anInternalStream);
         }
 
@@ -1155,6 +1152,8 @@ namespace MigrationSupport.DataLib {
         }
 
         public void Update(object[] fields, object[] values) {
+            for (int i = 0; i < fields.Length; i++) Fields[fields[i]].Value = values[i];
+            Update();
         }
         public void Update() {
             if (Table != null) {
@@ -1262,7 +1261,7 @@ namespace MigrationSupport.DataLib {
             if (source.CommandType == CommandType.Text) {
 
                 //  test whether the command text contains a statement keyword; otherwise it is executed as a stored procedure.
-                var textPattern = new System.Text.RegularExpressions.Regex(@"\b(select|insert|exec|delete|update|set|execute)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+                var textPattern = new System.Text.RegularExpressions.Regex(@"\b(select|insert|exec|delete|update|set|execute|create|drop|alter|declare|with|truncate)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
                 var match = textPattern.Match(source.CommandText);
 
                 if (!match.Success) {
@@ -1333,7 +1332,11 @@ namespace MigrationSupport.DataLib {
 
         // deferred external interface
         internal void OpenStream(System.IO.Stream source) {
-            Utils.NotImplemented("TODO: Implement open stream", "source", source);
+            RecordsetData = CreateRecordsetData();
+            RecordsetData.Tables[DataTableName].ReadXml(source);
+            RecordsetData.Tables.Add(RecordsetData.Tables[DataTableName].CreateDataReader().GetSchemaTable());
+            _isClosed = false;
+            MoveFirst();
         }
 
         // open on a memory table
@@ -1370,6 +1373,8 @@ namespace MigrationSupport.DataLib {
             RecordsetData.Tables[DataTableName].ReadXmlSchema(source);
             RecordsetData.Tables[DataTableName].ReadXml(source);
             RecordsetData.Tables.Add(RecordsetData.Tables[DataTableName].CreateDataReader().GetSchemaTable());
+            _isClosed = false;
+            MoveFirst();
         }
 
         protected TRecordset CreateRecordset(DataSet dataSet, TConnection connection, CursorLocationEnum cursorLocation, LockTypeEnum lockType, List<DataSet> dataSetQueue) {
@@ -1396,7 +1401,7 @@ namespace MigrationSupport.DataLib {
                 if (BackupDataReader != null) BackupDataReader.Dispose();
                 if (RecordsetData != null) RecordsetData.Dispose();
                 ResetDataSetQueue(DataSetQueue);
-                if (ActiveConnection != null) {
+                if (ActiveConnection != null && _iOpenedConnection) {
                     ActiveConnection.Close();
                     ActiveConnection.Dispose();
                 }

@@ -158,8 +158,9 @@ namespace MigrationSupportUI
 
         private static void CreateControl(Control control)
         {
-            MethodInfo method = control.GetType().GetMethod("CreateControl", BindingFlags.Instance | BindingFlags.NonPublic);
-            method.Invoke(control, new object[] { true });
+            MethodInfo method = control.GetType().GetMethod("CreateControl", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+            if (method == null) control.CreateControl(); // Mono's Control has no CreateControl(bool)
+            else method.Invoke(control, new object[] { true });
         }
 
         #region Recordset events

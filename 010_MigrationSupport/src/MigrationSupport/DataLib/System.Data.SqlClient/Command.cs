@@ -167,6 +167,7 @@ namespace MigrationSupport.DataLib.SqlClient
             Command cmd = new Command();
 
             cmd.InternalCommand = comm;
+            cmd._parameterCol = new ParameterCollection((SqlCommand)comm);
 
             return cmd;
         }

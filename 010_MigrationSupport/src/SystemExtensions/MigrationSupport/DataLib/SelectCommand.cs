@@ -15,9 +15,10 @@ namespace MigrationSupport.DataLib {
                 foreach (var dataRow in AffectedRows) {
                     if (dataReader.Read()) {
                         for (int i = 0; i < ColumnIndexMap.Count; i++) {
-                            if (dataRow[ColumnIndexMap[i]] != dataReader.GetValue(i))
+                            if (!Equals(dataRow[ColumnIndexMap[i]], dataReader.GetValue(i)))
                                 dataRow[ColumnIndexMap[i]] = dataReader.GetValue(i);
                         }
+                        dataRow.AcceptChanges();
                     } else {
                         break;
                     }

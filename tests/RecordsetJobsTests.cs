@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Windows.Forms;
+using MigrationSupport.DataLib;
+using MigrationSupportUI;
+using Xunit;
+using Command = MigrationSupport.DataLib.SqlClient.Command;
+using Connection = MigrationSupport.DataLib.SqlClient.Connection;
+using Database = MigrationSupport.DataLib.SqlClient.Database;
+using Recordset = MigrationSupport.DataLib.SqlClient.Recordset;
+
+namespace FMStocks.Tests
+{
+    [Collection("database")]
+    public class RecordsetJobsTests
+    {
+        private readonly DatabaseFixture _db;
+
+        public RecordsetJobsTests(DatabaseFixture db)
+        {
+            _db = db;
+        }
+
+        private Connection Open()
+        {
+            var connection = new Connection(_db.ConnectionString);
+            connection.Open();
+            return connection;
+        }
+
+        private Recordset Query(Connection connection, string sql, LockTypeEnum lockType = LockTypeEnum.adLockOptimistic)
+        {
+            var rs = new Recordset();
+            rs.Open(sql, connection, CursorTypeEnum.adOpenStatic, lockType);
+            return rs;
+        }
+
+        private static List<string> Column(Recordset rs, string name)
+        {
+            var values = new List<string>();
+            for (; !rs.EOF; rs.MoveNext()) values.Add(Convert.ToString(rs.Fields[name].Value));
+            return values;
+        }
+
+        [Fact]
+        public void NavigationKeepsBofEofPositionAndBookmarks()
+        {
+            using (var connection = Open())
+            {
+                var rs = Query(connection, "select SKU from Products where SKU between 1000000 and 1004000 order by SKU");
+                Assert.Equal(3, rs.RecordCount);
+                Assert.Equal(1, rs.AbsolutePosition);
+                rs.MoveLast();
+                Assert.False(rs.EOF);
+                Assert.Equal(1003005, rs.Fields["SKU"].Value);
+                int bookmark = rs.Bookmark;
+                rs.MoveFirst();
+                rs.MovePrevious();
+                Assert.True(rs.BOF);
+                rs.Bookmark = bookmark;
+                Assert.Equal(1003005, rs.Fields["SKU"].Value);
+                rs.MoveNext();
+                Assert.True(rs.EOF);
+            }
+        }
+
+        [Fact]
+        public void GetRowsAndGetStringReadFromTheCurrentRecord()
+        {
+            using (var connection = Open())
+            {
+                var rs = Query(connection, "select SKU, Description from Products where SKU between 1000000 and 1004000 order by SKU");
+                var rows = rs.GetRows(2, 2, new object[] { "Description" });
+                Assert.Equal(2, rows.GetLength(0));
+                Assert.Equal(1, rows.GetLength(1));
+                Assert.Equal("Wooden Train Set", rows[0, 0]);
+
+                rs.MoveNext();
+                Assert.Equal("1002003;Wooden Train Set|1003005;Kite with Tail|", rs.GetString(-1, ";", "|"));
+            }
+        }
+
+        [Fact]
+        public void ImmediateUpdatesWriteEachChangeIncludingNull()
+        {
+            using (var connection = Open())
+            {
+                var rs = Query(connection, "select * from Stocks where Ticker = 'GEER'");
+                rs.AddNew(new object[] { "Ticker", "Company", "Exchange", "Price" }, new object[] { "ZZTOP", "Top Corp", "AMEX", 1.5m });
+                Assert.Equal(new[] { "Top Corp" }, Column(connection.Execute("select Company from Stocks where Ticker = 'ZZTOP'"), "Company"));
+
+                rs.MoveFirst();
+                rs.Edit();
+                rs.Fields["Sales"].Value = null;
+                rs.Update();
+                Assert.Equal(new[] { "" }, Column(connection.Execute("select Sales from Stocks where Ticker = 'GEER'"), "Sales"));
+
+                rs.Update(new object[] { "Price" }, new object[] { 5.25m });
+                Assert.Equal(new[] { "5.2500" }, Column(connection.Execute("select Price from Stocks where Ticker = 'GEER'"), "Price"));
+
+                rs.Fields["Company"].Value = "Not written";
+                rs.CancelUpdate();
+                Assert.Equal("Geerlings & Wade Inc", rs.Fields["Company"].Value);
+
+                var added = Query(connection, "select * from Stocks where Ticker = 'ZZTOP'");
+                added.Delete();
+                Assert.Empty(Column(connection.Execute("select * from Stocks where Ticker = 'ZZTOP'"), "Ticker"));
+            }
+        }
+
+        [Fact]
+        public void BatchUpdateSendsChangedAddedAndDeletedRowsAndResyncRereads()
+        {
+            using (var connection = Open())
+            {
+                connection.Execute("insert into Products values (2001, 'Batch One', 1)");
+                connection.Execute("insert into Products values (2002, 'Batch Two', 2)");
+                var rs = Query(connection, "select * from Products where SKU between 2000 and 2999 order by SKU", LockTypeEnum.adLockBatchOptimistic);
+                rs.Fields["Description"].Value = "Batch One Changed";
+                rs.MoveNext();
+                rs.Delete();
+                rs.AddNew(new object[] { "SKU", "Description", "Price" }, new object[] { 2003, "Batch Three", 3m });
+                Assert.Equal(new[] { "Batch One", "Batch Two" }, Column(connection.Execute("select Description from Products where SKU between 2000 and 2999 order by SKU"), "Description"));
+
+                rs.UpdateBatch();
+                Assert.Equal(new[] { "Batch One Changed", "Batch Three" }, Column(connection.Execute("select Description from Products where SKU between 2000 and 2999 order by SKU"), "Description"));
+
+                connection.Execute("update Products set Price = 9 where SKU = 2001");
+                rs.Resync();
+                rs.MoveFirst();
+                Assert.Equal(9m, rs.Fields["Price"].Value);
+                Assert.Equal(RecordStatusEnum.adRecUnmodified, rs.Status);
+            }
+        }
+
+        [Fact]
+        public void FilterSortAndFindWorkOnTheFetchedRows()
+        {
+            using (var connection = Open())
+            {
+                var rs = Query(connection, "select Ticker, Exchange, Price from Stocks order by Ticker");
+                rs.Filter = "Exchange = 'NYSE'";
+                Assert.Equal(new[] { "GE", "GEC", "IBM" }, Column(rs, "Ticker"));
+                rs.Filter = "";
+                rs.Sort = "Price DESC";
+                rs.MoveFirst();
+                Assert.Equal("IBM", rs.Fields["Ticker"].Value);
+                rs.Sort = "";
+                rs.MoveFirst();
+                rs.Find("Ticker = 'MSFT'");
+                Assert.Equal("MSFT", rs.Fields["Ticker"].Value);
+                rs.Find("Ticker = 'NONE'");
+                Assert.True(rs.EOF);
+            }
+        }
+
+        [Fact]
+        public void NextRecordsetReturnsEachResultSet()
+        {
+            using (var connection = Open())
+            {
+                var rs = connection.Execute("select Ticker from Stocks where Ticker = 'GE'; select Description from Products where SKU = 1004007");
+                Assert.Equal(new[] { "GE" }, Column(rs, "Ticker"));
+                rs = rs.NextRecordset();
+                Assert.Equal(new[] { "Stuffed Gorilla" }, Column(rs, "Description"));
+                Assert.Null(rs.NextRecordset());
+            }
+        }
+
+        [Fact]
+        public void SavedXmlOpensAgainFromAFileAndAStream()
+        {
+            using (var connection = Open())
+            {
+                var rs = Query(connection, "select SKU, Description from Products where SKU between 1000000 and 1003000 order by SKU");
+                var file = Path.Combine(Path.GetTempPath(), "recordset-" + Guid.NewGuid() + ".xml");
+                rs.Save(file, PersistFormatEnum.adPersistXML);
+                var stream = new MigrationSupport.ADO.Stream();
+                rs.Save(stream, PersistFormatEnum.adPersistXML);
+
+                var fromFile = new Recordset();
+                fromFile.Open(file);
+                Assert.Equal(new[] { "Stuffed Teddy Bear", "Wooden Train Set" }, Column(fromFile, "Description"));
+                File.Delete(file);
+
+                var fromStream = new Recordset();
+                stream.Position = 0;
+                fromStream.Open(stream.DataStream);
+                Assert.Equal(new[] { "1001001", "1002003" }, Column(fromStream, "SKU"));
+            }
+        }
+
+        [Fact]
+        public void TransactionsCommitAndRollBackTheirCommands()
+        {
+            using (var connection = Open())
+            {
+                connection.BeginTrans();
+                connection.Execute("insert into Products values (3001, 'Rolled back', 1)");
+                connection.RollbackTrans();
+                connection.BeginTrans();
+                connection.Execute("insert into Products values (3002, 'Committed', 1)");
+                connection.CommitTrans();
+                Assert.Equal(new[] { "Committed" }, Column(connection.Execute("select Description from Products where SKU between 3000 and 3999"), "Description"));
+                Assert.Throws<InvalidOperationException>(() => connection.CommitTrans());
+            }
+        }
+
+        [Fact]
+        public void ErrorsHoldTheServerErrorsOfTheLastFailure()
+        {
+            using (var connection = Open())
+            {
+                Assert.ThrowsAny<SqlException>(() => connection.Execute("select * from Nowhere"));
+                Assert.Contains("Nowhere", connection.Errors[0].Description, StringComparison.OrdinalIgnoreCase);
+                Assert.ThrowsAny<SqlException>(() => connection.Execute("insert into Products values (1001001, 'Duplicate', 1)"));
+                Assert.Single(connection.Errors);
+                Assert.Equal(2627, connection.Errors[0].NativeError);
+            }
+        }
+
+        [Fact]
+        public void CommandsAndDatabaseOpenRecordsets()
+        {
+            using (var connection = Open())
+            {
+                var command = new Command { Connection = connection, CommandText = "select Ticker from Stocks where Exchange = @Exchange order by Ticker" };
+                command.Parameters.Add(new SqlParameter("@Exchange", SqlDbType.VarChar, 10) { Value = "NASDAQ" });
+                Assert.Equal(new[] { "AMZN", "GEER", "MSFT", "PETS" }, Column(command.Execute(), "Ticker"));
+
+                var database = new Database { ConnectionString = _db.ConnectionString };
+                Assert.Equal(new[] { "Pets.com Inc" }, Column(database.OpenRecordset("select Company from Stocks where Ticker = 'PETS'"), "Company"));
+            }
+        }
+
+        [Fact]
+        public void MovesRaiseMoveCompleteAndBoundControlsFollowTheRecord()
+        {
+            using (var connection = Open())
+            using (var form = new System.Windows.Forms.Form())
+            {
+                var rs = Query(connection, "select Ticker from Stocks order by Ticker");
+                int moves = 0;
+                rs.MoveComplete += (s, e) => moves++;
+                var box = new TextBox();
+                form.Controls.Add(box);
+                var sourcer = new DataSourcer();
+                sourcer.SetDataSource(box, rs);
+                sourcer.SetDataField(box, "Ticker");
+                form.Show();
+                Assert.Empty(sourcer.Errors);
+                Assert.Equal("AMZN", box.Text);
+
+                rs.MoveNext();
+                Assert.Equal("GE", box.Text);
+                Assert.True(moves >= 1);
+                Assert.Equal("GE", ((DataView)((System.ComponentModel.IListSource)rs).GetList())[1]["Ticker"]);
+            }
+        }
+    }
+}
