@@ -1005,7 +1005,7 @@ public class ListViewSorter : IComparer<ListViewItem>, IComparer
         // Sort by text
         if ((_sort_key > -1) && (x.SubItems.Count == y.SubItems.Count))
         {
-            result = x.SubItems[_sort_key + 1].Text.CompareTo(y.SubItems[_sort_key + 1].Text);
+            result = x.SubItems[_sort_key].Text.CompareTo(y.SubItems[_sort_key].Text);
         }
         else
         {   // Sort by default
@@ -1067,6 +1067,7 @@ public class MDIForm : Form
         }
         set
         {
+            base.BackColor = value;
             foreach (Control c in this.Controls)
             {
                 if (c is MdiClient)
