@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -36,7 +37,7 @@ namespace MigrationSupport.WPF
         }
         public List<System.Windows.UIElement> TabPages
         {
-            get { return null; }
+            get { return Items.OfType<System.Windows.UIElement>().ToList(); }
         }
         public int TabCount
         {
@@ -64,9 +65,9 @@ namespace MigrationSupport.WPF
         {
            get{
                if (base.SelectedIndex < 0) return 0;
-               int retVal = 0;
+               int retVal = base.SelectedIndex;
                return retVal;}
-            set { }
+            set { base.SelectedIndex = value; }
         }
         public object _Tab()
         { return SelectedIndex; }
@@ -76,7 +77,7 @@ namespace MigrationSupport.WPF
 
         public bool GetTabEnabled(int tabIndex)
         {
-            return InternalTabPageCollection[tabIndex].Enabled;
+            return ((System.Windows.UIElement)Items[tabIndex]).IsEnabled;
         }
 
         public bool GetTabVisible(int tabIndex)
@@ -86,12 +87,7 @@ namespace MigrationSupport.WPF
 
         public void SetTabEnabled(int tabIndex, bool enabled)
         {
-            if (InternalTabPageCollection[tabIndex].Enabled != enabled)
-            {
-                InternalTabPageCollection[tabIndex].Enabled = enabled;
-                //Forces a redraw so the Accelerator underscore gets hidden.
-                InternalTabPageCollection[tabIndex].Invalidate();
-            }
+            ((System.Windows.UIElement)Items[tabIndex]).IsEnabled = enabled;
         }
         public void set_TabEnabled(int tabIndex, bool enabled)
         { SetTabEnabled(tabIndex, enabled); }

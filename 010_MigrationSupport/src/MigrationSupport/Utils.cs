@@ -55,6 +55,17 @@ namespace MigrationSupport
             UserClickedX = 7
         }
 
+        /// <summary>The VB6 DrawStyle of lines (vbSolid, vbDash, vbDot, ...).</summary>
+        public enum DrawStyle
+        {
+            Solid = 0,
+            Dash = 1,
+            Dot = 2,
+            DotDash = 3,
+            DotDashDash = 4,
+            DotDashDashDot = 5
+        }
+
         public enum TriState
         {
             False = 0,

@@ -33,24 +33,24 @@ namespace MigrationSupport.WPF
 
         public static Color GetBackColor(this Control control)
         {
-            return Colors.LightGray;
+            return GetBackColor((UIElement)control);
 
         }
 
         public static void SetBackColor(this Control control, Color newColor)
         {
-
+            SetBackColor((UIElement)control, newColor);
         }
 
         public static Color GetForeColor(this Control control)
         {
-            return Colors.Black;
+            return GetForeColor((UIElement)control);
 
         }
 
         public static void SetForeColor(this Control control, Color newColor)
         {
-
+            SetForeColor((UIElement)control, newColor);
         }
 
         public static void BringToFront(this FrameworkElement sender)

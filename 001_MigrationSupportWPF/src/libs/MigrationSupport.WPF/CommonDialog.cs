@@ -220,7 +220,7 @@ namespace MigrationSupport.WPF
         {
             get
             {
-                return _font.Size;
+                return _fontSize;
             }
             set
             {
@@ -334,6 +334,7 @@ namespace MigrationSupport.WPF
             {
                 _font = fontDiag.Font;
                 _fontName = _font.Name;
+                _fontSize = _font.Size;
                 _fontBold = _font.Bold;
                 _fontItalic = _font.Italic;
                 _fontUnderline = _font.Underline;
