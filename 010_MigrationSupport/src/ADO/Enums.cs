@@ -89,7 +89,7 @@ namespace MigrationSupport.ADO
 
     public enum FilterType
     {
-        adFilterNone = 0,
+        None = 0,
         adFilterPendingRecords = 1,
         adFilterAffectedRecords = 2,
         adFilterFetchedRecords = 3,
