@@ -97,12 +97,12 @@ namespace MigrationSupport.ADO
         /// </summary>
         public void CommitTrans()
         {
-            m_Transaction.Commit();
+            ActiveTransaction.Commit();
             m_Transaction = null;
         }
         public void RollbackTrans()
         {
-            m_Transaction.Rollback();
+            ActiveTransaction.Rollback();
             m_Transaction = null;
         }
 

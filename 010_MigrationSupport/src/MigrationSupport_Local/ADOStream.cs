@@ -144,10 +144,10 @@ namespace MigrationSupport.ADO
         public void SaveToFile(string FileName, SaveOptionsEnum Options)
         {   
             System.IO.FileMode fileMode = (Options == SaveOptionsEnum.adSaveCreateNotExist) 
-                                        ? FileMode.Create
-                                        : FileMode.Open;
+                                        ? FileMode.CreateNew
+                                        : FileMode.Create;
            using (var fileStream = new FileStream(FileName, fileMode, FileAccess.Write))
-            {   m_Stream.CopyTo(fileStream);   }
+            {   fileStream.Write(m_Stream.ToArray(), 0, (int)m_Stream.Length);   }
         }
 
 		public string ReadText(int NumChars)

@@ -115,6 +115,14 @@ namespace MigrationSupport.ADO
             m_SchemaTable = m_DataSet.Tables.Count == 2? m_DataSet.Tables[1] : null;
             m_Properties = new TableProperties(this);
             SetArchiveTables();
+            // Open the recordset on its first record, as Open does.
+            PrepareDataTable();
+            m_DataTable.AcceptChanges();
+            m_Fields.RecomputeFieldList();
+            m_Getter = new DirectRecordGetter(m_DataTable);
+            m_Getter.Position = m_Position = m_DataTable.Rows.Count > 0 ? 1 : 0;
+            if (m_Position == 0) m_Getter.Position = -3;
+            m_Closed = false;
         }
 
         public Recordset(Recordset recordset, LockTypeEnum lockType= LockTypeEnum.adLockBatchOptimistic)

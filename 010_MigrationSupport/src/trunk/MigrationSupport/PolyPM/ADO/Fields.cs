@@ -35,7 +35,7 @@ namespace MigrationSupport.ADO
         /// <param name="val">New field</param>
         public void Append(string name, System.Data.SqlDbType dbType, int definedSize = -1, object val = null)
         {
-            Append(name, dbType.ToSystemType(), definedSize, FieldAttributeEnum.adFldUpdatable | FieldAttributeEnum.adFldIsNullable, null);
+            Append(name, dbType.ToSystemType(), definedSize, FieldAttributeEnum.adFldUpdatable | FieldAttributeEnum.adFldIsNullable, val);
         }
         /// <summary> Append a field to a Fields collection </summary>
         /// <param name="name"> Name of item to append </param>
@@ -43,7 +43,7 @@ namespace MigrationSupport.ADO
         /// <param name="Attrib"> FieldAttributeEnum enum value</param>
         public void Append(string name, Type type, FieldAttributeEnum Attrib)
         {
-            Append(name, type, 0, 0, null);
+            Append(name, type, 0, Attrib, null);
         }
 
         public void Append(string name, Type type, int definedSize, object fieldValue = null)
