@@ -1,7 +1,5 @@
-using System;
 using System.Data;
 using FMStocks_DB;
-using MigrationSupport;
 using Recordset = MigrationSupport.DataLib.SqlClient.Recordset;
 using static FMStocks_DB.Helpers;
 
@@ -13,47 +11,17 @@ namespace SylaLio_DB
 
 		public Recordset List()
 		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(DBProcedures.ProductList);
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, "List");
-				return null;
-			}
+			return Query(m_modName, "List", DBProcedures.ProductList);
 		}
 
 		public Recordset FindByDescription(string description)
 		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(DBProcedures.ProductFindByDescription, mp("@Description", SqlDbType.VarChar, 100, description));
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, "FindByDescription(" + description + ")");
-				return null;
-			}
+			return Query(m_modName, "FindByDescription(" + description + ")", DBProcedures.ProductFindByDescription, mp("@Description", SqlDbType.VarChar, 100, description));
 		}
 
 		public Recordset GetBySKU(int sku)
 		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(DBProcedures.ProductGetBySKU, mp("@SKU", SqlDbType.Int, 4, sku));
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, "GetBySKU(" + sku + ")");
-				return null;
-			}
+			return Query(m_modName, "GetBySKU(" + sku + ")", DBProcedures.ProductGetBySKU, mp("@SKU", SqlDbType.Int, 4, sku));
 		}
 	}
 }

@@ -67,33 +67,13 @@ namespace FMStocks_DB
 		/// <summary>The account's positions: ticker, company, SharesOwned, LastPrice, AvgPricePaid.</summary>
 		public Recordset ListPositions(int accountID)
 		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(DBProcedures.AccountListPositions, mp("@AccountID", SqlDbType.Int, 4, accountID));
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, "ListPositions(" + accountID + ")");
-				return null;
-			}
+			return Query(m_modName, "ListPositions(" + accountID + ")", DBProcedures.AccountListPositions, mp("@AccountID", SqlDbType.Int, 4, accountID));
 		}
 
 		/// <summary>One row: AccountID, Balance, MarketValue, TotalInvested.</summary>
 		public Recordset Summary(int accountID)
 		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(DBProcedures.AccountSummary, mp("@AccountID", SqlDbType.Int, 4, accountID));
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, "Summary(" + accountID + ")");
-				return null;
-			}
+			return Query(m_modName, "Summary(" + accountID + ")", DBProcedures.AccountSummary, mp("@AccountID", SqlDbType.Int, 4, accountID));
 		}
 	}
 }

@@ -29,34 +29,19 @@ namespace FMStocks_DB
 		/// <summary>The stocks whose ticker starts with the text.</summary>
 		public Recordset ListByTicker(string ticker)
 		{
-			return List(DBProcedures.TickerListByTicker, "@Ticker", 12, ticker, "ListByTicker");
+			return Query(m_modName, "ListByTicker(" + ticker + ")", DBProcedures.TickerListByTicker, mp("@Ticker", SqlDbType.VarChar, 12, ticker));
 		}
 
 		/// <summary>The stocks whose company name holds the text.</summary>
 		public Recordset ListByCompany(string company)
 		{
-			return List(DBProcedures.TickerListByCompany, "@Company", 80, company, "ListByCompany");
+			return Query(m_modName, "ListByCompany(" + company + ")", DBProcedures.TickerListByCompany, mp("@Company", SqlDbType.VarChar, 80, company));
 		}
 
 		/// <summary>Company, Exchange, Price and the fundamentals of one stock.</summary>
 		public Recordset GetFundamentals(string ticker)
 		{
-			return List(DBProcedures.TickerGetFundamentals, "@Ticker", 12, ticker, "GetFundamentals");
-		}
-
-		private Recordset List(string spName, string parameter, int size, string value, string functionName)
-		{
-			try
-			{
-				GlobalException.Clear();
-				return m_db.RunSPReturnRS(spName, mp(parameter, SqlDbType.VarChar, size, value));
-			}
-			catch (Exception ex)
-			{
-				GlobalException.Initialize(ex);
-				RaiseError(m_modName, functionName + "(" + value + ")");
-				return null;
-			}
+			return Query(m_modName, "GetFundamentals(" + ticker + ")", DBProcedures.TickerGetFundamentals, mp("@Ticker", SqlDbType.VarChar, 12, ticker));
 		}
 	}
 }
