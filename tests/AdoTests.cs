@@ -84,14 +84,150 @@ namespace FMStocks.Tests
             var loaded = new AdoStream();
             loaded.LoadFromFile(file);
             File.Delete(file);
-            loaded.Position = 0;
-            Assert.Equal(new byte[] { 3, 4 }, ReadFrom(loaded, 2));
+            loaded.Position = 1;
+            var copy = new AdoStream();
+            loaded.CopyTo(copy, 2);
+            copy.Position = 0;
+            Assert.Equal(new byte[] { 2, 3 }, (byte[])copy.Read());
+            Assert.Equal(new byte[] { 4 }, (byte[])loaded.Read());
         }
 
-        private static byte[] ReadFrom(AdoStream stream, int position)
+        private Recordset Products(Sql_Connection connection)
         {
-            stream.Position = position;
-            return (byte[])stream.Read();
+            connection.ExecuteNonQuery("delete from Products where SKU between 6000 and 6999; insert into Products values (6001, 'Ado kite', 5); insert into Products values (6002, 'Ado ball', 3); insert into Products values (6003, 'Ado drum', 8)");
+            return Query(connection, "select SKU, Description, Price from Products where SKU between 6000 and 6999 order by SKU");
+        }
+
+        private static List<string> Events(Recordset rs)
+        {
+            var log = new List<string>();
+            rs.WillChangeField += (s, e) => log.Add("WillChangeField");
+            rs.FieldChangeComplete += (s, e) => log.Add("FieldChangeComplete");
+            rs.WillChangeRecord += (s, e) => log.Add("WillChangeRecord " + e.adReason);
+            rs.RecordChangeComplete += (s, e) => log.Add("RecordChangeComplete " + e.adReason);
+            return log;
+        }
+
+        private static void EditDeleteAndAdd(Recordset rs)
+        {
+            rs.Fields["Description"].Value = "Ado red kite";
+            rs.MoveNext();
+            rs.Delete();
+            rs.AddNew(new object[] { "SKU", "Description", "Price" }, new object[] { 6004, "Ado yo-yo", 2 });
+        }
+
+        [Fact]
+        public void EditsRaiseTheirEventsAndGoBackThroughUpdateBatch()
+        {
+            var connection = Open();
+            var rs = Products(connection);
+            var log = Events(rs);
+            rs.WillChangeField += (s, e) => { if (rs.Fields["SKU"].Value.Equals(6003)) e.adStatus = EventStatusEnum.adStatusCancel; };
+            EditDeleteAndAdd(rs);
+            Assert.Equal(new[] { "WillChangeField", "FieldChangeComplete", "WillChangeRecord adRsnDelete", "RecordChangeComplete adRsnDelete",
+                "WillChangeRecord adRsnAddNew", "RecordChangeComplete adRsnAddNew", "WillChangeField", "FieldChangeComplete" }, log);
+            rs.MoveFirst();
+            Assert.Equal(RecordStatusEnum.adRecModified, rs.Status);
+            rs.MoveNext();
+            Assert.Equal(RecordStatusEnum.adRecUnmodified, rs.Status);
+            rs.Fields["Description"].Value = "cancelled by WillChangeField";
+            Assert.Equal("Ado drum", rs.Fields["Description"].Value);
+
+            rs.Filter = FilterType.adFilterPendingRecords;
+            Assert.Equal(3, rs.RecordCount);
+            rs.Filter = FilterType.None;
+            rs.UpdateBatch();
+            Assert.Equal(new[] { "Ado red kite", "Ado drum", "Ado yo-yo" }, Column(connection.Execute("select Description from Products where SKU between 6000 and 6999 order by SKU"), "Description"));
+        }
+
+        [Fact]
+        public void CancelBatchUndoesEveryPendingEditWithItsReason()
+        {
+            var connection = Open();
+            var rs = Products(connection);
+            EditDeleteAndAdd(rs);
+            var log = Events(rs);
+            rs.CancelBatch();
+            Assert.Equal(new[] { "WillChangeRecord adRsnUndoUpdate", "RecordChangeComplete adRsnUndoUpdate", "WillChangeRecord adRsnUndoDelete",
+                "RecordChangeComplete adRsnUndoDelete", "WillChangeRecord adRsnUndoAddNew", "RecordChangeComplete adRsnUndoAddNew" }, log);
+            Assert.Equal(new[] { "Ado kite", "Ado ball", "Ado drum" }, Column(rs, "Description"));
+            rs.UpdateBatch();
+            Assert.Equal(3, Column(connection.Execute("select SKU from Products where SKU between 6000 and 6999"), "SKU").Count);
+        }
+
+        [Fact]
+        public void ACommandWithParametersOpensARecordsetThatIsNavigatedAndFiltered()
+        {
+            var command = new Command { Connection = Open(), CommandType = CommandType.Text, CommandText = "select SKU, Description from Products where SKU between @First and 1999999 order by SKU" };
+            command.Parameters.AddWithValue("@First", 1002000);
+            var rs = new Recordset();
+            rs.Open(command, null, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockBatchOptimistic);
+            Assert.Equal(new[] { "1002003", "1003005", "1004007", "1005009", "1006011" }, Column(rs, "SKU"));
+
+            rs.MoveLast();
+            rs.Move(-2);
+            Assert.Equal(1004007, rs.Fields["SKU"].Value);
+            var gorilla = rs.Bookmark;
+            rs.MoveFirst();
+            rs.MovePrevious();
+            Assert.True(rs.BOF);
+            rs.MoveFirst();
+            rs.Find("Description = 'Gorilla Puppet'");
+            Assert.Equal(4, rs.AbsolutePosition);
+
+            rs.Filter = new[] { gorilla, rs.Bookmark };
+            Assert.Equal(FilterType.adFilterFetchedRecords, rs.Filter);
+            Assert.Equal(new[] { "Stuffed Gorilla", "Gorilla Puppet" }, Column(rs, "Description"));
+            rs.Filter = "SKU > 1003005";
+            rs.Sort = "Description desc";
+            Assert.Equal(new[] { "Stuffed Gorilla", "Gorilla Puppet", "Building Blocks" }, Column(rs, "Description"));
+        }
+
+        [Fact]
+        public void AJoinedRecordsetWritesItsNewRowsToTheTableOfItsFirstColumn()
+        {
+            var connection = Open();
+            var rs = Query(connection, "select c.AccountID, c.SKU, c.Quantity, p.Description from ShoppingCart c join Products p on p.SKU = c.SKU where c.AccountID = 77");
+            rs.AddNew(new object[] { "AccountID", "SKU", "Quantity" }, new object[] { 77, 1001001, 2 });
+            rs.UpdateBatch();
+            Assert.Equal(new[] { "2" }, Column(connection.Execute("select Quantity from ShoppingCart where AccountID = 77"), "Quantity"));
+        }
+
+        [Fact]
+        public void AdoStreamWritesTextAndReadsItBackByLine()
+        {
+            var text = new AdoStream();
+            text.Open();
+            text.WriteText("first line", StreamWriteEnum.adWriteLine);
+            text.WriteText("second");
+            text.Position = 0;
+            Assert.Equal("first line", text.ReadText((int)StreamReadEnum.adReadLine));
+            Assert.Equal("second", text.ReadText((int)StreamReadEnum.adReadAll));
+            text.Position = 0;
+            Assert.Equal("first line\r\nsecond", text.ReadText(-1));
+        }
+
+        [Fact]
+        public void AdoCallsThatCannotBeServedAreRefused()
+        {
+            Assert.Throws<ArgumentException>(() => new Recordset().Open("select SKU from Products"));
+            Assert.Throws<InvalidOperationException>(() => new Command { CommandText = "select 1" }.ExecuteNonQuery());
+            var connection = Open();
+            Assert.Throws<InvalidOperationException>(() => connection.Open(_db.ConnectionString));
+
+            var readOnly = new Recordset();
+            readOnly.Open("select SKU, Description from Products", connection, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockReadOnly);
+            Assert.Throws<InvalidOperationException>(() => readOnly.Open("select SKU from Products", connection));
+            Assert.Throws<InvalidOperationException>(() => readOnly.Fields["Description"].Value = "read only");
+
+            var noKey = Query(connection, "select Description from Products where SKU = 1001001");
+            noKey.Fields["Description"].Value = "no key";
+            Assert.Contains("no key fields", Assert.Throws<InvalidOperationException>(() => noKey.UpdateBatch()).Message);
+
+            var stream = new AdoStream();
+            stream.Open();
+            Assert.Throws<ArgumentException>(() => stream.Write("text"));
+            Assert.Throws<InvalidOperationException>(() => stream.Read());
         }
 
         [Fact]

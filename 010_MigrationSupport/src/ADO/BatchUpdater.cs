@@ -156,7 +156,7 @@ namespace MigrationSupport.ADO {
         string where = "";
         if (autoIncrColumn != "") 
           where = string.Format(" Where [{0}].[{1}] = SCOPE_IDENTITY()", m_TableName, autoIncrColumn);
-        else if (!(m_KeyOrdinal.Count > 0))
+        else if (m_KeyOrdinal.Count > 0)
           where = GetWhereExpression(row);
         int bookmark = m_Recordset.DataTable.Rows.IndexOf(row);
         if (where != "" && bookmark >= 0) {
@@ -253,7 +253,7 @@ namespace MigrationSupport.ADO {
           return view;
         }
         else {
-          view.RowFilter = filter + " And IsUnique=True"; 
+          view.RowFilter = filter + " And IsKey=True"; 
           return view;
         }
       }

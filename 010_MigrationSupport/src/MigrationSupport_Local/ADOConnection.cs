@@ -167,6 +167,8 @@ namespace MigrationSupport.ADO
                     if (getSchema)
                         schemaTable = reader.GetSchemaTable();
                     dataTable.Load(reader);
+                    if (schemaTable != null && schemaTable.Rows.Count > 0)
+                        dataTable.TableName = schemaTable.Rows[0]["BaseTableName"].ToString();  // the table UpdateBatch writes to
 
                     dataset.Tables.Add(dataTable);
                     if (schemaTable != null)
@@ -270,9 +272,6 @@ namespace MigrationSupport.ADO
 
         SqlCommand BuildCommand(Command cmd, int timeout = -1)
         {
-            if (cmd.CommandType == CommandType.Text)
-                return BuildCommand(cmd.CommandText, timeout);
-
             cmd.sql_cmd.CommandType = cmd.CommandType;
             cmd.sql_cmd.CommandText = cmd.CommandText;
             cmd.sql_cmd.Connection = cmd.Connection.SqlConnection;

@@ -66,12 +66,12 @@ namespace MigrationSupport.ADO
 			{
 				switch(m_LineSeparator)
 				{
-					case LineSeparatorEnum.adCRLF : formatter.Serialize(m_Stream, "\r");
-													formatter.Serialize(m_Stream, "\n");
+					case LineSeparatorEnum.adCRLF : formatter.Serialize(m_Stream, '\r');
+													formatter.Serialize(m_Stream, '\n');
 													break;
-					case LineSeparatorEnum.adLF: formatter.Serialize(m_Stream, "\n");
+					case LineSeparatorEnum.adLF: formatter.Serialize(m_Stream, '\n');
 												break;
-					case LineSeparatorEnum.adCR: formatter.Serialize(m_Stream, "\r");
+					case LineSeparatorEnum.adCR: formatter.Serialize(m_Stream, '\r');
 												break;
 					default: throw new ArgumentException("no line separator was specified");
 				}
@@ -133,7 +133,9 @@ namespace MigrationSupport.ADO
         public void CopyTo(Stream DestStream, int CharNumber = -1)
         {
             if (CharNumber > 0)
-                m_Stream.CopyTo(DestStream.m_Stream, CharNumber);
+            {   byte[] part = (byte[])Read(CharNumber);
+                DestStream.m_Stream.Write(part, 0, part.Length);
+            }
             else
                 m_Stream.CopyTo(DestStream.m_Stream);
         }
@@ -164,7 +166,7 @@ namespace MigrationSupport.ADO
 			string str = "";
 			BinaryFormatter formatter = new BinaryFormatter();
 			formatter.Binder = new TextOnlyBinder();
-			for (int i = 0; i < totalBytesNeeded; i++)
+			for (int i = 0; i < totalBytesNeeded && !EOS; i++)
 			{	char c = (char) formatter.Deserialize(m_Stream);
 				str += c.ToString();
 			}
@@ -189,11 +191,12 @@ namespace MigrationSupport.ADO
 					break;
 				default: throw new ArgumentException("no line separator was specified");
 			}
-			//string will hold characters read from stream
+			//string will hold characters read from stream, written there by WriteText
 			string str = "";
+			BinaryFormatter formatter = new BinaryFormatter { Binder = new TextOnlyBinder() };
 			//loop until end of stream
 			while (!EOS)
-			{   char c = (char) m_Stream.ReadByte();
+			{   char c = (char) formatter.Deserialize(m_Stream);
 				char c2 = '\0';
 				//if we found the separator, stop (plus optional crlf)
 				if (c == searchFor)
@@ -203,7 +206,7 @@ namespace MigrationSupport.ADO
 						return str;
 					//else sep is crlf, read the next
 					do {  if (EOS) return str;
-				    	  c2 = (char) m_Stream.ReadByte();
+				    	  c2 = (char) formatter.Deserialize(m_Stream);
 						  if (c2 == optionalLineSep) return str;
 						} while (c2 == searchFor);   // additional c2 chars are just treated as part of String.
 				}

@@ -433,7 +433,7 @@ namespace MigrationSupport.ADO
                     case DataRowState.Modified:
                         return RecordStatusEnum.adRecModified;
                     case DataRowState.Unchanged:
-                        return RecordStatusEnum.adRecNew;
+                        return RecordStatusEnum.adRecUnmodified;
                     case DataRowState.Detached | DataRowState.Unchanged:
                         break;
                 }
@@ -960,7 +960,7 @@ namespace MigrationSupport.ADO
                 while (!EOF)
                 {
                     CancelUpdate();
-                    MoveNext();
+                    MoveFirst();    // the cancelled record has left the pending records
                 }
                 hold.RestorePosition();
             }

@@ -116,7 +116,6 @@ namespace MigrationSupport.ADO
     internal class DataViewGetter : RecordGetter
     {
         private DataView m_DataView;
-        private DataColumn m_IndexColumn = null;
         private System.Collections.Generic.Dictionary<int, int> m_ViewToTableIndex = null;
         private string m_OrigFilterString = "";
 
@@ -148,14 +147,12 @@ namespace MigrationSupport.ADO
         public override int Bookmark
         {
             get { 
-                if (m_IndexColumn == null) SetDataRowIndex();
-                return (m_DataRow == null)? 0 : 1 + (int)m_DataRow[m_IndexColumn]; 
+                return (m_DataRow == null)? 0 : 1 + m_DataTable.Rows.IndexOf(m_DataRow); 
             }
             set 
             {
                 if ((value > 0) && (value <= m_DataView.Table.Rows.Count))
                 {
-                    if (m_IndexColumn == null) SetDataRowIndex();
                     if (m_ViewToTableIndex == null) LoadPositionDictionary();
                     if (m_ViewToTableIndex.ContainsKey (value-1))
                     {
@@ -169,28 +166,13 @@ namespace MigrationSupport.ADO
             }
         }
 
-        private void SetDataRowIndex()
-        {
-            if (m_DataTable.Columns.Contains ("$$Index$$"))
-            {
-                m_IndexColumn = m_DataTable.Columns["$$Index$$"];
-            }
-            else
-            {
-                m_IndexColumn = m_DataTable.Columns.Add ("$$Index$$", typeof(int));
-            }
-
-            int i = 0;
-            foreach (DataRow dr in m_DataTable.Rows) dr[m_IndexColumn] = i++;
-        }
-        
         private void LoadPositionDictionary()
         {
             m_ViewToTableIndex = new System.Collections.Generic.Dictionary<int, int>();
             int iTable = 0;
             foreach (DataRowView drv in m_DataView)
             {
-                m_ViewToTableIndex.Add ((int)drv.Row [m_IndexColumn], iTable++);
+                m_ViewToTableIndex.Add (m_DataTable.Rows.IndexOf(drv.Row), iTable++);
             }
         }
 
@@ -198,8 +180,9 @@ namespace MigrationSupport.ADO
         public override DataRow AddNew()
         {
             m_Position = RecordCount + 1;
-            m_DataRow = m_DataView.AddNew().Row;
-            if (m_IndexColumn != null) m_DataRow[m_IndexColumn] = m_DataTable.Rows.Count;
+            DataRowView view = m_DataView.AddNew();
+            m_DataRow = view.Row;
+            view.EndEdit();     // the new row joins the table, as RecordGetter.AddNew's does
             return m_DataRow;
         }
 
@@ -338,7 +321,7 @@ namespace MigrationSupport.ADO
                 if ((value > 0) && (value <= m_Bookmarks.Count))
                 {
                     m_Position = value;
-                    m_DataRow = m_DataTable.Rows [m_Bookmarks[value - 1]];
+                    m_DataRow = m_DataTable.Rows [m_Bookmarks[value - 1] - 1];
                 }
                 else
                 {
