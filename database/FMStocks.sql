@@ -159,7 +159,7 @@ AS
     SELECT @Price = Price FROM Stocks WHERE Ticker = @Ticker
     IF @Price IS NULL OR @Shares <= 0
         RETURN 0
-    IF (SELECT Balance FROM Accounts WHERE AccountID = @AccountID) < @Price * @Shares
+    IF ISNULL((SELECT Balance FROM Accounts WHERE AccountID = @AccountID), 0) < @Price * @Shares
         RETURN 0
     INSERT INTO Transactions (AccountID, Ticker, TxType, Shares, Price) VALUES (@AccountID, @Ticker, 'B', @Shares, @Price)
     SET @TxID = SCOPE_IDENTITY()

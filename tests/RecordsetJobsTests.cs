@@ -84,10 +84,29 @@ namespace FMStocks.Tests
         }
 
         [Fact]
-        public void ImmediateUpdatesWriteEachChangeIncludingNull()
+        public void ImmediateUpdatesWriteEachChangeIncludingNullAndRaiseTheirEvents()
         {
             using (var connection = Open())
             {
+                connection.Execute("create table Gadgets (ID int identity(1,1) primary key, Name varchar(20) null, Qty int null)");
+                var gadgets = Query(connection, "select * from Gadgets");
+                var events = new List<string>();
+                gadgets.FieldChangeComplete += (s, e) => events.Add(((MigrationSupport.DataLib.SqlClient.Field[])e.fields)[0].Name);
+                gadgets.RecordChangeComplete += (s, e) => events.Add(e.adReason.ToString());
+                gadgets.AddNew();
+                gadgets.Fields["Name"].Value = "Gear";
+                gadgets.Update();
+                Assert.True(Convert.ToInt32(gadgets.Fields["ID"].Value) > 0);
+                gadgets.AddNew(new object[] { "Name", "Qty" }, new object[] { "Cog", 7 });
+                gadgets.Fields["Name"].Value = DBNull.Value;
+                gadgets.Update();
+                Assert.Equal(DBNull.Value, gadgets.Fields["Name"].Value);
+                Assert.Equal(new[] { "1" }, Column(connection.Execute("select count(*) as N from Gadgets where Name is null"), "N"));
+                for (gadgets.MoveFirst(); !gadgets.EOF; gadgets.MoveNext()) gadgets.Delete();
+                Assert.True(gadgets.EOF);
+                Assert.Empty(Column(connection.Execute("select * from Gadgets"), "ID"));
+                Assert.Equal("adRsnAddNew Name adRsnUpdate adRsnAddNew Name adRsnUpdate adRsnDelete adRsnDelete", string.Join(" ", events));
+
                 var rs = Query(connection, "select * from Stocks where Ticker = 'GEER'");
                 rs.AddNew(new object[] { "Ticker", "Company", "Exchange", "Price" }, new object[] { "ZZTOP", "Top Corp", "AMEX", 1.5m });
                 Assert.Equal(new[] { "Top Corp" }, Column(connection.Execute("select Company from Stocks where Ticker = 'ZZTOP'"), "Company"));
@@ -121,6 +140,8 @@ namespace FMStocks.Tests
                 var rs = Query(connection, "select * from Products where SKU between 2000 and 2999 order by SKU", LockTypeEnum.adLockBatchOptimistic);
                 rs.Fields["Description"].Value = "Batch One Changed";
                 rs.MoveNext();
+                rs.Fields["Description"].Value = "Batch Two Cancelled";
+                rs.CancelUpdate();
                 rs.Delete();
                 rs.AddNew(new object[] { "SKU", "Description", "Price" }, new object[] { 2003, "Batch Three", 3m });
                 Assert.Equal(new[] { "Batch One", "Batch Two" }, Column(connection.Execute("select Description from Products where SKU between 2000 and 2999 order by SKU"), "Description"));
@@ -154,6 +175,18 @@ namespace FMStocks.Tests
                 Assert.Equal("MSFT", rs.Fields["Ticker"].Value);
                 rs.Find("Ticker = 'NONE'");
                 Assert.True(rs.EOF);
+
+                connection.Execute("insert into Products values (7001, 'Filter One', 1); insert into Products values (7002, 'Filter Two', 2); insert into Products values (7003, 'Filter Three', 3)");
+                var live = Query(connection, "select * from Products where SKU between 7000 and 7999 order by SKU");
+                live.Filter = "SKU < 7003";
+                live.Fields["Description"].Value = "Filter Edited";
+                live.Update();
+                live.MoveNext();
+                live.Delete();
+                live.AddNew(new object[] { "SKU", "Description", "Price" }, new object[] { 7004, "Filter Four", 4m });
+                live.Filter = "";
+                live.MoveFirst();
+                Assert.Equal(new[] { "Filter Edited", "Filter Three", "Filter Four" }, Column(live, "Description"));
             }
         }
 
@@ -205,12 +238,12 @@ namespace FMStocks.Tests
                 connection.Execute("insert into Products values (3002, 'Committed', 1)");
                 connection.CommitTrans();
                 Assert.Equal(new[] { "Committed" }, Column(connection.Execute("select Description from Products where SKU between 3000 and 3999"), "Description"));
-                Assert.Throws<InvalidOperationException>(() => connection.CommitTrans());
+                connection.CommitTrans();   // without BeginTrans: ignored
             }
         }
 
         [Fact]
-        public void ErrorsHoldTheServerErrorsOfTheLastFailure()
+        public void ErrorsHoldTheServerErrorsOfTheLastFailureAndTheNextUpdateStillWorks()
         {
             using (var connection = Open())
             {
@@ -219,14 +252,38 @@ namespace FMStocks.Tests
                 Assert.ThrowsAny<SqlException>(() => connection.Execute("insert into Products values (1001001, 'Duplicate', 1)"));
                 Assert.Single(connection.Errors);
                 Assert.Equal(2627, connection.Errors[0].NativeError);
+                Assert.Equal(245, Assert.ThrowsAny<SqlException>(() => connection.Execute("update Products set Price = 'abc' where SKU = 1003005")).Number);
+
+                var rs = Query(connection, "select * from Products where SKU = 1003005");
+                rs.Fields["Description"].Value = "Kite with Long Tail";
+                rs.Update();
+                Assert.False(connection.HasErrors);
+                Assert.Equal(new[] { "Kite with Long Tail" }, Column(connection.Execute("select Description from Products where SKU = 1003005"), "Description"));
             }
         }
 
         [Fact]
-        public void CommandsAndDatabaseOpenRecordsets()
+        public void StoredProcedureParametersComeFromRefreshAndOutputValuesComeBack()
         {
             using (var connection = Open())
             {
+                var command = new Command { Connection = connection, CommandType = CommandType.StoredProcedure, CommandText = "Account_VerifyUser" };
+                Assert.Equal(ParameterDirection.InputOutput, command.Parameters["@AccountID"].Direction);
+                command.Parameters["@Email"].Value = "ta1";
+                command.Parameters["@Password"].Value = "ta";
+                command.Execute();
+                Assert.Equal(1, command.Parameters["@AccountID"].Value);
+                Assert.Equal("Test Account One", command.Parameters["@FullName"].Value);
+            }
+        }
+
+        [Fact]
+        public void ConnectionsCommandsAndDatabaseOpenRecordsets()
+        {
+            using (var connection = Open())
+            {
+                Assert.Equal(new[] { "AMZN", "PETS" }, Column(connection.Execute("select * from stocks where company like '%.com%'"), "Ticker"));
+
                 var command = new Command { Connection = connection, CommandText = "select Ticker from Stocks where Exchange = @Exchange order by Ticker" };
                 command.Parameters.Add(new SqlParameter("@Exchange", SqlDbType.VarChar, 10) { Value = "NASDAQ" });
                 Assert.Equal(new[] { "AMZN", "GEER", "MSFT", "PETS" }, Column(command.Execute(), "Ticker"));

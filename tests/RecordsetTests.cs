@@ -23,6 +23,11 @@ namespace FMStocks.Tests
             rs.AddNew(new object[] { "ShortDesc", "Value", "Status" }, new object[] { "Sales", "$150000M", 0 });
             rs.UpdateBatch(AffectEnum.adAffectAll);
             rs.MoveFirst();
+            Assert.Equal(RecordStatusEnum.adRecUnmodified, rs.Status);
+            rs.Filter = "ShortDesc = 'Price'";
+            rs.Fields["Value"].Value = "$31";
+            rs.Filter = "";
+            rs.MoveFirst();
 
             var read = new System.Collections.Generic.List<string>();
             while (!rs.EOF)
@@ -30,7 +35,7 @@ namespace FMStocks.Tests
                 read.Add(rs.Fields["ShortDesc"].Value + "=" + rs.Fields["Value"].Value + "/" + rs.Fields["Status"].Value);
                 rs.MoveNext();
             }
-            Assert.Equal(new[] { "MarketCap=$400000M/0", "Price=$30/-1", "Sales=$150000M/0" }, read);
+            Assert.Equal(new[] { "MarketCap=$400000M/0", "Price=$31/-1", "Sales=$150000M/0" }, read);
         }
         [Fact]
         public void FieldAppendedWithAValueOnAnOpenRecordsetHoldsItOnTheCurrentRow()

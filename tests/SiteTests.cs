@@ -106,6 +106,9 @@ namespace FMStocks.Tests
             Assert.Contains("<td>GE</td>", html);
             Assert.Contains("<td>Stuffed Gorilla</td>", html);
 
+            html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("update Stocks set Price = Price where Ticker = 'GE'"), out status, out location);
+            Assert.Contains("No results returned", html);
+
             html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("select nothing from nowhere"), out status, out location);
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Contains("class=\"error\"", html);

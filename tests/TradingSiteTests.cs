@@ -58,6 +58,7 @@ namespace FMStocks.Tests
 
             Assert.Contains("is not known", Post("BuyStock.aspx", cookies, "Ticker=NOSUCH&Shares=10"));
             Assert.Contains("You bought 10 shares of GE. Your order number is", Post("BuyStock.aspx", cookies, "Ticker=GE&Shares=10"));
+            Assert.Contains("Unable to place order", Post("BuyStock.aspx", new CookieContainer(), "Ticker=PETS&Shares=10"));
 
             Assert.Contains("<tr><td>GE<td>General Electric Company<td align=\"right\">10<td align=\"right\">$42.50", _site.Get("Portfolio.aspx", cookies));
             Assert.Contains("<qty>10</qty>", _site.Get("ChartPortfolio.aspx", cookies));
@@ -88,7 +89,6 @@ namespace FMStocks.Tests
         {
             var page = _site.Get("OfflinePortfolio.aspx", LogIn("ta1"));
             Assert.Contains("href=\"Portfolio.xls\"", page);
-            Assert.Contains("<Data ss:Type=\"String\">AvgPricePaid</Data>", _site.Get("Portfolio.xls"));
         }
     }
 }

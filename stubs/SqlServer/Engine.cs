@@ -625,6 +625,8 @@ public class Session : IDisposable
         if (ex is SqlError error) return error;
         if (ex is SqliteException sqlite)
         {
+            var check = Regex.Match(sqlite.Message, "CHECK constraint failed: (\\w+)");
+            if (check.Success) return new SqlError(245, "Conversion failed when converting the value to data type " + check.Groups[1].Value + ".");
             if (sqlite.SqliteErrorCode == 19) return new SqlError(2627, "Violation of constraint: " + sqlite.Message.Replace("SQLite Error 19: ", ""));
             return new SqlError(102, sqlite.Message.Replace("SQLite Error 1: ", ""));
         }
@@ -892,7 +894,7 @@ public class Session : IDisposable
             return;
         }
 
-        var result = IsSysColumnsQuery(tokens) ? SysColumns(context) : Query(tokens, context);
+        var result = IsSysColumnsQuery(tokens) ? SysColumns(tokens, context) : Query(tokens, context);
         _rowCount = result.Rows.Count;
         context.W.Result(result, _browse, CurrentDatabase);
         context.W.Done(0x0001, 0xC1, _noCount ? null : result.Rows.Count, context.DoneToken);
@@ -945,17 +947,55 @@ public class Session : IDisposable
         return false;
     }
 
-    /// <summary>The columns of a table with their default definitions (sys.columns with object_definition).</summary>
-    private ResultSet SysColumns(Context context)
+    /// <summary>The answer to a query on sys.columns: the columns of the table named by object_id(...) in its
+    /// WHERE (of every table without one), with the values its select list names.</summary>
+    private ResultSet SysColumns(List<Tok> tokens, Context context)
     {
+        var known = new Dictionary<string, (TdsType Type, Func<ColumnDef, int, object> Value)>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["name"] = (TdsType.Parse("nvarchar(128)"), (c, i) => c.Name),
+            ["column_id"] = (TdsType.Int, (c, i) => i + 1),
+            ["is_nullable"] = (TdsType.Parse("bit"), (c, i) => c.Nullable),
+            ["is_identity"] = (TdsType.Parse("bit"), (c, i) => c.Identity),
+            ["object_definition(default_object_id)"] = (TdsType.Parse("nvarchar(4000)"), (c, i) => (object)c.Default ?? DBNull.Value)
+        };
+        var tables = _database.Tables.Values.ToList();
+        int where = tokens.FindIndex(t => t.Is("WHERE"));
+        int call = Enumerable.Range(0, tokens.Count - 1).FirstOrDefault(i => where >= 0 && i > where && tokens[i].Is("object_id") && tokens[i + 1].Is("("), -1);
+        if (call >= 0)
+        {
+            var name = (Evaluate(tokens.Skip(call + 2).TakeWhile(t => !t.Is(")")).ToList(), context) as string ?? "").Split('.').Last().Trim('[', ']');
+            tables = tables.Where(t => t.Name.Equals(name, StringComparison.OrdinalIgnoreCase)).ToList();
+        }
         var result = new ResultSet();
-        result.Columns.Add(new ResultColumn { Name = "name", Type = TdsType.Parse("nvarchar(128)"), Nullable = false });
-        result.Columns.Add(new ResultColumn { Name = "definition", Type = TdsType.Parse("nvarchar(4000)") });
-        var name = context.Vars.TryGetValue("@tablename", out var variable) ? variable.Value as string ?? "" : "";
-        name = name.Split('.').Last().Trim('[', ']');
-        if (_database.Tables.TryGetValue(name, out var table))
-            foreach (var c in table.Columns) result.Rows.Add(new object[] { c.Name, c.Default == null ? DBNull.Value : c.Default });
+        var values = new List<Func<ColumnDef, int, object>>();
+        foreach (var item in Split(tokens.GetRange(1, tokens.FindIndex(t => t.Is("FROM")) - 1)))
+        {
+            int n = item.Count > 1 && item[1].Is("(") ? item.FindIndex(t => t.Is(")")) + 1 : 1;
+            var expression = string.Join("", item.Take(n).Select(t => t.T));
+            if (!known.TryGetValue(expression, out var column)) throw new SqlError(207, "Invalid column name '" + expression + "'.");
+            var alias = item.Skip(n).Where(t => !t.Is("AS")).Select(t => t.Name).FirstOrDefault() ?? (n == 1 ? item[0].Name : "");
+            result.Columns.Add(new ResultColumn { Name = alias, Type = column.Type });
+            values.Add(column.Value);
+        }
+        foreach (var table in tables)
+            for (int i = 0; i < table.Columns.Count; i++) result.Rows.Add(values.Select(v => v(table.Columns[i], i)).ToArray());
         return result;
+    }
+
+    /// <summary>The items of a list, split at its top-level commas.</summary>
+    private static List<List<Tok>> Split(List<Tok> tokens)
+    {
+        var items = new List<List<Tok>> { new List<Tok>() };
+        int depth = 0;
+        foreach (var tok in tokens)
+        {
+            if (tok.Is("(")) depth++;
+            if (tok.Is(")")) depth--;
+            if (depth == 0 && tok.Is(",")) items.Add(new List<Tok>());
+            else items[^1].Add(tok);
+        }
+        return items;
     }
 
     #endregion
@@ -1137,6 +1177,8 @@ public class Session : IDisposable
             sb.Append(c.Type.Code switch { 0x26 or 0x68 => "INTEGER", 0x6D or 0x6E or 0x6A => "REAL", 0xA5 or 0xAD => "BLOB", _ => "TEXT" });
             if (!c.Nullable) sb.Append(" NOT NULL");
             if (c.Default != null) sb.Append(" DEFAULT (" + Translate(Sql.Tokenize(c.Default), new HashSet<string>()) + ")");
+            // SQLite keeps text that does not convert to a number as text: refuse it, as SQL Server does (245).
+            if (c.Type.Code is 0x26 or 0x6D or 0x6E or 0x6A) sb.Append(" CONSTRAINT [" + c.Type.Name + "] CHECK (typeof([" + c.Name + "]) NOT IN ('text', 'blob'))");
             if (c.Type.IsString) sb.Append(" COLLATE NOCASE");
             return sb.ToString();
         })));

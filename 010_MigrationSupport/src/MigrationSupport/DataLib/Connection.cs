@@ -102,10 +102,12 @@ namespace MigrationSupport.DataLib
 
 		public void CommitTrans()
 		{
-			if (_transaction == null)
-				throw new InvalidOperationException("No transaction is active.");
-			_transaction.Commit();
-			DisposeTransaction();
+			if (DbConnection != null)
+			{
+				if (_transaction != null)
+					_transaction.Commit();
+				DisposeTransaction();
+			}
 		}
 		public DbCommand CreateCommand()
 		{
@@ -225,7 +227,7 @@ namespace MigrationSupport.DataLib
 
 		private void DisposeTransaction()
 		{
-			_transaction.Dispose();
+			_transaction?.Dispose();
 			_transaction = null;
 		}
 

@@ -93,6 +93,8 @@ namespace MigrationSupport.DataLib
 					v = DBNull.Value;
 				if (!Recordset.CurrentRow[Ordinal].Equals(v))
 				{
+					if (!Recordset.RaiseWillChangeField(this))
+						return;
 					v = CleanValue(v);
 					v = ConvertToType(v, Recordset.Fields[Ordinal].DataType);
 					Recordset.CurrentRow.BeginEdit();
@@ -103,13 +105,14 @@ namespace MigrationSupport.DataLib
 					{
 						Recordset.Parent.PendingUpdates = true;
 					}
+					Recordset.RaiseFieldChangeComplete(this);
 				}
 			}
 		}
 
 		private object ConvertToType(object obj, Type toType)
 		{
-			if (obj.GetType() == toType)
+			if (obj.GetType() == toType || obj is DBNull)
 				return obj;
 			if (obj is string && toType == typeof(bool))
 			{

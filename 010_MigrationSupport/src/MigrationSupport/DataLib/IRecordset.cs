@@ -38,6 +38,8 @@ namespace MigrationSupport.DataLib
         IRecordset NextRecordset();
         IRecordset NextRecordset(out int recordsAffected);
         void Open(object source = null, object activeConnection = null, CursorTypeEnum cursorType = CursorTypeEnum.adOpenUnspecified, LockTypeEnum lockType = LockTypeEnum.adLockUnspecified, ExecuteOptionEnum options = ExecuteOptionEnum.adOptionUnspecified);
+        void RaiseFieldChangeComplete(IField field);
+        bool RaiseWillChangeField(IField field);
         void RefreshTableDataReader();
         void SetInternalDataTableName();
     }

@@ -79,6 +79,16 @@ namespace MigrationSupport.DataLib {
 
         protected abstract void LinkTransaction(IEnumerable<IRecordsetCommand> commands, TConnection connection);
 
+        public abstract bool RaiseWillChangeField(IField field);
+
+        public abstract void RaiseFieldChangeComplete(IField field);
+
+        protected abstract bool RaiseWillChangeRecord(EventReasonEnum reason, int count);
+
+        protected abstract void RaiseRecordChangeComplete(EventReasonEnum reason, int count);
+
+        protected abstract void RaiseRecordsetChangeComplete(EventReasonEnum reason);
+
         #endregion
 
         #region Constructors
@@ -481,6 +491,7 @@ namespace MigrationSupport.DataLib {
 
         public ConnectionState State {
             get {
+                if (FieldCount == 0) return ConnectionState.Closed;    // no result set
                 if (ActiveConnection != null) return ActiveConnection.State;
                 else if (!_isClosed) return ConnectionState.Open;
                 else return ConnectionState.Closed;
@@ -636,6 +647,7 @@ namespace MigrationSupport.DataLib {
         #region Public Methods
 
         public DataRow AddNew() {
+            RaiseWillChangeRecord(EventReasonEnum.adRsnAddNew, 1);
             DataRow newRow = Table.NewRow();
             //  Initialize the fields that do not allow null with a default value.
             DataTable schema = SchemaTable;
@@ -674,6 +686,7 @@ namespace MigrationSupport.DataLib {
             AbsolutePosition = Table.Rows.Count;
             RefreshTableDataReader();
             _insertPending = true;
+            RaiseRecordChangeComplete(EventReasonEnum.adRsnAddNew, 1);
             fireMove = true;
             AttemptRaiseMoveComplete();
             return newRow;
@@ -725,7 +738,7 @@ namespace MigrationSupport.DataLib {
         }
 
         public void CancelUpdate() {
-            Table.RejectChanges();
+            Table.Rows[RowIndex].RejectChanges();
         }
 
         public void Clear() {
@@ -744,6 +757,8 @@ namespace MigrationSupport.DataLib {
 
         public void Delete(AffectEnum affectRecords = AffectEnum.adAffectCurrent) {
             if (Table == null) throw new InvalidOperationException();
+            int count = affectRecords == AffectEnum.adAffectCurrent ? 1 : Table.Rows.Count;
+            if (!RaiseWillChangeRecord(EventReasonEnum.adRsnDelete, count)) return;
             switch (affectRecords) {
                 case AffectEnum.adAffectCurrent:
                     Table.Rows[RowIndex].Delete();
@@ -767,13 +782,17 @@ namespace MigrationSupport.DataLib {
                     throw new ArgumentException("adAffectAll and adAffectAllChapters are not valid arguments to Delete.");
             }
             if (LockType != LockTypeEnum.adLockReadOnly && LockType != LockTypeEnum.adLockBatchOptimistic) {
-                if (affectRecords == AffectEnum.adAffectCurrent) Table.Rows[RowIndex].AcceptChanges();
+                if (affectRecords == AffectEnum.adAffectCurrent) {
+                    Table.Rows[RowIndex].AcceptChanges();
+                    _absolutePosition--;    // the row has left the table: MoveNext goes on with the row that took its place
+                }
                 else Table.AcceptChanges();
             }
             if (_parent != null) {
                 _parent.PendingUpdates =  false;
             }
             PropagateChanges();
+            RaiseRecordChangeComplete(EventReasonEnum.adRsnDelete, count);
         }
 
         public void Dispose() {
@@ -1106,6 +1125,7 @@ namespace MigrationSupport.DataLib {
                 default:
                     return;
             }
+            RaiseRecordsetChangeComplete(EventReasonEnum.adRsnResynch);
         }
 
 
@@ -1157,6 +1177,7 @@ namespace MigrationSupport.DataLib {
         }
         public void Update() {
             if (Table != null) {
+                if (!RaiseWillChangeRecord(EventReasonEnum.adRsnUpdate, 1)) return;
                 if (LockType == LockTypeEnum.adLockBatchOptimistic) {
                     UpdateBatch();
                 }
@@ -1182,7 +1203,7 @@ namespace MigrationSupport.DataLib {
                         Table.Rows[RowIndex].AcceptChanges();
                     }
                 }
-
+                RaiseRecordChangeComplete(EventReasonEnum.adRsnUpdate, 1);
             }
         }
 
@@ -1216,6 +1237,8 @@ namespace MigrationSupport.DataLib {
                     {
                         RecordsetData = _child.Copy();
                     }
+                    if (affectRecords == AffectEnum.adAffectCurrent) Table.Rows[RowIndex].AcceptChanges();
+                    else Table.AcceptChanges();
                     if (_parent != null)
                     {
                         _parent.PendingUpdates = false;
@@ -1870,6 +1893,7 @@ namespace MigrationSupport.DataLib {
 
             if (!string.IsNullOrEmpty(Source)) {
                 Open(Source, null, CursorTypeEnum.adOpenUnspecified, LockTypeEnum.adLockUnspecified, ExecuteOptionEnum.adOptionUnspecified);
+                RaiseRecordsetChangeComplete(EventReasonEnum.adRsnRequery);
             }
         }
 

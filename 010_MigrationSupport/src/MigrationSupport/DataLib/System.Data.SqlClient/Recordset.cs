@@ -131,6 +131,36 @@ namespace MigrationSupport.DataLib.SqlClient
             }
         }
 
+        public override bool RaiseWillChangeField(IField field)
+        {
+            var status = EventStatusEnum.adStatusOK;
+            var e = new WillChangeFieldEvent(1, new[] { (Field)field }, ref status, this);
+            WillChangeField?.Invoke(this, e);
+            return e.adStatus == EventStatusEnum.adStatusOK;
+        }
+
+        public override void RaiseFieldChangeComplete(IField field)
+        {
+            FieldChangeComplete?.Invoke(this, new FieldChangeCompleteEvent(1, new[] { (Field)field }, null, EventStatusEnum.adStatusOK, this));
+        }
+
+        protected override bool RaiseWillChangeRecord(EventReasonEnum reason, int count)
+        {
+            var e = new WillChangeRecordEvent { adReason = reason, cRecords = count, adStatus = EventStatusEnum.adStatusOK, pRecordset = this };
+            WillChangeRecord?.Invoke(this, e);
+            return e.adStatus == EventStatusEnum.adStatusOK;
+        }
+
+        protected override void RaiseRecordChangeComplete(EventReasonEnum reason, int count)
+        {
+            RecordChangeComplete?.Invoke(this, new RecordChangeCompleteEvent { adReason = reason, cRecords = count, adStatus = EventStatusEnum.adStatusOK, pRecordset = this });
+        }
+
+        protected override void RaiseRecordsetChangeComplete(EventReasonEnum reason)
+        {
+            RecordsetChangeComplete?.Invoke(this, new RecordsetChangeCompleteEvent { adReason = reason, adStatus = EventStatusEnum.adStatusOK, pRecordset = this });
+        }
+
         public override System.Data.Common.DbParameter CreateParameterWithProviderDbType(string parameterName, int providerType, object value)
         {
             return new SqlParameter()

@@ -27,37 +27,29 @@ namespace MigrationSupport.DataLib {
             return false;
         }
         public void ApplyChangesToParent() {
-            var changesTable = this.ChildTable.GetChanges();
-            if ((this.ParentTable != this.ChildTable)
-                && (changesTable != null && changesTable.Rows.Count > 0)) {
-                // Any deleted or added rows from the child recordset
-
+            if (this.ParentTable != this.ChildTable) {
+                // Any added rows from the child recordset
                 foreach (DataRow row in this.ChildTable.Rows) {
-                    switch (row.RowState) {
-                        case DataRowState.Added:
-                            if (!HasRow(row)) {
-                                this.ParentTable.ImportRow(row);
-                                Rows.Add(new RelationalDataRow() {
-                                    Parent = ParentTable.Rows[ParentTable.Rows.Count - 1],
-                                    Child = row
-                                });
-                            }
-                            break;
-                        case DataRowState.Deleted:
-                        case DataRowState.Modified:
-                            for (int i = 0; i < this.Rows.Count; i++) {
-                                if (Rows[i].Child == row) {
-                                    if (row.RowState == DataRowState.Modified) {
-                                        Rows[i].Parent.ItemArray = Rows[i].Child.ItemArray;
-                                        
-                                    } else if (row.RowState == DataRowState.Deleted) {
-                                        Rows[i].Parent.Delete();
-                                    }
-                                    break;
-                                }
-                            }
-                            break;
-                    }   
+                    if (!HasRow(row)) {
+                        this.ParentTable.ImportRow(row);
+                        Rows.Add(new RelationalDataRow() {
+                            Parent = ParentTable.Rows[ParentTable.Rows.Count - 1],
+                            Child = row
+                        });
+                    }
+                }
+                // The parent rows take the values and the state of their child rows, also of those
+                // whose changes were already accepted (written at once) or that have left the child table.
+                foreach (var item in this.Rows) {
+                    if (item.Parent.RowState == DataRowState.Detached) continue;
+                    if (item.Child.RowState == DataRowState.Deleted || item.Child.RowState == DataRowState.Detached) {
+                        if (item.Parent.RowState != DataRowState.Deleted) item.Parent.Delete();
+                        if (item.Child.RowState == DataRowState.Detached && item.Parent.RowState == DataRowState.Deleted) item.Parent.AcceptChanges();
+                    } else {
+                        if (item.Parent.RowState == DataRowState.Deleted) item.Parent.RejectChanges();
+                        item.Parent.ItemArray = item.Child.ItemArray;
+                        if (item.Child.RowState == DataRowState.Unchanged) item.Parent.AcceptChanges();
+                    }
                 }
             }
         }
