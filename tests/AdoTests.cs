@@ -84,6 +84,7 @@ namespace FMStocks.Tests
             var loaded = new AdoStream();
             loaded.LoadFromFile(file);
             File.Delete(file);
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, (byte[])loaded.Read());
             loaded.Position = 1;
             var copy = new AdoStream();
             loaded.CopyTo(copy, 2);
@@ -138,6 +139,25 @@ namespace FMStocks.Tests
             rs.Filter = FilterType.None;
             rs.UpdateBatch();
             Assert.Equal(new[] { "Ado red kite", "Ado drum", "Ado yo-yo" }, Column(connection.Execute("select Description from Products where SKU between 6000 and 6999 order by SKU"), "Description"));
+
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                rs.Fields["Price"].Value = 2.5m;
+                rs.UpdateBatch();
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { "2.5000" }, Column(connection.Execute("select Price from Products where SKU = 6001"), "Price"));
+
+            var pessimistic = new Recordset();
+            pessimistic.Open("select SKU, Description from Products where SKU between 6000 and 6999 order by SKU", connection, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockPessimistic);
+            pessimistic.Update("Description", "Ado written on leaving");
+            pessimistic.MoveNext();
+            Assert.Equal(new[] { "Ado written on leaving" }, Column(connection.Execute("select Description from Products where SKU = 6001"), "Description"));
         }
 
         [Fact]
@@ -163,6 +183,9 @@ namespace FMStocks.Tests
             var rs = new Recordset();
             rs.Open(command, null, CursorTypeEnum.adOpenStatic, LockTypeEnum.adLockBatchOptimistic);
             Assert.Equal(new[] { "1002003", "1003005", "1004007", "1005009", "1006011" }, Column(rs, "SKU"));
+            Assert.Equal(5, rs.Clone().RecordCount);
+            rs.Requery();
+            Assert.Equal(5, rs.RecordCount);
 
             rs.MoveLast();
             rs.Move(-2);
@@ -191,6 +214,12 @@ namespace FMStocks.Tests
             rs.AddNew(new object[] { "AccountID", "SKU", "Quantity" }, new object[] { 77, 1001001, 2 });
             rs.UpdateBatch();
             Assert.Equal(new[] { "2" }, Column(connection.Execute("select Quantity from ShoppingCart where AccountID = 77"), "Quantity"));
+
+            connection.ExecuteNonQuery("create table Gifts (Code int not null primary key, Name varchar(20) not null, Wrapped int not null default (0))");
+            var gifts = Query(connection, "select Code, Name, Wrapped from Gifts");
+            gifts.AddNew(new object[] { "Code", "Name" }, new object[] { 1, "Kite" });
+            gifts.UpdateBatch();
+            Assert.Equal(new[] { "0" }, Column(connection.Execute("select Wrapped from Gifts where Code = 1"), "Wrapped"));
         }
 
         [Fact]

@@ -33,6 +33,24 @@ namespace FMStocks.Tests
             Assert.Equal(3, seenNumber);
             Assert.Equal("cannot create", seenDescription);
             Assert.True(lastRan);
+
+            // Err.Raise under On Error Resume Next: the error is set and the next statement runs.
+            int k = 1;
+            bool afterThrow = false;
+            Utils.ResumeNext(delegate
+            {
+                if (k == 1) throw new InvalidOperationException("raised");
+                afterThrow = true;
+            });
+            Assert.True(afterThrow);
+            Assert.Equal("raised", GlobalException.Instance.Description);
+
+            Utils.ResumeNext(delegate
+            {
+                k = 2;
+                throw new InvalidOperationException("raised last");
+            });
+            Assert.Equal("raised last", GlobalException.Instance.Description);
         }
 
         [Fact]

@@ -45,6 +45,7 @@ namespace FMStocks.Tests
             Assert.Equal("2", SystemExtensions.ToStr(Small.Two));
             Assert.Equal(45000L, SystemExtensions.ToLng(new DateTime(2023, 3, 15)));
             Assert.Equal(12, SystemExtensions.ToInt("12"));
+            Assert.Equal(2L, SystemExtensions.ToLng("2.5"));
             Assert.Equal(-1, SystemExtensions.ToInt(true));
             Assert.True(SystemExtensions.ToBool("True"));
             Assert.Equal(2.5, SystemExtensions.ToDbl("2.5"));
@@ -83,6 +84,18 @@ namespace FMStocks.Tests
 
             collection.Add("d");
             Assert.Equal(new[] { "a", "c", "d" }, ToList(collection));
+
+            var byKey = new Collection<int>();
+            byKey.Add(10, "x");
+            byKey.Add(20, "y");
+            byKey.Add(10, "z");
+            byKey.Remove("z");
+            Assert.Equal(new object[] { 10, 20 }, ToList(byKey));
+            Assert.Equal(20, byKey["Y"]);
+            byKey.Remove(1);
+            Assert.False(byKey.Contains("x"));
+            byKey.Add(30, "X");
+            Assert.Equal(30, byKey["x"]);
 
             collection.Clear();
             Assert.Empty(collection);

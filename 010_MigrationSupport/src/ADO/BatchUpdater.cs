@@ -201,7 +201,7 @@ namespace MigrationSupport.ADO {
         throw new InvalidOperationException("Cannot update or delete a record with no key fields");
       List<string> conditions = new List<string>();
       for (int i = 0; i < m_KeyOrdinal.Count; i++) {
-        object value = row[m_KeyOrdinal[i], DataRowVersion.Original];
+        object value = row[m_KeyOrdinal[i], row.HasVersion(DataRowVersion.Original) ? DataRowVersion.Original : DataRowVersion.Current];
         if (value is DBNull)
           conditions.Add(m_KeyExpression[i] + " is null");
         else
@@ -215,11 +215,11 @@ namespace MigrationSupport.ADO {
       if (dbValue is DBNull)
         return "null";
       else if (dbValue is int || dbValue is double)
-        return dbValue.ToString();
+        return Convert.ToString(dbValue, System.Globalization.CultureInfo.InvariantCulture);
       else if (dbValue is DateTime)
         return "'" + ((DateTime)dbValue).ToString("s", System.Globalization.CultureInfo.InvariantCulture) + "'";
       else
-        return "'" + dbValue.ToString().Replace("'", "''") + "'";
+        return "'" + Convert.ToString(dbValue, System.Globalization.CultureInfo.InvariantCulture).Replace("'", "''") + "'";
     }
 
     private void PrepareWhereExpression() {

@@ -870,6 +870,11 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 				//for suppressing unused return values
 				iRet = true;
 			}
+			else if (instr2 == "throw")
+			{
+				//a statement that raises an error: resume after it
+				iRet = true;
+			}
 
 			return iRet;
 		}

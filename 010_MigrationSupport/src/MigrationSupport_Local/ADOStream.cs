@@ -30,12 +30,14 @@ namespace MigrationSupport.ADO
 		{   Clear();
 			using (FileStream fStream = File.OpenRead(FileName))
 				fStream.CopyTo(m_Stream);
+			m_Stream.Position = 0;
 		}
 
 		public void LoadFromStream(System.IO.Stream stream)
 		{
 			Clear();
 			stream.CopyTo(m_Stream);
+			m_Stream.Position = 0;
 		}
 
 

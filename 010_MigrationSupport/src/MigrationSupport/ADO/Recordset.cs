@@ -54,6 +54,8 @@ namespace MigrationSupport.ADO
         internal Dictionary<int, bool> m_DeletedRecords = new Dictionary<int, bool>();
         [NonSerialized]
         private IConnection m_Connection = null;
+        [NonSerialized]
+        private object m_Source = null;
 
         #region Basic recordset methods
 
@@ -127,7 +129,7 @@ namespace MigrationSupport.ADO
 
         public Recordset(Recordset recordset, LockTypeEnum lockType= LockTypeEnum.adLockBatchOptimistic)
         {
-            m_DataSet = recordset.m_DataSet.Clone();
+            m_DataSet = recordset.m_DataSet;    // a clone shares the rows of its recordset
             m_DataTable = m_DataSet.Tables[0];
             m_SchemaTable = m_DataSet.Tables.Count == 2 ? m_DataSet.Tables[1] : null;
             m_Fields = new Fields(this);
@@ -135,6 +137,11 @@ namespace MigrationSupport.ADO
             m_Properties = recordset.m_Properties;
             m_LockType = lockType == LockTypeEnum.adLockUnspecified ? recordset.m_LockType : lockType;
             SetArchiveTables();
+            m_Fields.RecomputeFieldList();
+            m_Getter = new DirectRecordGetter(m_DataTable);
+            m_Getter.Position = m_Position = m_DataTable.Rows.Count > 0 ? 1 : 0;
+            if (m_Position == 0) m_Getter.Position = -3;
+            m_Closed = false;
         }
 
         public DataTable DataTable
@@ -748,6 +755,7 @@ namespace MigrationSupport.ADO
 
             if (lockType != LockTypeEnum.adLockUnspecified)
                 m_LockType = lockType;
+            m_Source = source;
 
             if (source == null)
             {
@@ -867,8 +875,10 @@ namespace MigrationSupport.ADO
             if (m_Connection.ConnectionString == "")
                 throw new InvalidOperationException("No connection string specifiec for this connection");
 
+            IConnection connection = m_Connection;
+            LockTypeEnum lockType = m_LockType;
             Close();
-            Open(m_Connection.ConnectionString);
+            Open(m_Source, connection, CursorTypeEnum.adOpenUnspecified, lockType);
         }
 
         public void Update(object fieldlist, object values)
@@ -917,6 +927,7 @@ namespace MigrationSupport.ADO
             // multiple-field update
             if (WillChangeField != null && !RaiseWillChangeField(flist.ToArray()))
                 return;
+            BeginEdit();
             for(int i = 0; i < flist.Count; i++) {
                flist[i].SetValue(vlist[i]);
             }

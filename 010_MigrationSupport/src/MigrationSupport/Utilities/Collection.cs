@@ -11,8 +11,9 @@ namespace MigrationSupport
     {
         private bool OneBased = true;
 
-        private Dictionary<string, T> keyData = new Dictionary<string, T>();
+        private Dictionary<string, T> keyData = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);   // VB6 keys ignore case
         private List<T> listData = new List<T>();
+        private List<string> listKeys = new List<string>();   // the key of each item of listData
 
 
         public Dictionary<string, T>.KeyCollection Keys
@@ -26,6 +27,7 @@ namespace MigrationSupport
         public Collection() 
         {
             if(OneBased) listData.Add(default(T));
+            if(OneBased) listKeys.Add(null);
         }
 
         int GetIndex(object Key_Or_Index) 
@@ -45,7 +47,7 @@ namespace MigrationSupport
                 keyStr = key.ToString();
                 if (keyData.ContainsKey(keyStr))
                 {
-                    return listData.LastIndexOf(keyData[keyStr]);
+                    return listKeys.FindLastIndex(k => keyData.Comparer.Equals(k, keyStr));
                 }
             }
 
@@ -97,7 +99,9 @@ namespace MigrationSupport
         {
             keyData.Clear();
             listData.Clear();
+            listKeys.Clear();
             if(OneBased) listData.Add(default(T));
+            if(OneBased) listKeys.Add(null);
         }
           
         public List<T>.Enumerator GetEnumerator() //Function for iterating through collection values
@@ -128,6 +132,7 @@ namespace MigrationSupport
             if (beforeIndex == null && afterIndex == null)
             {
                 listData.Add(value);
+                listKeys.Add(key);
             }
             else {
                 var theIndex = -1;
@@ -135,9 +140,9 @@ namespace MigrationSupport
                 if (afterIndex != null) theIndex = GetIndex(afterIndex) + 1;
 
                 if (theIndex == -1)
-                    listData.Add(value);
-                else
-                    listData.Insert(theIndex, value);
+                    theIndex = listData.Count;
+                listData.Insert(theIndex, value);
+                listKeys.Insert(theIndex, key);
             }
         }
 
@@ -189,15 +194,16 @@ namespace MigrationSupport
           
         public void Remove(int index) 
         {
+            if (!string.IsNullOrEmpty(listKeys[index])) keyData.Remove(listKeys[index]);
             listData.RemoveAt(index);
+            listKeys.RemoveAt(index);
         }
           
         public void Remove(string key) 
         {
             if(keyData.ContainsKey(key)) 
             {
-                listData.Remove(keyData[key]);
-                keyData.Remove(key);
+                Remove(GetFromKey(key));
             }
         }
 

@@ -964,6 +964,11 @@ namespace System
 			{
 				return ToLng(((DateTime)obj).ToOADate());
 			}
+			if (obj is string)
+			{
+				double result;
+				if (double.TryParse((string)obj, out result)) obj = result;
+			}
 			if (obj == null || Convert.IsDBNull(obj) || !obj.IsNumeric())
 			{
 				return 0L;

@@ -14,7 +14,7 @@ namespace MigrationSupport.ILInjection.Classes.Emit
     /// An injected try spans one statement: it opens where the evaluation stack is empty and closes
     /// at the next instruction where ILBuilder places a catch and the stack is empty again. A
     /// statement that branches, is the target of a branch after its first instruction, returns, or
-    /// throws is left as it is, so the emitted IL stays valid.
+    /// rethrows is left as it is, so the emitted IL stays valid; one that ends in a throw is caught.
     /// </remarks>
     internal class EmitState
     {
@@ -163,10 +163,12 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 
                 var flow = instruction.OpCode.FlowControl;
                 if (flow == FlowControl.Branch || flow == FlowControl.Cond_Branch || flow == FlowControl.Return ||
-                    flow == FlowControl.Throw || instruction.OpCode.OperandType == OperandType.InlineSwitch)
+                    instruction.OpCode == OpCodes.Rethrow || instruction.OpCode.OperandType == OperandType.InlineSwitch)
                     return -1;
 
-                if (ILBuilder.ShouldCatch(Instructions, i) && _depthAfter[i] == 0) return i;
+                // after a throw the injected catch goes on with the next instruction: only where others enter it with an empty stack
+                if (ILBuilder.ShouldCatch(Instructions, i) && _depthAfter[i] == 0)
+                    return instruction.OpCode == OpCodes.Throw && i + 1 < Instructions.Count && _depthBefore[i + 1] > 0 ? -1 : i;
             }
             return -1;
         }
