@@ -41,7 +41,7 @@ namespace MigrationSupport.WPF {
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e) {
             // If the Background property is set to a color, keep BackColor in step.
             if( e.Property.Name == "Background") {
-                if( e.NewValue is Color ) _backColor = (Color)e.NewValue;
+                if( e.NewValue is SolidColorBrush ) _backColor = ((SolidColorBrush)e.NewValue).Color;
             }
             base.OnPropertyChanged(e);
         }
@@ -61,7 +61,7 @@ namespace MigrationSupport.WPF {
         // Properties
 
         public Utils.DrawStyle DrawStyle { get; set; }
-        public float FillStyle { get; set; }
+        public float FillStyle { get; set; } = 1;    // vbFSTransparent; vbFSSolid = 0 fills boxes and circles in FillColor
         public DrawMode DrawMode { get; set; }
         public Color BackColor { 
             get { return _backColor; }
@@ -192,15 +192,14 @@ namespace MigrationSupport.WPF {
 
         public double Factor(ScaleMode mode)
         {
-             switch(ScaleMode) {
+             switch(mode) {
                 case WPF.ScaleMode.Centimeters: return 1 / 37.795275590551d;
                 case WPF.ScaleMode.Characters: return 1 / 8d;
                 case WPF.ScaleMode.ContainerPosition:
                     throw new NotImplementedException("ContainerPosition");
                 case WPF.ScaleMode.ContainerSize:
                     throw new NotImplementedException("ContainerSize");
-                case WPF.ScaleMode.Himetric:
-                    throw new NotImplementedException("Himetric");
+                case WPF.ScaleMode.Himetric: return 2540 / 96d;
                 case WPF.ScaleMode.Inches: return 1 / 96d;
                 case WPF.ScaleMode.Millimeters: return 1 / 3.7795275590551d;
                 case WPF.ScaleMode.Pixels: return 1d;
@@ -489,7 +488,8 @@ namespace MigrationSupport.WPF {
                     line.StrokeDashArray.Add(4);
                     break;
                 case Utils.DrawStyle.Dot:
-
+                    line.StrokeDashArray.Add(1);
+                    line.StrokeDashArray.Add(2);
                     break;
                 case Utils.DrawStyle.DotDash:
                     line.StrokeDashArray.Add(5);
@@ -570,6 +570,7 @@ namespace MigrationSupport.WPF {
         }
 
         private Ellipse CreateCircle(double x, double y, double radius, Color color,double ratio = 1) {
+            SetCoordinates(x, y);
             x = FromTwips(x) + ScaleModeOffset(CoordBorder);
             y = FromTwips(y) + ScaleModeOffset(CoordBorder);
             radius = FromTwips(radius);
@@ -603,6 +604,7 @@ namespace MigrationSupport.WPF {
 
             elp.RenderTransform = new TranslateTransform() { X = x - radius - manualAdjustX + ScaleModeOffset(1), Y = y - radius - manualAdjustY + ScaleModeOffset(1) };
             elp.Stroke = new SolidColorBrush(FixColor(color));
+            if (FillStyle == 0) elp.Fill = new SolidColorBrush(FixColor(FillColor));
 
             return elp;
         }
@@ -650,6 +652,7 @@ namespace MigrationSupport.WPF {
             FillRectangle(x1,y1,x2,y2,color.ToColor());
         }
         public void FillRectangle(double x1, double y1, double x2, double y2, Color color) {
+            SetCoordinates(x2, y2);
             x1 = FromTwips(x1);
             y1 = FromTwips(y1);
             x2 = FromTwips(x2);
@@ -679,6 +682,7 @@ namespace MigrationSupport.WPF {
             DrawRectangle(x1,y1,x2,y2,color.ToColor());
         }
         public void DrawRectangle(double x1, double y1, double x2, double y2, Color color) {
+            SetCoordinates(x2, y2);
             x1 = FromTwips(x1);
             y1 = FromTwips(y1);
             x2 = FromTwips(x2);
@@ -692,6 +696,7 @@ namespace MigrationSupport.WPF {
                 y2 = np2.Y;
             }
             var rect = CreateRect(x1, y1, x2 + 1, y2 + 1, color);
+            if (FillStyle == 0) rect.Fill = new SolidColorBrush(FixColor(FillColor));
             AddToSurface(Surface, rect);
         }
 
@@ -703,8 +708,7 @@ namespace MigrationSupport.WPF {
         ///<param name="x2">Second point X.</param>
         ///<param name="y2">Second point Y.</param>
         public void Line(double x1, double y1, double x2, double y2) {
-            var line = CreateLine(x1, y1, x2, y2, Colors.Black);
-            AddToSurface(Surface, line);
+            Line(x1, y1, x2, y2, ForeColor);
         }
 
         ///<summary>
@@ -721,6 +725,7 @@ namespace MigrationSupport.WPF {
         public void Line(double x1, double y1, double x2, double y2, Color color) {
             var line = CreateLine(x1, y1, x2, y2, color);
             AddToSurface(Surface, line);
+            SetCoordinates(x2, y2);
         }
 
         ///<summary>
@@ -733,6 +738,9 @@ namespace MigrationSupport.WPF {
         public void Circle(double x, double y, double radius, Color c) {
            var elp = CreateCircle(x, y, radius, c);
            AddToSurface(Surface, elp);
+        }
+        public void Circle(double x, double y, double radius) {
+            Circle(x, y, radius, ForeColor);
         }
 
         ///<summary>
@@ -759,6 +767,7 @@ namespace MigrationSupport.WPF {
         ///<param name="arcstop">Arc Stop.</param>
         ///<remarks>Ratio between Width/Height are not supported implemented for Arcs.. yet.</remarks>
         public void Circle(double x, double y, double radius, Color c, double arcstart, double arcstop) { // arcstart and arcstop are in radians
+            SetCoordinates(x, y);
             x = FromTwips(x);
             y = FromTwips(y);
             radius = FromTwips(radius);
@@ -789,6 +798,7 @@ namespace MigrationSupport.WPF {
         ///<param name="ratio">Ratio between height and width (0.5f = high score circle)</param>
         ///<remarks>Ratio between Width/Height are not supported implemented for Arcs.. yet.</remarks>
         public void Circle(double x, double y, double radius, Color c, double arcstart = 0, double arcstop = 0, double ratio = 1) { // arcstart and arcstop are in radians
+            SetCoordinates(x, y);
             x = FromTwips(x);
             y = FromTwips(y);
             radius = FromTwips(radius);
@@ -814,6 +824,7 @@ namespace MigrationSupport.WPF {
         ///<param name="y">Point Y.</param>
         ///<param name="c">Draw Color. (0 for Black)</param>
         public void PSet(double x, double y, Color c) {
+            SetCoordinates(x, y);
             x = FromTwips(x);
             y = FromTwips(y);
             if (this._scaleMode == WPF.ScaleMode.User) {
@@ -825,6 +836,9 @@ namespace MigrationSupport.WPF {
             rect.Fill = new SolidColorBrush(FixColor(c));
             AddToSurface(Surface, rect);
         }
+        public void PSet(double x, double y) {
+            PSet(x, y, ForeColor);
+        }
 
         ///<summary>
         ///Prints text or numbers to the GraphicsPanel at the current CurrentX and CurrentY position.
@@ -835,7 +849,7 @@ namespace MigrationSupport.WPF {
             tb.Text = s;
             var coords = GetCurCoordinates();
             tb.RenderTransform = new TranslateTransform() { X = coords.X, Y = coords.Y };
-            tb.Foreground = new SolidColorBrush(FixColor(Colors.Black));
+            tb.Foreground = new SolidColorBrush(FixColor(ForeColor));
             tb.FontFamily = _fontFamily;
             tb.FontSize = _fontSize;
             tb.FontStyle = _fontStyle;

@@ -33,7 +33,7 @@ namespace MigrationSupport.WPF
         public int TabPagesCount
         {
           get { return TabCount; }
-          set { }
+          set { TabCount = value; }
         }
         public List<System.Windows.UIElement> TabPages
         {
@@ -42,10 +42,20 @@ namespace MigrationSupport.WPF
         public int TabCount
         {
             get { return Items.Count; }
-            set {}
+            set
+            {
+                while (Items.Count > value) Items.RemoveAt(Items.Count - 1);
+                while (Items.Count < value) Items.Add(new System.Windows.Controls.TabItem { Header = "Tab " + Items.Count });
+            }
         }
+        private int _previousTabIndex = 0;
         public int PreviousTabIndex
-        { get { return 0; } }
+        { get { return _previousTabIndex; } }
+        protected override void OnSelectionChanged(System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            if (e.RemovedItems.Count > 0) _previousTabIndex = Items.IndexOf(e.RemovedItems[0]);
+            base.OnSelectionChanged(e);
+        }
         public TabControl()
         {
             InitializeComponent();
@@ -55,10 +65,11 @@ namespace MigrationSupport.WPF
         {
             get 
             {
-             return 0;   
+             return (int)Items.OfType<System.Windows.Controls.TabItem>().Select(t => double.IsNaN(t.Height) ? t.ActualHeight : t.Height).FirstOrDefault();
             }
             set
             {
+                foreach (var item in Items.OfType<System.Windows.Controls.TabItem>()) item.Height = value;
             }
         }
         public int SelectedIndex
@@ -73,6 +84,7 @@ namespace MigrationSupport.WPF
         { return SelectedIndex; }
         public void Set_TabPagesCount(int NumberOfTabPages)
         {
+            TabCount = NumberOfTabPages;
         }
 
         public bool GetTabEnabled(int tabIndex)
@@ -82,7 +94,7 @@ namespace MigrationSupport.WPF
 
         public bool GetTabVisible(int tabIndex)
         {
-            return false;
+            return ((System.Windows.UIElement)Items[tabIndex]).Visibility == System.Windows.Visibility.Visible;
         }
 
         public void SetTabEnabled(int tabIndex, bool enabled)
@@ -106,10 +118,7 @@ namespace MigrationSupport.WPF
 
         public void SetTabVisible(int tabIndex, bool visible)
         {
-            if (true == visible)
-            {
-                return;
-            }
+            ((System.Windows.UIElement)Items[tabIndex]).Visibility = visible ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         private bool CanProcessMnemonic()

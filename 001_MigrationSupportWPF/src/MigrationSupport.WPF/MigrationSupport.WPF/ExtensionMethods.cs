@@ -164,7 +164,8 @@ namespace MigrationSupport.WPF
 
         public static void SetFontItalic(this Control control, bool enabled)
         {
-
+            if (enabled) control.FontStyle = FontStyles.Italic;
+            else control.FontStyle = FontStyles.Normal;
         }
 
         public static void SetFontUnderline(this Control control, bool enabled)
@@ -232,7 +233,7 @@ namespace MigrationSupport.WPF
 
         public static void SetText(this System.Windows.Forms.Control control, string text)
         {
-            
+            control.Text = text;
         }
 
         public static int ToArgb(this Color color)
@@ -541,6 +542,7 @@ namespace MigrationSupport.WPF
 
         public static void SetWidth(this System.Windows.Forms.Control element, double value)
         {
+            element.Width = (int)value;
         }
 
         public static float GetHeight(this System.Windows.Forms.Control element)
@@ -550,6 +552,7 @@ namespace MigrationSupport.WPF
 
         public static void SetHeight(this System.Windows.Forms.Control element, double value)
         {
+            element.Height = (int)value;
         }
 
         //
@@ -584,6 +587,10 @@ namespace MigrationSupport.WPF
 
         public static void SetBounds(this UIElement element, double left = Double.NaN, double top = Double.NaN, double width = Double.NaN, double height = Double.NaN)
         {
+            if (!double.IsNaN(left)) element.SetLeft(left);
+            if (!double.IsNaN(top)) element.SetTop(top);
+            if (!double.IsNaN(width)) element.SetWidth(width);
+            if (!double.IsNaN(height)) element.SetHeight(height);
         }
 
 

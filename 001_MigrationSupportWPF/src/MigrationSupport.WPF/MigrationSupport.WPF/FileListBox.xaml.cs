@@ -26,9 +26,21 @@ namespace MigrationSupport.WPF
         {
             get
             {
-                if (_ctl == null) _ctl = new MigrationSupportUI.FileListBox();
+                if (_ctl == null) { _ctl = new MigrationSupportUI.FileListBox();
+                _ctl.SelectedIndexChanged += new EventHandler(_ctl_SelectedIndexChanged); }
                 return _ctl;
             }
+        }
+
+        public event EventHandler SelectedIndexChanged;
+        private void _ctl_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (SelectedIndexChanged != null) SelectedIndexChanged(this, e);
+        }
+        public string Path
+        {
+            get { return ctl.Path; }
+            set { ctl.Path = value; }
         }
 
     }

@@ -28,7 +28,7 @@ namespace MigrationSupport.WPF
         private bool _cancelError;
 
         private string _fontName;
-        private double _fontSize;
+        private double _fontSize = 8;    // the size of the default font below
         private Sd.Font _font = new Sd.Font("Arial", 8);
         private bool _fontBold;
         private bool _fontUnderline;
@@ -288,7 +288,7 @@ namespace MigrationSupport.WPF
             if (result == WF.DialogResult.OK) return true;
             else
             {
-                if (_cancelError) throw new System.Exception("User cancelled common dialog");
+                if (_cancelError) throw MigrationSupport.ExceptionUtils.VbMakeException(new System.Exception("User cancelled common dialog"), (int)ErrorConstants.cdlCancel);
                 return false;
             }
         }
@@ -298,6 +298,7 @@ namespace MigrationSupport.WPF
             if (HasSuccess(openDiag))
             {
                 _fileName = openDiag.FileName;
+                _fileTitle = System.IO.Path.GetFileName(_fileName);
             }
             else
             {
@@ -309,6 +310,7 @@ namespace MigrationSupport.WPF
             if (HasSuccess(saveDiag))
             {
                 _fileName = saveDiag.FileName;
+                _fileTitle = System.IO.Path.GetFileName(_fileName);
             }
             else
             {
