@@ -1106,17 +1106,7 @@ public class Session : IDisposable
     private void CreateTable(Stmt s)
     {
         var table = new TableDef { Name = s.Name };
-        var items = new List<List<Tok>>();
-        var current = new List<Tok>();
-        int depth = 0;
-        foreach (var tok in s.Tokens.Skip(1).Take(s.Tokens.Count - 2))
-        {
-            if (tok.Is("(")) depth++;
-            if (tok.Is(")")) depth--;
-            if (depth == 0 && tok.Is(",")) { items.Add(current); current = new List<Tok>(); continue; }
-            current.Add(tok);
-        }
-        items.Add(current);
+        var items = Split(s.Tokens.Skip(1).Take(s.Tokens.Count - 2).ToList());
 
         var keys = new List<string>();
         var uniques = new List<string>();

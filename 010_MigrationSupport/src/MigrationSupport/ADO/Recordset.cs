@@ -117,9 +117,14 @@ namespace MigrationSupport.ADO
             m_SchemaTable = m_DataSet.Tables.Count == 2? m_DataSet.Tables[1] : null;
             m_Properties = new TableProperties(this);
             SetArchiveTables();
-            // Open the recordset on its first record, as Open does.
             PrepareDataTable();
             m_DataTable.AcceptChanges();
+            OpenOnFirstRecord();
+        }
+
+        // Open the recordset on its first record, as Open does.
+        private void OpenOnFirstRecord()
+        {
             m_Fields.RecomputeFieldList();
             m_Getter = new DirectRecordGetter(m_DataTable);
             m_Getter.Position = m_Position = m_DataTable.Rows.Count > 0 ? 1 : 0;
@@ -137,11 +142,7 @@ namespace MigrationSupport.ADO
             m_Properties = recordset.m_Properties;
             m_LockType = lockType == LockTypeEnum.adLockUnspecified ? recordset.m_LockType : lockType;
             SetArchiveTables();
-            m_Fields.RecomputeFieldList();
-            m_Getter = new DirectRecordGetter(m_DataTable);
-            m_Getter.Position = m_Position = m_DataTable.Rows.Count > 0 ? 1 : 0;
-            if (m_Position == 0) m_Getter.Position = -3;
-            m_Closed = false;
+            OpenOnFirstRecord();
         }
 
         public DataTable DataTable
