@@ -106,6 +106,10 @@ namespace FMStocks.Tests
                 Assert.True(gadgets.EOF);
                 Assert.Empty(Column(connection.Execute("select * from Gadgets"), "ID"));
                 Assert.Equal("adRsnAddNew Name adRsnUpdate adRsnAddNew Name adRsnUpdate adRsnDelete adRsnDelete", string.Join(" ", events));
+                foreach (var name in new[] { "Bk1", "Bk2", "Bk3" }) connection.Execute("insert into Gadgets (Name) values ('" + name + "')");
+                gadgets = Query(connection, "select * from Gadgets order by Name");
+                for (gadgets.MoveLast(); !gadgets.BOF; gadgets.MovePrevious()) gadgets.Delete();
+                Assert.Empty(Column(connection.Execute("select * from Gadgets"), "ID"));
 
                 var rs = Query(connection, "select * from Stocks where Ticker = 'GEER'");
                 rs.AddNew(new object[] { "Ticker", "Company", "Exchange", "Price" }, new object[] { "ZZTOP", "Top Corp", "AMEX", 1.5m });

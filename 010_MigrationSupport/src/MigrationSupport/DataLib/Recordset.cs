@@ -58,6 +58,7 @@ namespace MigrationSupport.DataLib {
         private DataSet _recordsetData;   // This field cannot be static, because otherwise the same data will be shared for all recordsets.
         private EditModeEnum _editMode;
         private bool _insertPending = false;
+        private bool _deletedCurrent;    // the current record was deleted and has left the table
 
         #endregion
 
@@ -156,6 +157,7 @@ namespace MigrationSupport.DataLib {
             set {
                 if (value > 0) BOF = false;
 
+                _deletedCurrent = false;
                 _absolutePosition = value;
                 AttemptRaiseMoveComplete();
             }
@@ -250,6 +252,7 @@ namespace MigrationSupport.DataLib {
 
             set {
                 if (value && !BOF) AbsolutePosition = -3;
+                _deletedCurrent = false;
                 _eof = value;
             }
         }
@@ -785,6 +788,7 @@ namespace MigrationSupport.DataLib {
                 if (affectRecords == AffectEnum.adAffectCurrent) {
                     Table.Rows[RowIndex].AcceptChanges();
                     _absolutePosition--;    // the row has left the table: MoveNext goes on with the row that took its place
+                    _deletedCurrent = true;    // and MovePrevious with the row before it
                 }
                 else Table.AcceptChanges();
             }
@@ -1052,7 +1056,8 @@ namespace MigrationSupport.DataLib {
 
         public void MovePrevious() {
             if (CursorLocation == CursorLocationEnum.adUseServer) throw new Exception("Rowset does not support fetching backward.");
-            AbsolutePosition--;
+            if (_deletedCurrent) _deletedCurrent = false;
+            else AbsolutePosition--;
             if (_absolutePosition < 1) BOF = true;
             AttemptRaiseMoveComplete();
         }
