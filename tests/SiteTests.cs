@@ -36,8 +36,13 @@ namespace FMStocks.Tests
             var cookies = LogIn("ta1", "ta", out status, out html);
 
             Assert.Equal(HttpStatusCode.Found, status);
-            Assert.Equal("1", AccountCookie(cookies));
+            Assert.NotEqual("", AccountCookie(cookies));
             Assert.Contains("id=\"menu\"", _site.Get("_about.aspx", cookies));
+
+            // a cookie that the site did not make logs nobody in
+            var forged = new CookieContainer();
+            forged.Add(new Uri(_site.BaseAddress), new Cookie("Account", "1"));
+            Assert.Contains("You are not logged in.", _site.Get("_version.aspx", forged));
         }
 
         [Fact]
@@ -59,11 +64,14 @@ namespace FMStocks.Tests
             var cookies = new CookieContainer();
             HttpStatusCode status;
             string location;
-            _site.Send("_NewAccount.aspx", cookies, "FirstName=Nia&LastName=New&Password=pw&Email=nia.new%40mail.example", out status, out location);
+            _site.Send("_NewAccount.aspx", cookies, "FirstName=Nia&LastName=New&Password=+pw+&Email=nia.new%40mail.example", out status, out location);
             Assert.Equal(HttpStatusCode.Found, status);
             Assert.NotEqual("", AccountCookie(cookies));
+            string html;
+            LogIn("nia.new@mail.example", "+pw+", out status, out html);
+            Assert.Equal(HttpStatusCode.Found, status);
 
-            var html = _site.Send("_NewAccount.aspx", new CookieContainer(), "FirstName=Nia&LastName=New&Password=pw&Email=ta1", out status, out location);
+            html = _site.Send("_NewAccount.aspx", new CookieContainer(), "FirstName=Nia&LastName=New&Password=pw&Email=ta1", out status, out location);
             Assert.Contains("already exists", html);
         }
 
@@ -101,15 +109,25 @@ namespace FMStocks.Tests
 
             HttpStatusCode status;
             string location;
-            var html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("select Ticker from Stocks where Ticker = 'GE'; select Description from Products where SKU = 1004007"), out status, out location);
+            var html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("select Ticker from Stocks where Ticker = 'GE'"), out status, out location);
+            Assert.Contains("Please log in", html);
+            Assert.DoesNotContain("<td>GE</td>", html);
+
+            var cookies = LogIn("ta1", "ta", out status, out html);
+            html = _site.Send("_RunSQL.aspx", cookies, "SQLStatement=" + Uri.EscapeDataString("select Ticker from Stocks where Ticker = 'GE'; select Description, 'A&B' as [R&D] from Products where SKU = 1004007"), out status, out location);
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Contains("<td>GE</td>", html);
             Assert.Contains("<td>Stuffed Gorilla</td>", html);
+            Assert.Contains("<td><strong>R&amp;D</strong></td>", html);
+            Assert.Contains("<td>A&amp;B</td>", html);
+            Assert.Contains("as [R&amp;D] from", html);
+            Assert.Contains("(Using DSN: Data Source=", html);
+            Assert.DoesNotContain("Password", html);
 
-            html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("update Stocks set Price = Price where Ticker = 'GE'"), out status, out location);
+            html = _site.Send("_RunSQL.aspx", cookies, "SQLStatement=" + Uri.EscapeDataString("update Stocks set Price = Price where Ticker = 'GE'"), out status, out location);
             Assert.Contains("No results returned", html);
 
-            html = _site.Send("_RunSQL.aspx", new CookieContainer(), "SQLStatement=" + Uri.EscapeDataString("select nothing from nowhere"), out status, out location);
+            html = _site.Send("_RunSQL.aspx", cookies, "SQLStatement=" + Uri.EscapeDataString("select nothing from nowhere"), out status, out location);
             Assert.Equal(HttpStatusCode.OK, status);
             Assert.Contains("class=\"error\"", html);
         }

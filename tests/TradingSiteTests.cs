@@ -70,6 +70,7 @@ namespace FMStocks.Tests
             Assert.Contains("<option value=\"GE\">", _site.Get("SellStock.aspx", cookies));
             Assert.Matches("Your order number is [0-9]+", Post("SellStockAction.aspx", cookies, "symbol=GE&shares=4"));
             Assert.Contains("You tried to sell more shares than you own.", Post("SellStockAction.aspx", cookies, "symbol=GE&shares=7"));
+            Assert.Contains("Symbol: AT&amp;T<br>", _site.Get("SellStockReceipt.aspx?TxID=5&Ticker=AT%26T&Shares=1", cookies));
         }
 
         [Fact]

@@ -43,11 +43,11 @@ namespace DemoFMSWeb_csh
                 if (SystemExtensions.ToInt((object)SystemExtensions.TrimB(Request["TxID"])) > 0)
                 {
                     writer.Write("\r\n   <p><b>Order summary</b><br>\r\n   Symbol: ");
-                    writer.Write(Request["Ticker"]);
+                    writer.Write(HttpUtility.HtmlEncode(Request["Ticker"]));
                     writer.Write("<br>\r\n   Shares: ");
-                    writer.Write(Request["Shares"]);
+                    writer.Write(HttpUtility.HtmlEncode(Request["Shares"]));
                     writer.Write("<br>\r\n   </p>\r\n   <p>Your order number is ");
-                    writer.Write(Request["TxID"]);
+                    writer.Write(HttpUtility.HtmlEncode(Request["TxID"]));
                     writer.Write(".</p>\r\n   ");
                 }
                 else

@@ -19,7 +19,7 @@ namespace DemoFMSWeb_csh
         {
             FirstName = (Request["FirstName"] ?? "").Trim();
             LastName = (Request["LastName"] ?? "").Trim();
-            Password = (Request["Password"] ?? "").Trim();
+            Password = Request["Password"] ?? "";
             Email = (Request["Email"] ?? "").Trim();
             if (Request.HttpMethod != "POST") return;
 
@@ -34,7 +34,7 @@ namespace DemoFMSWeb_csh
                 MainPrompt = "An account with the email address " + HttpUtility.HtmlEncode(Email) + " already exists. Please use another one.";
                 return;
             }
-            Response.Cookies["Account"].Value = accountID.ToString();
+            Response.Cookies["Account"].Value = _t_head.AccountCookie(accountID);
             Response.Redirect("AccountSummary.aspx");
         }
     }

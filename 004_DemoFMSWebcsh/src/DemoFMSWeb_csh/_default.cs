@@ -23,7 +23,7 @@ namespace DemoFMSWeb_csh
             var account = new FMStocks_Bus.Account();
             if (account.VerifyLogin(email, password, ref fullName, ref accountID))
             {
-                Response.Cookies["Account"].Value = accountID.ToString();
+                Response.Cookies["Account"].Value = _t_head.AccountCookie(accountID);
                 Response.Redirect("AccountSummary.aspx");
             }
             else

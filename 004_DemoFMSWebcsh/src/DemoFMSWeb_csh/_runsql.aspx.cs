@@ -50,7 +50,7 @@ namespace DemoFMSWeb_csh
             string sql = Request["SQLStatement"];
             if (!string.IsNullOrEmpty(sql))
             {
-                Response.Write(sql);
+                Response.Write(HttpUtility.HtmlEncode(sql));
             }
             else
             {
@@ -59,10 +59,16 @@ namespace DemoFMSWeb_csh
 
             writer.Write("\r\n</textarea>\r\n<input type=\"submit\" value=\"GO\">\r\n");
 
-            if (!string.IsNullOrEmpty(sql))
+            if (!string.IsNullOrEmpty(sql) && ((_t_head)Controls[0]).g_AccountID == 0)
+            {
+                Response.Write("<p class=\"error\">Please log in to run SQL statements.</p>");
+            }
+            else if (!string.IsNullOrEmpty(sql))
             {
                 dsn = db.ConnectionString();
-                Response.Write("<p>(Using DSN: " + dsn + ")</p>");
+                var shown = new System.Data.SqlClient.SqlConnectionStringBuilder(dsn);
+                shown.Remove("Password");     // the page shows where it runs, not the credentials
+                Response.Write("<p>(Using DSN: " + HttpUtility.HtmlEncode(shown.ConnectionString) + ")</p>");
                 conn.Open(dsn);
                 try { rs = conn.Execute(sql); }
                 catch (System.Data.Common.DbException ex) { Response.Write("<p class=\"error\">" + HttpUtility.HtmlEncode(ex.Message) + "</p>"); }
@@ -85,7 +91,7 @@ namespace DemoFMSWeb_csh
                             foreach (Field field in rs.Fields)
                             {
                                 f = field;
-                                Response.Write("\t<td><strong>" + f.Name + "</strong></td>");
+                                Response.Write("\t<td><strong>" + HttpUtility.HtmlEncode(f.Name) + "</strong></td>");
                             }
                             Response.Write("</tr>\r\n");
 
@@ -95,7 +101,7 @@ namespace DemoFMSWeb_csh
                                 foreach (Field field in rs.Fields)
                                 {
                                     f = field;
-                                    Response.Write("\t<td>" + SystemExtensions.ToStr((object)f.Value) + "</td>");
+                                    Response.Write("\t<td>" + HttpUtility.HtmlEncode(SystemExtensions.ToStr((object)f.Value)) + "</td>");
                                 }
                                 Response.Write("</tr>\r\n");
                                 rs.MoveNext();

@@ -87,7 +87,7 @@ namespace ASP
             ticker = SystemExtensions.TrimB(Request["symbol"]);
             TxID = objBroker.SellStock(SystemExtensions.ToInt(_t_head1.g_AccountID), ticker, shares);
 
-            if (TxID == 0)
+            if (TxID == 0 && MigrationSupport.GlobalException.Instance.Number == 0)
             {
                 MainPrompt = "You tried to sell more shares than you own.";
             }
