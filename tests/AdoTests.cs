@@ -55,6 +55,7 @@ namespace FMStocks.Tests
         {
             var connection = Open();
             var rs = Query(connection, "select SKU, Description from Products where SKU between 1000000 and 1003000 order by SKU");
+            Events(rs);     // handlers of a subscriber that cannot be saved
             var file = Path.Combine(Path.GetTempPath(), "ado-" + Guid.NewGuid() + ".adtg");
             rs.Save(file, PersistFormatEnum.adPersistADTG);
             var stream = new AdoStream();
@@ -69,6 +70,27 @@ namespace FMStocks.Tests
             var fromStream = new Recordset();
             fromStream.Open(stream);
             Assert.Equal(2, Column(fromStream, "Description").Count);
+
+            var many = new Recordset();
+            many.Fields.Append("Name", typeof(string), FieldAttributeEnum.adFldIsNullable);
+            many.Open();
+            for (int i = 0; i < 300; i++)
+                many.AddNew(new object[] { "Name" }, new object[] { i == 280 ? null : "n" + i });
+            var manyStream = new AdoStream();
+            many.Save(manyStream);
+            var manyAgain = new Recordset();
+            manyAgain.Open(manyStream);
+            var names = Column(manyAgain, "Name");
+            Assert.Equal("", names[280]);
+            Assert.Equal("n24", names[24]);
+            Assert.Equal("n299", names[299]);
+
+            var other = new AdoStream();
+            other.Open();
+            var bytes = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(bytes, new System.Collections.ArrayList { "not a recordset" });
+            other.Write(bytes.ToArray());
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new Recordset().Open(other));
         }
 
         [Fact]
@@ -122,6 +144,7 @@ namespace FMStocks.Tests
         {
             var connection = Open();
             var rs = Products(connection);
+            Assert.Equal(19, rs.Fields["Price"].Precision);
             var log = Events(rs);
             rs.WillChangeField += (s, e) => { if (rs.Fields["SKU"].Value.Equals(6003)) e.adStatus = EventStatusEnum.adStatusCancel; };
             EditDeleteAndAdd(rs);
@@ -158,6 +181,10 @@ namespace FMStocks.Tests
             pessimistic.Update("Description", "Ado written on leaving");
             pessimistic.MoveNext();
             Assert.Equal(new[] { "Ado written on leaving" }, Column(connection.Execute("select Description from Products where SKU = 6001"), "Description"));
+            pessimistic.Fields["Description"].Value = "Ado cancelled";
+            pessimistic.CancelUpdate();
+            pessimistic.MoveNext();
+            Assert.Equal(new[] { "Ado drum" }, Column(connection.Execute("select Description from Products where SKU = 6003"), "Description"));
         }
 
         [Fact]
@@ -173,6 +200,13 @@ namespace FMStocks.Tests
             Assert.Equal(new[] { "Ado kite", "Ado ball", "Ado drum" }, Column(rs, "Description"));
             rs.UpdateBatch();
             Assert.Equal(3, Column(connection.Execute("select SKU from Products where SKU between 6000 and 6999"), "SKU").Count);
+
+            rs.MoveFirst();
+            rs.Delete();
+            rs.CancelUpdate();
+            rs.Delete();
+            rs.UpdateBatch();
+            Assert.Equal(new[] { "6002", "6003" }, Column(connection.Execute("select SKU from Products where SKU between 6000 and 6999 order by SKU"), "SKU"));
         }
 
         [Fact]
@@ -204,6 +238,15 @@ namespace FMStocks.Tests
             rs.Filter = "SKU > 1003005";
             rs.Sort = "Description desc";
             Assert.Equal(new[] { "Stuffed Gorilla", "Gorilla Puppet", "Building Blocks" }, Column(rs, "Description"));
+            rs.MoveFirst();
+            Assert.Equal(1, rs.GetRows(new object[] { "SKU" }).GetLength(1));
+
+            rs.Requery();
+            command.Connection.ExecuteNonQuery("update Products set Description = 'Gorilla Mask' where SKU = 1004007");
+            rs.Requery();
+            rs.Filter = "SKU > 1003005";
+            Assert.Contains("Gorilla Mask", Column(rs, "Description"));
+            command.Connection.ExecuteNonQuery("update Products set Description = 'Stuffed Gorilla' where SKU = 1004007");
         }
 
         [Fact]
@@ -257,6 +300,21 @@ namespace FMStocks.Tests
             stream.Open();
             Assert.Throws<ArgumentException>(() => stream.Write("text"));
             Assert.Throws<InvalidOperationException>(() => stream.Read());
+        }
+
+        [Fact]
+        public void SqlConnectionWrapsAnOpenConnectionOrOpensItsConnectionString()
+        {
+            var sqlConnection = new System.Data.SqlClient.SqlConnection(_db.ConnectionString);
+            sqlConnection.Open();
+            var wrapped = new Sql_Connection(sqlConnection);
+            Assert.Equal(ConnectionState.Open, wrapped.State);
+            Assert.Equal(new[] { "GE" }, Column(wrapped.Execute("select Ticker from Stocks where Ticker = 'GE'"), "Ticker"));
+            Assert.Equal("127.0.0.1,", wrapped.Properties["Server Name"].Substring(0, 10));
+
+            var byString = new Sql_Connection(_db.ConnectionString);
+            byString.Open();
+            Assert.Equal(sqlConnection.DataSource, byString.Properties["Server Name"]);
         }
 
         [Fact]

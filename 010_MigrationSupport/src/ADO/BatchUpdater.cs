@@ -146,6 +146,8 @@ namespace MigrationSupport.ADO {
         cmd += "([" + string.Join("], [", columnNames) + "])";
         cmd += " Values(" + string.Join(",", columnValues) + ")";
       }
+      else
+        cmd += " Default Values";
       m_Command.Add(cmd);
       m_AffectedRecords++;
 

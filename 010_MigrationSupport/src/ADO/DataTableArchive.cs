@@ -40,10 +40,12 @@ namespace MigrationSupport.ADO {
         LoadColumns();
         LoadPrimaryKey();
         m_rowCount = m_info.GetInt32("RowCount");
-        if (m_colCount <= 255)
+        if (m_colCount <= 255 && m_rowCount <= 255)
           LoadRowValues<byte>();
-        else
+        else if (m_rowCount <= UInt16.MaxValue)
           this.LoadRowValues<UInt16>();
+        else
+          this.LoadRowValues<int>();
       }
       catch (Exception e) {
         throw new InvalidDataException("Invalid data table archive data: " + e.Message);
@@ -201,10 +203,12 @@ namespace MigrationSupport.ADO {
     // serialization methods
 
     private void SerializeRowValues<T>(DataColumn col) {
-      if (m_colCount <= 255)
+      if (m_colCount <= 255 && m_rowCount <= 255)     // null offsets are row numbers
         this.SerializeRowValuesAndNulls<T, byte>(col);
-      else
+      else if (m_rowCount <= UInt16.MaxValue)
         this.SerializeRowValuesAndNulls<T, UInt16>(col);
+      else
+        this.SerializeRowValuesAndNulls<T, int>(col);
     }
 
     private void SerializeRowValuesNoNulls<T>(DataColumn col) {

@@ -22,7 +22,7 @@ namespace MigrationSupport.ADO
         Errors m_Errors = new Errors();
         int m_CommandTimeout = -1;
 
-        public Sql_Connection(string connString)
+        public Sql_Connection(string connString) : this()
         {
             m_ConnectStringProperties.ConnectionString = connString;
         }
@@ -32,9 +32,9 @@ namespace MigrationSupport.ADO
             m_Properties = new ConnectionProperties(this);
         }
 
-        public Sql_Connection(System.Data.SqlClient.SqlConnection sqlConnection)
+        public Sql_Connection(System.Data.SqlClient.SqlConnection sqlConnection) : this()
         {
-            this.sqlConnection = sqlConnection;
+            this.sqlConnection = m_Connection = sqlConnection;
             m_ConnectStringProperties.ConnectionString = sqlConnection.ConnectionString;
         }
 

@@ -210,7 +210,9 @@ namespace MigrationSupport.ADO
 					do {  if (EOS) return str;
 				    	  c2 = (char) formatter.Deserialize(m_Stream);
 						  if (c2 == optionalLineSep) return str;
+						  str += c.ToString();
 						} while (c2 == searchFor);   // additional c2 chars are just treated as part of String.
+					c = c2;
 				}
 				str += c.ToString();
 			}

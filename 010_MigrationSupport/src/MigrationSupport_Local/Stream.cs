@@ -59,10 +59,12 @@ namespace MigrationSupport.ADO
             if (col.AllowDBNull == false)
                 SerializeRowValuesNoNulls<T>(col);
             else
-                if (m_colCount <= 255)
+                if (m_rowCount <= 255)      // null positions are row numbers (1 to the row count)
                     SerializeRowValuesAndNulls<T, byte>(col);
-                else
+                else if (m_rowCount <= ushort.MaxValue)
                     SerializeRowValuesAndNulls<T, ushort>(col);
+                else
+                    SerializeRowValuesAndNulls<T, int>(col);
         }
 
         private void SerializeRowValuesNoNulls<T>(DataColumn col)

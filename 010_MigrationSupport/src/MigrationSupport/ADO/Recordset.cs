@@ -497,6 +497,11 @@ namespace MigrationSupport.ADO
 
         public void CancelUpdate()
         {
+            if (m_Editing)
+            {
+                m_Editing = false;              // end the edit here: what is cancelled is not sent to the server
+                m_Getter.DataRow.EndEdit();
+            }
             EndEdit();
             if (WillChangeRecord == null && RecordChangeComplete == null)
             {
@@ -532,6 +537,9 @@ namespace MigrationSupport.ADO
             m_DataTable = m_DataSet.Tables.Add();
             m_Fields = new Fields(this);
             m_Getter = new DirectRecordGetter(m_DataTable);
+            if (m_ViewGetter != null)
+                m_ViewGetter.Dispose();
+            m_ViewGetter = null;        // the next Filter or Sort views the new table
             m_SchemaTable = null;
             m_Closed = true;
             m_LockType = LockTypeEnum.adLockUnspecified;
@@ -581,7 +589,7 @@ namespace MigrationSupport.ADO
             }
 
             // Save the delete operation so you can refresh the server with it
-            m_DeletedRecords.Add(Bookmark, newState);
+            m_DeletedRecords[Bookmark] = newState;
 
             // Some filtering options need to be handled differently
             FilterType filter = FilterType.None;
@@ -660,7 +668,7 @@ namespace MigrationSupport.ADO
             }
 
             // Scan records
-            object[,] data = new object[stat, m_DataTable.Columns.Count];
+            object[,] data = new object[stat, ords.Length];
 
             int rptr = 0;
             for (int rec = 0; rec < stat; rec++, rptr++)
@@ -823,7 +831,7 @@ namespace MigrationSupport.ADO
 
         private void OpenWithStream(System.IO.Stream source)
         {
-            BinaryFormatter bf = new BinaryFormatter();
+            BinaryFormatter bf = new BinaryFormatter { Binder = new SavedRecordsetBinder() };
             source.Position = 0;
             object o = bf.Deserialize(source);
             Recordset r = (Recordset)o;
@@ -835,6 +843,21 @@ namespace MigrationSupport.ADO
             m_Properties = new TableProperties(this);
             m_BaseCatalogName = r.m_BaseCatalogName;
             m_Getter = new DirectRecordGetter(m_DataTable);
+        }
+
+        // Opens only what Save writes: the recordset, its table archives and the values they hold
+        private sealed class SavedRecordsetBinder : SerializationBinder
+        {
+            private static readonly Type[] s_SavedTypes = { typeof(Recordset), typeof(DataTableArchive), typeof(LockTypeEnum), typeof(DataSetDateTime), typeof(Guid),
+                                                            typeof(DBNull).Assembly.GetType("System.UnitySerializationHolder") };   // DBNull values come as the latter
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                foreach (Type type in s_SavedTypes)
+                    if (type.FullName == typeName)
+                        return type;
+                throw new SerializationException("Unexpected type in a saved recordset: " + typeName);
+            }
         }
 
         private void OpenCommand(Command cmd)
@@ -1228,14 +1251,19 @@ namespace MigrationSupport.ADO
 
         #region Recordset events
 
+        [field: NonSerialized]
         public event WillChangeFieldEventHandler WillChangeField;
 
+        [field: NonSerialized]
         public event FieldChangeCompleteEventHandler FieldChangeComplete;
 
+        [field: NonSerialized]
         public event WillChangeRecordEventHandler WillChangeRecord;
 
+        [field: NonSerialized]
         public event RecordChangeCompleteEventHandler RecordChangeComplete;
 
+        [field: NonSerialized]
         public event RecordsetChangeCompleteEventHandler RecordsetChangeComplete;
 
         protected internal virtual bool RaiseWillChangeField(Field field)

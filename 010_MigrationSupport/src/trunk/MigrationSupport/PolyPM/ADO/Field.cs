@@ -141,7 +141,7 @@ namespace MigrationSupport.ADO
         {
             get 
             {
-                return (byte)GetFromSchema(SchemaTableColumn.NumericPrecision, (byte)0);
+                return (byte)GetFromSchema(SchemaTableColumn.NumericPrecision, (byte)0).ToInt();
             }
         }
 
@@ -150,7 +150,7 @@ namespace MigrationSupport.ADO
         {
             get 
             {
-                return (byte)GetFromSchema(SchemaTableColumn.NumericScale, (byte)0);
+                return (byte)GetFromSchema(SchemaTableColumn.NumericScale, (byte)0).ToInt();
             }
         }
 

@@ -230,6 +230,7 @@ namespace MigrationSupport.ADO
                     break;
                 }
                 m_DataRow = (m_DataView.Count > 0)? m_DataView[0].Row : null;
+                m_Position = (m_DataView.Count > 0)? 1 : -3;
             }
         }
 
@@ -261,6 +262,8 @@ namespace MigrationSupport.ADO
         {
             m_Position = -3;
             m_DataRow = null;
+            if (m_DataView != null)
+                m_DataView.Dispose();
             m_DataView = null;
         }
 
