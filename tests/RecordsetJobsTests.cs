@@ -64,6 +64,28 @@ namespace FMStocks.Tests
                 Assert.Equal(1003005, rs.Fields["SKU"].Value);
                 rs.MoveNext();
                 Assert.True(rs.EOF);
+                rs.MoveNext();
+                Assert.True(rs.EOF);
+                rs.MovePrevious();
+                Assert.False(rs.EOF);
+                Assert.Equal(1003005, rs.Fields["SKU"].Value);
+                rs.MoveNext();
+                rs.Bookmark = bookmark;
+                Assert.False(rs.EOF);
+
+                connection.Execute("insert into Products values (8001, 'Mark One', 1); insert into Products values (8002, 'Mark Two', 1); insert into Products values (8003, 'Mark Three', 1); insert into Products values (8004, 'Mark Four', 1)");
+                var marks = Query(connection, "select * from Products where SKU between 8000 and 8999 order by SKU");
+                marks.MoveNext();
+                marks.Find("Price = 1", 1);
+                Assert.Equal(8003, marks.Fields["SKU"].Value);
+                int third = marks.Bookmark;
+                marks.MoveFirst();
+                marks.Delete();
+                marks.Move(3);
+                Assert.Equal(8004, marks.Fields["SKU"].Value);
+                Assert.NotEqual(third, marks.Bookmark);
+                marks.Bookmark = third;
+                Assert.Equal(8003, marks.Fields["SKU"].Value);
             }
         }
 
@@ -128,6 +150,18 @@ namespace FMStocks.Tests
                 rs.CancelUpdate();
                 Assert.Equal("Geerlings & Wade Inc", rs.Fields["Company"].Value);
 
+                rs.Fields["Ticker"].Value = "GE";
+                Assert.ThrowsAny<Exception>(() => rs.Update());
+                rs.CancelUpdate();
+                Assert.Equal("GEER", rs.Fields["Ticker"].Value);
+
+                rs.AddNew();
+                rs.Delete();
+                rs.MoveFirst();
+                rs.Fields["Company"].Value = "Geerlings and Wade";
+                rs.Update();
+                Assert.Equal(new[] { "Geerlings and Wade" }, Column(connection.Execute("select Company from Stocks where Ticker = 'GEER'"), "Company"));
+
                 var added = Query(connection, "select * from Stocks where Ticker = 'ZZTOP'");
                 added.Delete();
                 Assert.Empty(Column(connection.Execute("select * from Stocks where Ticker = 'ZZTOP'"), "Ticker"));
@@ -152,6 +186,16 @@ namespace FMStocks.Tests
 
                 rs.UpdateBatch();
                 Assert.Equal(new[] { "Batch One Changed", "Batch Three" }, Column(connection.Execute("select Description from Products where SKU between 2000 and 2999 order by SKU"), "Description"));
+
+                rs.MoveFirst();
+                rs.Fields["SKU"].Value = 1001001;
+                rs.MoveNext();
+                rs.Fields["Description"].Value = "Batch Three Changed";
+                Assert.ThrowsAny<Exception>(() => rs.UpdateBatch());
+                rs.MoveFirst();
+                rs.Fields["SKU"].Value = 2001;
+                rs.UpdateBatch();
+                Assert.Equal(new[] { "Batch One Changed", "Batch Three Changed" }, Column(connection.Execute("select Description from Products where SKU between 2000 and 2999 order by SKU"), "Description"));
 
                 connection.Execute("update Products set Price = 9 where SKU = 2001");
                 rs.Resync();
@@ -291,6 +335,14 @@ namespace FMStocks.Tests
                 var command = new Command { Connection = connection, CommandText = "select Ticker from Stocks where Exchange = @Exchange order by Ticker" };
                 command.Parameters.Add(new SqlParameter("@Exchange", SqlDbType.VarChar, 10) { Value = "NASDAQ" });
                 Assert.Equal(new[] { "AMZN", "GEER", "MSFT", "PETS" }, Column(command.Execute(), "Ticker"));
+
+                var idle = new Command();
+                idle.InitializeConnection((object)null);
+                idle.InitializeConnection("");
+                var closed = new Recordset();
+                closed.InitializeConnection((object)null);
+                closed.InitializeConnection("");
+                Assert.Equal(typeof(DateTime), DbType.DateTime.ToSystemType());
 
                 var database = new Database { ConnectionString = _db.ConnectionString };
                 Assert.Equal(new[] { "Pets.com Inc" }, Column(database.OpenRecordset("select Company from Stocks where Ticker = 'PETS'"), "Company"));

@@ -49,6 +49,10 @@ namespace FMStocks.Tests
 
             Assert.Equal(1, rs.Fields["A"].Value);
             Assert.Equal(5, rs.Fields["B"].Value);
+
+            rs.Fields.Delete(0);
+            Assert.Single(rs.Fields);
+            Assert.Equal(5, rs.Fields["B"].Value);
         }
     }
 }

@@ -183,11 +183,13 @@ namespace MigrationSupport.DataLib
 
 		private void SetArithAbort()
 		{
-			var cmd = DbConnection.CreateCommand();
-			cmd.CommandText = "SET ARITHABORT ON";
-			cmd.CommandType = CommandType.Text;
-			cmd.Connection = DbConnection;
-			cmd.ExecuteNonQuery();
+			using (var cmd = DbConnection.CreateCommand())
+			{
+				cmd.CommandText = "SET ARITHABORT ON";
+				cmd.CommandType = CommandType.Text;
+				cmd.Connection = DbConnection;
+				cmd.ExecuteNonQuery();
+			}
 		}
 
 		public void RollbackTrans()

@@ -11,10 +11,14 @@ namespace MigrationSupport.DataLib
 			switch (dbType)
 			{
 				case DbType.AnsiString:
+				case DbType.AnsiStringFixedLength:
 				case DbType.String:
+				case DbType.StringFixedLength:
 					result = typeof(String);
 					break;
 				case DbType.Date:
+				case DbType.DateTime:
+				case DbType.DateTime2:
 					result = typeof(DateTime);
 					break;
 				case DbType.Int16:
@@ -27,6 +31,7 @@ namespace MigrationSupport.DataLib
 					result = typeof(Int64);
 					break;
 				case DbType.Decimal:
+				case DbType.Currency:
 					result = typeof(decimal);
 					break;
 				case DbType.Double:
@@ -37,6 +42,15 @@ namespace MigrationSupport.DataLib
 					break;
 				case DbType.Boolean:
 					result = typeof(Boolean);
+					break;
+				case DbType.Byte:
+					result = typeof(Byte);
+					break;
+				case DbType.Guid:
+					result = typeof(Guid);
+					break;
+				case DbType.Binary:
+					result = typeof(byte[]);
 					break;
 			}
 

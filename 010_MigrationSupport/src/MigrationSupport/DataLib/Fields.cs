@@ -175,6 +175,9 @@ namespace MigrationSupport.DataLib
 		public void Delete(int index)
 		{
 			Recordset.Table.Columns.RemoveAt(index);
+			RemoveAt(index);
+			for (var i = index; i < Count; i++)
+				base[i] = CreateField(i);    // the later fields move down one column
 		}
 	}
 }

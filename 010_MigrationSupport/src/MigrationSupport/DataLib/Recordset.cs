@@ -155,7 +155,7 @@ namespace MigrationSupport.DataLib {
             }
 
             set {
-                if (value > 0) BOF = false;
+                if (value > 0) BOF = _eof = false;
 
                 _deletedCurrent = false;
                 _absolutePosition = value;
@@ -210,13 +210,14 @@ namespace MigrationSupport.DataLib {
         public int Bookmark {
             get {
                 int bookmark = RowIndex;
+                if (_bookmarks.ContainsKey(bookmark) && _bookmarks[bookmark] != Table.Rows[RowIndex]) bookmark = _bookmarks.Keys.Max() + 1;   // the index is another row's bookmark
                 if (!_bookmarks.ContainsKey(bookmark)) _bookmarks.Add(bookmark, Table.Rows[RowIndex]);
                 return bookmark;
             }
             set {
                 int newBookmark = value;
                 if (_bookmarks.ContainsKey(value)) {
-                    newBookmark = value;
+                    newBookmark = Table.Rows.IndexOf(_bookmarks[value]);    // where the bookmarked row is now
                 } else if (value > -1) {
                     _bookmarks.Add(value, Table.Rows[value]);
                 }
@@ -762,11 +763,14 @@ namespace MigrationSupport.DataLib {
             if (Table == null) throw new InvalidOperationException();
             int count = affectRecords == AffectEnum.adAffectCurrent ? 1 : Table.Rows.Count;
             if (!RaiseWillChangeRecord(EventReasonEnum.adRsnDelete, count)) return;
+            bool addedRow = false;
             switch (affectRecords) {
                 case AffectEnum.adAffectCurrent:
+                    addedRow = Table.Rows[RowIndex].RowState == DataRowState.Added;    // never written: it leaves the table at once
+                    if (addedRow) _insertPending = false;
                     Table.Rows[RowIndex].Delete();
                     _editMode = EditModeEnum.adEditDelete;
-                    if (CanDelete) {
+                    if (CanDelete && !addedRow) {
                         UpdateCurrentRow();
                         if (ActiveConnection != null && ActiveConnection.HasErrors) throw new Exception(ActiveConnection.Errors.First().Description);
                     }
@@ -786,7 +790,7 @@ namespace MigrationSupport.DataLib {
             }
             if (LockType != LockTypeEnum.adLockReadOnly && LockType != LockTypeEnum.adLockBatchOptimistic) {
                 if (affectRecords == AffectEnum.adAffectCurrent) {
-                    Table.Rows[RowIndex].AcceptChanges();
+                    if (!addedRow) Table.Rows[RowIndex].AcceptChanges();
                     _absolutePosition--;    // the row has left the table: MoveNext goes on with the row that took its place
                     _deletedCurrent = true;    // and MovePrevious with the row before it
                 }
@@ -828,7 +832,7 @@ namespace MigrationSupport.DataLib {
             dvView.RowFilter = criteria;
             bool foundRow = false;
             for (int i = 0; i < dvView.Count; i++) {
-                if (skipCount < skipRecords) {
+                if (Table.Rows.IndexOf(dvView[i].Row) + 1 < curRowIndex + skipRecords) {    // skipRecords counts rows from the current one
                     skipCount++;
                 }
                 else {
@@ -1042,7 +1046,7 @@ namespace MigrationSupport.DataLib {
         /// <returns>false if no more data is available; otherwise, true.</returns>
         public bool MoveNext() {
             bool moved;
-            if (Table != null) moved = ((_absolutePosition < Table.Rows.Count) && Table.Rows.Count > 0);
+            if (Table != null) moved = ((_absolutePosition < Table.Rows.Count) && Table.Rows.Count > 0 && _absolutePosition != -3);   // -3 is EOF
             else moved = DataReader.Read();
             if (moved) {
                 if (BOF) BOF = false;
@@ -1057,6 +1061,7 @@ namespace MigrationSupport.DataLib {
         public void MovePrevious() {
             if (CursorLocation == CursorLocationEnum.adUseServer) throw new Exception("Rowset does not support fetching backward.");
             if (_deletedCurrent) _deletedCurrent = false;
+            else if (_absolutePosition == -3) AbsolutePosition = Table.Rows.Count;    // from EOF to the last record
             else AbsolutePosition--;
             if (_absolutePosition < 1) BOF = true;
             AttemptRaiseMoveComplete();
@@ -1187,6 +1192,7 @@ namespace MigrationSupport.DataLib {
                     UpdateBatch();
                 }
                 else {
+                    bool updated = false;
                     try {
                         if (LockType == LockTypeEnum.adLockOptimistic ||
                             LockType == LockTypeEnum.adLockUnspecified ||
@@ -1203,9 +1209,10 @@ namespace MigrationSupport.DataLib {
                         if (_parent != null) {
                             _parent.PendingUpdates = false;
                         }
+                        updated = true;
                     }
                     finally {
-                        Table.Rows[RowIndex].AcceptChanges();
+                        if (updated) Table.Rows[RowIndex].AcceptChanges();    // a failed update stays pending: it can be retried or cancelled
                     }
                 }
                 RaiseRecordChangeComplete(EventReasonEnum.adRsnUpdate, 1);
@@ -1216,6 +1223,7 @@ namespace MigrationSupport.DataLib {
         public void UpdateBatch(AffectEnum affectRecords = AffectEnum.adAffectAll) {
             if (Table != null) {
                 if (ActiveConnectionIsOpen) {
+                    bool updated = false;
                     try {
                         if (_child != null && PendingUpdates)
                         {
@@ -1225,10 +1233,12 @@ namespace MigrationSupport.DataLib {
                             if (affectRecords == AffectEnum.adAffectCurrent) UpdateCurrentRow();
                             else UpdateAllRows();
                         }
+                        updated = true;
                     }
                     finally {
-                        if (affectRecords == AffectEnum.adAffectCurrent) Table.Rows[RowIndex].AcceptChanges();
-                        else Table.AcceptChanges();
+                        // a failed batch stays pending: it can be sent again or cancelled
+                        if (updated && affectRecords == AffectEnum.adAffectCurrent) Table.Rows[RowIndex].AcceptChanges();
+                        else if (updated) Table.AcceptChanges();
                         _editMode = EditModeEnum.adEditNone;
                         if (_parent != null) {
                             _parent.PendingUpdates = false;

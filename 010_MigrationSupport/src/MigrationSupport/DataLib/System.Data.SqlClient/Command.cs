@@ -112,9 +112,9 @@ namespace MigrationSupport.DataLib.SqlClient
         public void InitializeConnection(string connectionString)
         {
             // If connection string is empty then close the connection if it's open
-            if (string.IsNullOrEmpty(connectionString) && ConnectionIsOpen)
+            if (string.IsNullOrEmpty(connectionString))
             {
-                this.Connection.Close();
+                if (ConnectionIsOpen) this.Connection.Close();
             }
             else
             {
@@ -132,9 +132,9 @@ namespace MigrationSupport.DataLib.SqlClient
         public void InitializeConnection(object connection)
         {
             // If connection is null then close the connection if it's open
-            if (connection == null && ConnectionIsOpen)
+            if (connection == null)
             {
-                this.Connection.Close();
+                if (ConnectionIsOpen) this.Connection.Close();
             }
             else
             {

@@ -208,9 +208,9 @@ namespace MigrationSupport.DataLib.SqlClient
         public void InitializeConnection(string connectionString)
         {
             // If connection string is empty then close the connection if it's open
-            if (string.IsNullOrEmpty(connectionString) && ActiveConnectionIsOpen)
+            if (string.IsNullOrEmpty(connectionString))
             {
-                ActiveConnection.Close();
+                if (ActiveConnectionIsOpen) ActiveConnection.Close();
             }
             else
             {
@@ -226,9 +226,9 @@ namespace MigrationSupport.DataLib.SqlClient
         public void InitializeConnection(object connection)
         {
             // If connection is null then close the connection if it's open
-            if (connection == null && ActiveConnectionIsOpen)
+            if (connection == null)
             {
-                ActiveConnection.Close();
+                if (ActiveConnectionIsOpen) ActiveConnection.Close();
             }
             else
             {

@@ -43,13 +43,13 @@ namespace MigrationSupport.DataLib {
 
         public string GetFullQuery() {
             List<string> param = new List<string>();
-            foreach (SqlParameter cur in Command.Parameters) {
+            foreach (DbParameter cur in Command.Parameters) {
                 param.Add(cur.ParameterName);
             }
             param = param.OrderByDescending(n => n.Length).ToList();
             string rtn = Command.CommandText;
             foreach (string p in param) {
-                SqlParameter q = (SqlParameter)Command.Parameters[p];
+                DbParameter q = Command.Parameters[p];
                 string val = Convert.ToString(q.Value);
                 if (q.Value is string || q.Value is DateTime) val = "'" + val + "'";
                 if (q.Value == null || q.Value is System.DBNull) val = "NULL";

@@ -13,7 +13,7 @@ namespace MigrationSupport.DataLib {
                 if (dataReader.RecordsAffected > ExpectedRecordsAffected)
                     Recordset.ActiveConnection.AddError("Key column information is insufficient or incorrect. Too many rows were selected.");
                 foreach (var dataRow in AffectedRows) {
-                    if (dataReader.Read()) {
+                    if (dataReader.Read() || (dataReader.NextResult() && dataReader.Read())) {    // a batch has a result set for each row
                         for (int i = 0; i < ColumnIndexMap.Count; i++) {
                             if (!Equals(dataRow[ColumnIndexMap[i]], dataReader.GetValue(i)))
                                 dataRow[ColumnIndexMap[i]] = dataReader.GetValue(i);
