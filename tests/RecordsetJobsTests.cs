@@ -359,10 +359,14 @@ namespace FMStocks.Tests
                 int moves = 0;
                 rs.MoveComplete += (s, e) => moves++;
                 var box = new TextBox();
+                var other = new TextBox();
                 form.Controls.Add(box);
+                form.Controls.Add(other);
                 var sourcer = new DataSourcer();
                 sourcer.SetDataSource(box, rs);
                 sourcer.SetDataField(box, "Ticker");
+                sourcer.SetDataSource(other, rs);
+                sourcer.SetDataField(other, "Ticker");
                 form.Show();
                 Assert.Empty(sourcer.Errors);
                 Assert.Equal("AMZN", box.Text);
@@ -370,6 +374,15 @@ namespace FMStocks.Tests
                 rs.MoveNext();
                 Assert.Equal("GE", box.Text);
                 Assert.True(moves >= 1);
+
+                sourcer.SetDataField(other, "");
+                rs.MoveNext();
+                Assert.Equal("GEC", box.Text);
+                sourcer.SetDataSource(box, null);
+                sourcer.SetDataSource(box, rs);
+                rs.MoveNext();
+                Assert.Equal("GEER", box.Text);
+                Assert.Empty(sourcer.Errors);
                 Assert.Equal("GE", ((DataView)((System.ComponentModel.IListSource)rs).GetList())[1]["Ticker"]);
             }
         }

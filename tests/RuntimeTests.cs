@@ -96,6 +96,17 @@ namespace FMStocks.Tests
             Assert.False(byKey.Contains("x"));
             byKey.Add(30, "X");
             Assert.Equal(30, byKey["x"]);
+            var asDictionary = (IDictionary<string, int>)byKey;
+            asDictionary["w"] = 40;
+            asDictionary["y"] = 21;
+            asDictionary.Add(new KeyValuePair<string, int>("v", 50));
+            Assert.Equal(new object[] { 21, 30, 40, 50 }, ToList(byKey));
+            Assert.True(asDictionary.Remove("w"));
+            ((IDictCollection)byKey)["x"] = 31;
+            byKey["v"] = 51;
+            Assert.Equal(new object[] { 21, 31, 51 }, ToList(byKey));
+            Assert.Equal(51, asDictionary["v"]);
+            Assert.Equal(51, byKey[(object)3L]);
 
             collection.Clear();
             Assert.Empty(collection);

@@ -69,7 +69,7 @@ namespace MigrationSupport
             {
                 if (!(Index as string != null))
                 {
-                    if ((char)Index == default(char))
+                    if (!(Index is char) || (char)Index == default(char))    // numbers of any type convert to an index
                     {
                         if (!(Index is char[]))
                         {
@@ -155,6 +155,7 @@ namespace MigrationSupport
             set
             {
                 listData[index] = value;
+                if (!string.IsNullOrEmpty(listKeys[index])) keyData[listKeys[index]] = value;    // reads by key see it too
             }
         }
           
@@ -171,7 +172,7 @@ namespace MigrationSupport
             {
                 int theIndex = GetIndex(Index_Or_Key);
                 if (theIndex == -1) throw new IndexOutOfRangeException("Index of array was out of range, or key not found");
-                listData[theIndex] = value;
+                this[theIndex] = value;
             }
         }
 
@@ -249,7 +250,8 @@ namespace MigrationSupport
             }
             set
             {
-                keyData[key] = value;
+                if (!keyData.ContainsKey(key)) Add(value, key);    // a new key joins the list too
+                this[GetFromKey(key)] = value;
             }
         }
 
@@ -294,12 +296,16 @@ namespace MigrationSupport
           
         bool IDictionary<string, T>.Remove(string key) 
         {
-            return keyData.Remove(key);
+            if (!keyData.ContainsKey(key)) return false;
+            Remove(key);    // from the list as well
+            return true;
         }
           
         public void Add(KeyValuePair<string, T> item) 
         {
             keyData.Add(item.Key, item.Value);
+            listData.Add(item.Value);
+            listKeys.Add(item.Key);
         }
           
         public bool Contains(KeyValuePair<string, T> item) 
@@ -315,7 +321,7 @@ namespace MigrationSupport
           
         public bool Remove(KeyValuePair<string, T> item) 
         {
-            return ((ICollection<KeyValuePair<string, T>>)keyData).Remove(item);
+            return Contains(item) && ((IDictionary<string, T>)this).Remove(item.Key);
         }
 
         object IDictCollection.this[string key] //string indexer
@@ -326,7 +332,7 @@ namespace MigrationSupport
             }
             set
             {
-                keyData[key] = (T)value;
+                ((IDictionary<string, T>)this)[key] = (T)value;
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
 
@@ -76,7 +77,7 @@ namespace MigrationSupportUI
             else _dataSources.Add(control, source);
             if (source==null)
             {
-                _dataFields.Remove(control);
+                _dataSources.Remove(control);
             }
             
             TrappedTryUpdateBinding(control);
@@ -105,12 +106,14 @@ namespace MigrationSupportUI
             
             if (control.DataBindings.Count > 0)
             {
+                object bound = control.DataBindings[0].DataSource;    // what the control was bound to: a recordset's BindingSource, or the source itself
                 control.DataBindings.Clear();
-                if (source is MigrationSupport.DataLib.SqlClient.Recordset)
+                if (bound is BindingSource && ((BindingSource)bound).DataSource is MigrationSupport.DataLib.SqlClient.Recordset)
                 {
-                    MigrationSupport.DataLib.SqlClient.Recordset rec = source as MigrationSupport.DataLib.SqlClient.Recordset;
+                    MigrationSupport.DataLib.SqlClient.Recordset rec = ((BindingSource)bound).DataSource as MigrationSupport.DataLib.SqlClient.Recordset;
                     rec.MoveComplete -= new EventHandler(rec_MoveComplete);
-                    if (_bindingSources.ContainsKey(source)) _bindingSources.Remove(source);
+                    if (_bindingSources.ContainsKey(rec) && !_dataSources.Keys.Any(other => other.DataBindings.Count > 0 && other.DataBindings[0].DataSource == bound))
+                        _bindingSources.Remove(rec);    // kept while other controls are bound to it
                 }
             }
             if (hasBinding)
