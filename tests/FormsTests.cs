@@ -53,6 +53,11 @@ namespace FMStocks.Tests
             Application.DoEvents();
             Assert.Equal(MigrationSupport.Utils.CloseReason.UserClosing, byUser.Reason);
             Assert.False(byUser.Visible);
+
+            var main = new LoadingForm { IsDefInstance = true };
+            main.Shown += (sender, e) => main.Close();
+            main.Run();
+            Assert.Equal(MigrationSupport.Utils.CloseReason.UserClosing, main.Reason);
         }
 
         [Fact]
@@ -96,6 +101,9 @@ namespace FMStocks.Tests
             list.ListViewItemSorter = new ListViewSorter(SortOrder.Ascending, 1);
             list.Sort();
             Assert.Equal(new[] { "Bern", "Oslo", "Rome" }, column(1));
+            list.ListViewItemSorter = new ListViewSorter(SortOrder.Descending, 2);
+            list.Sort();
+            Assert.Equal(new[] { "c", "b", "a" }, column(0));
             form.Close();
         }
 
@@ -160,6 +168,9 @@ namespace FMStocks.Tests
                 drives.Drive = "/";
                 Assert.Equal("/", drives.Drive);
                 Assert.Throws<IOException>(() => drives.Drive = "no-such-drive");
+                drives.Items.Add("C:\\");
+                drives.Drive = "c:";
+                Assert.Equal("C:\\", drives.Drive);
             }
             finally
             {

@@ -158,9 +158,9 @@ namespace FMStocks.Tests
                 rs.AddNew();
                 rs.Delete();
                 rs.MoveFirst();
-                rs.Fields["Company"].Value = "Geerlings and Wade";
+                rs.Fields["Price"].Value = 6.5m;
                 rs.Update();
-                Assert.Equal(new[] { "Geerlings and Wade" }, Column(connection.Execute("select Company from Stocks where Ticker = 'GEER'"), "Company"));
+                Assert.Equal(new[] { "6.5000" }, Column(connection.Execute("select Price from Stocks where Ticker = 'GEER'"), "Price"));
 
                 var added = Query(connection, "select * from Stocks where Ticker = 'ZZTOP'");
                 added.Delete();

@@ -54,6 +54,31 @@ namespace FMStocks.Tests
         }
 
         [Fact]
+        public void AMethodWithATryAndTwoCatchesIsRewrittenIntoValidCode()
+        {
+            string caught = null;
+            bool after = false;
+            Utils.ResumeNext(delegate
+            {
+                try
+                {
+                    caught = "none";
+                }
+                catch (ArgumentException)
+                {
+                    caught = "first";
+                }
+                catch (InvalidOperationException ex)
+                {
+                    caught = "second " + ex.Message;
+                }
+                after = true;
+            });
+            Assert.Equal("none", caught);
+            Assert.True(after);
+        }
+
+        [Fact]
         public void CodeWithoutErrorsChangesTheCallersLocalsAndLeavesTheErrorClear()
         {
             GlobalException.Initialize(new ArgumentException("earlier error"));

@@ -30,7 +30,8 @@ namespace MigrationSupportUI
             get { return (string)SelectedItem; }
             set
             {
-                int index = Items.Cast<string>().ToList().FindIndex(d => string.Equals(d, value, StringComparison.OrdinalIgnoreCase));
+                int index = Items.Cast<string>().ToList().FindIndex(d => string.Equals(d, value, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(d, value + "\\", StringComparison.OrdinalIgnoreCase));    // "c:" names the drive "C:\"
                 if (index < 0) throw new IOException("Device unavailable: " + value);
                 SelectedIndex = index;
             }

@@ -12,7 +12,7 @@ namespace MigrationSupportUI
         public override string ToString()
         {
             string res = (IsProperty ? "Property" : "") + (IsMethod ? "Method" : "") + " " + MemberName + " " + Extra;
-            if (res == "") res = "Empty";
+            if (res.Trim() == "") res = "Empty";
             return res;
         }
 

@@ -555,11 +555,14 @@ public class Form: MonitoredForm
             return;
         }
         if (_inFormClosing)
+        {
             base.OnFormClosing(e);
+            return;     // the closing pass under way goes on
+        }
 
         _inFormClosing = true;
 
-        if (isDefInstance) //instanced form
+        if (isDefInstance && !this.IsMainInstance) //instanced form; the main instance (Run) closes as a non instanced form does
         {
             if (!this.IsMainInstance)
             {
@@ -1003,7 +1006,7 @@ public class ListViewSorter : IComparer<ListViewItem>, IComparer
             return 1;
 
         // Sort by text
-        if ((_sort_key > -1) && (x.SubItems.Count == y.SubItems.Count))
+        if ((_sort_key > -1) && (x.SubItems.Count == y.SubItems.Count) && _sort_key < x.SubItems.Count)
         {
             result = x.SubItems[_sort_key].Text.CompareTo(y.SubItems[_sort_key].Text);
         }

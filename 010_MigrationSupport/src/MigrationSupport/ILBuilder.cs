@@ -519,6 +519,7 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 			catch (Exception ex)
 			{
 				state.Log("Error: " + ex.ToString());
+				throw;      // no delegate is made over a method that was not emitted whole
 			}
 		}
 
@@ -901,7 +902,9 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 					});
 
 			//--insert an end try block if it is necessary
-			if (body.ExceptionHandlingClauses.Any(e => (e.HandlerOffset + e.HandlerLength == instr.Offset)))
+			//  (not where the next catch of the same try begins)
+			if (body.ExceptionHandlingClauses.Any(e => (e.HandlerOffset + e.HandlerLength == instr.Offset)
+			        && !body.ExceptionHandlingClauses.Any(n => n.TryOffset == e.TryOffset && n.TryLength == e.TryLength && n.HandlerOffset == instr.Offset)))
 			{
     			state.EmitEndTry(false);
 			}

@@ -153,7 +153,7 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 
 						break;
 					case OperandType.ShortInlineVar:
-						outstr += operand.ToString();
+						outstr += " " + operand.ToString();
 						break;
 
 					case OperandType.InlineI:
@@ -161,12 +161,12 @@ namespace MigrationSupport.ILInjection.Classes.Emit
 					case OperandType.InlineR:
 					case OperandType.ShortInlineI:
 					case OperandType.ShortInlineR:
-						outstr += operand.ToString();
+						outstr += " " + operand.ToString();
 						break;
 					case OperandType.InlineTok:
 						//--InlineTok is invalid operand to IL instruction constructor
 						if (operand is Type)
-							outstr += ((Type)operand).FullName;
+							outstr += " " + ((Type)operand).FullName;
 						else
 							outstr += "not supported";
 						break;

@@ -2452,28 +2452,28 @@ namespace MigrationSupportUI
         {
             if (this.BeforeBaseTouched != null)
             {
-                this.BeforeBaseTouched(this, MonitoredArgs.MethodArgs(method, extra));
+                this.BeforeBaseTouched?.Invoke(this, MonitoredArgs.MethodArgs(method, extra));
             }
         }
         public void InvokeAfterMethod(String method, String extra="")
         {
             if (this.AfterBaseTouched != null)
             {
-                this.AfterBaseTouched(this, MonitoredArgs.MethodArgs(method, extra));
+                this.AfterBaseTouched?.Invoke(this, MonitoredArgs.MethodArgs(method, extra));
             }
         }
         public void InvokeBeforeProperty(String method, String extra="")
         {
             if (this.BeforeBaseTouched != null)
             {
-                this.BeforeBaseTouched(this, MonitoredArgs.PropertyArgs(method, extra));
+                this.BeforeBaseTouched?.Invoke(this, MonitoredArgs.PropertyArgs(method, extra));
             }
         }
         public void InvokeAfterProperty(String method, String extra="")
         {
             if (this.AfterBaseTouched != null)
             {
-                this.AfterBaseTouched(this, MonitoredArgs.PropertyArgs(method, extra));
+                this.AfterBaseTouched?.Invoke(this, MonitoredArgs.PropertyArgs(method, extra));
             }
         }
     }

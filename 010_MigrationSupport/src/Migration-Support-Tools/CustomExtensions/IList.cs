@@ -13,7 +13,7 @@ namespace MigrationSupport.Extensions
 
       T elt = queue.FirstOrDefault ();
 
-      queue.RemoveAt (0);
+      if (queue.Count > 0) queue.RemoveAt (0);
       return elt;
     }
   }

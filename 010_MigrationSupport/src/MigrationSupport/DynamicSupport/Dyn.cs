@@ -309,6 +309,11 @@ namespace System
                 result = Inject(result);
                 return true;
             }
+            catch (TargetInvocationException ex)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();    // the method's own error
+                throw;
+            }
             catch
             {
                 result = null;
@@ -340,6 +345,10 @@ namespace System
                     result = f.GetValue(_obj);
                     ret = true;
                 }
+            }
+            catch (TargetInvocationException ex)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();    // the member's own error
             }
             catch
             {

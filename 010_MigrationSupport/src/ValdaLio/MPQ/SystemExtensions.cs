@@ -82,7 +82,7 @@ namespace System
 
             if (exc is InvalidOperationException) return 3;
             else if (exc is ArgumentException) return 5;
-            else if (exc is MissingMemberException) return 438;
+            else if (exc is MissingMemberException && !(exc is MissingFieldException)) return 438;
             else if (exc is OverflowException) return 6;
             else if (exc is OutOfMemoryException) return 7;
             else if (exc is IndexOutOfRangeException) return 9;
@@ -228,7 +228,7 @@ namespace System
 
 			RegexOptions options = RegexOptions.None;
 			options = options | (caseSensitive ? RegexOptions.None : RegexOptions.IgnoreCase);
-			options |= RegexOptions.Multiline;
+			options |= RegexOptions.Singleline;    // the whole string must match, and * spans line breaks
 
 			return System.Text.RegularExpressions.Regex.IsMatch(source, like, options);
 		}
@@ -291,6 +291,7 @@ namespace System
                 options = RegexOptions.IgnoreCase;
 
 			var replacer = new Regex(Regex.Escape(find), options);
+			replace = replace.Replace("$", "$$");    // the replacement is literal text
 
 			if (replace_times > -1)
 				str = replacer.Replace(str, replace, replace_times);
@@ -1965,7 +1966,7 @@ namespace System
 		/// <returns></returns>
 		public static bool ChangeKey<TKey, TValue>(this IDictionary<TKey, TValue> items, TKey oldKey, TKey newKey)
 		{
-			if (items.ContainsKey(oldKey))
+			if (items.ContainsKey(oldKey) && (Equals(oldKey, newKey) || !items.ContainsKey(newKey)))    // a key in use is not taken over
 			{
 				var val = items[oldKey];
 				items.Remove(oldKey);
