@@ -25,6 +25,7 @@ namespace MigrationSupport.WPF {
         internal bool isPrintSurface = false;
         internal GraphicsPanel(bool printSurface) : this() {
             this.isPrintSurface = printSurface;
+            if (printSurface) this.ClipToBounds = false;    // set by this() before the flag was
         }
 
         public GraphicsPanel() {
@@ -48,7 +49,7 @@ namespace MigrationSupport.WPF {
 
         private void GraphicsPanel_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            ChangeSize();
+            if (ScaleMode != WPF.ScaleMode.User) ChangeSize();    // a user scale keeps its extents, stretched by the transform
         }
 
         private Panel Surface { get { return this; } }
@@ -85,6 +86,7 @@ namespace MigrationSupport.WPF {
             get { return _picture; }
             set {
                 _picture = value;
+                this.InvalidateVisual();
             }
         }
         private string _pictureSource;
@@ -212,8 +214,8 @@ namespace MigrationSupport.WPF {
 
         public double ConvertXDimension(double pixels) {
             if( ScaleMode == WPF.ScaleMode.User) {
-                var p = pixels / Width;
-                var adj = p * (ScaleWidth - ScaleLeft);
+                var p = pixels / RealWidth;
+                var adj = p * ScaleWidth;
                 return adj + ScaleLeft;
             }
             return pixels * Factor(ScaleMode);
@@ -222,8 +224,8 @@ namespace MigrationSupport.WPF {
         public double ConvertYDimension(double pixels) {
             if (ScaleMode == WPF.ScaleMode.User)
             {
-                var p = pixels / Height;
-                var adj = p * (ScaleHeight - ScaleTop);
+                var p = pixels / RealHeight;
+                var adj = p * ScaleHeight;
                 return adj + ScaleTop;
             }
             return pixels * Factor(ScaleMode);
@@ -232,9 +234,9 @@ namespace MigrationSupport.WPF {
         public double UnconvertYDimension(double value) {
             var factor = this.Factor(ScaleMode);
             if(ScaleMode == WPF.ScaleMode.User) {
-                var adj = (ScaleHeight - ScaleTop);
+                var adj = ScaleHeight;
                 var p = value - ScaleTop;
-                return (p / adj) * Height;
+                return (p / adj) * RealHeight;
             }
             return value / factor;
         }
@@ -242,9 +244,9 @@ namespace MigrationSupport.WPF {
             var factor = this.Factor(ScaleMode);
             if (ScaleMode == WPF.ScaleMode.User)
             {
-                var adj = (ScaleWidth - ScaleLeft);
+                var adj = ScaleWidth;
                 var p = value - ScaleLeft;
-                return (p / adj) * Width;
+                return (p / adj) * RealWidth;
             }
             return value / factor;
         }
@@ -556,7 +558,7 @@ namespace MigrationSupport.WPF {
                 ls[1],
                 size,
                 0,
-                Math.Abs(sweepRadians) > Math.PI,
+                ((startRadians - sweepRadians) % (2 * Math.PI) + 2 * Math.PI) % (2 * Math.PI) > Math.PI,    // the span from start to stop, not the stop angle
                 SweepDirection.Counterclockwise,
                 true
                 ));

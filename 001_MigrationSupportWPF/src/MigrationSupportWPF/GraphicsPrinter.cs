@@ -73,7 +73,7 @@ namespace MigrationSupport.WPF
         }
         public void EndDoc()
         {
-            NewPage();
+            if (Children.Count > 0 || _pages.Count == 0) NewPage();    // not after a NewPage that ended the last page
             DocumentPaginator p = new PanelPaginator(_pages);
             var diag = getDiag();
             diag.PrintDocument(p, "WPF Document");
@@ -105,7 +105,7 @@ namespace MigrationSupport.WPF
                 WindowStartupLocation ='CenterOwner'>
                 <DocumentViewer Name='_viewer'/>
                 </Window>";
-            using (XmlReader reader = new XmlTextReader(new StringReader(xaml.Replace("@@TITLE",title))))
+            using (XmlReader reader = new XmlTextReader(new StringReader(xaml.Replace("@@TITLE", System.Security.SecurityElement.Escape(title)))))
             {
                 Window window = XamlReader.Load(reader) as Window;
                 var viewer=LogicalTreeHelper.FindLogicalNode(window, "_viewer") as DocumentViewer;

@@ -216,7 +216,7 @@ namespace MigrationSupport.WPF
             else if ( control is Label ) return ((Label)control).Content.ToString();
             else if ( control is Button ) return ((Button)control).Content.ToString();
             else if ( control is TabControl ) return "";
-            else if ( control is GroupBox ) return ((GroupBox)control).Content.ToString();
+            else if ( control is GroupBox ) return (((GroupBox)control).Header ?? "").ToString();
             else if ( control is System.Windows.Window ) return ((System.Windows.Window)control).Title;
             else return "";
         }
@@ -227,7 +227,7 @@ namespace MigrationSupport.WPF
             if ( control is ComboBox ) ((ComboBox)control).Text = text;
             if ( control is Label ) ((Label)control).Content = text;
             if ( control is Button ) ((Button)control).Content = text;
-            if ( control is GroupBox ) ((GroupBox)control).Content = text;
+            if ( control is GroupBox ) ((GroupBox)control).Header = text;
             if ( control is System.Windows.Window ) ((System.Windows.Window)control).Title = text;
         }
 
@@ -433,7 +433,7 @@ namespace MigrationSupport.WPF
                 }
                 else if ( fElement.Parent != null )
                 {
-                    return (float)fElement.Width;
+                    return (float)fElement.ActualWidth;
                 }
             }
             return (float)element.RenderSize.Width;

@@ -27,7 +27,7 @@ namespace MigrationSupport.WPF
         private string _fileTitle = "";
         private bool _cancelError;
 
-        private string _fontName;
+        private string _fontName = "Arial";    // the default font below
         private double _fontSize = 8;    // the size of the default font below
         private Sd.Font _font = new Sd.Font("Arial", 8);
         private bool _fontBold;
@@ -140,6 +140,7 @@ namespace MigrationSupport.WPF
             set
             {
                 _font = new Sd.Font(value.Source, _font.Size, _font.Style);
+                _fontName = value.Source;
             }
         }
 

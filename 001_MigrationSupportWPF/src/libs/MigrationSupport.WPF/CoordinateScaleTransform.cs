@@ -17,6 +17,7 @@ namespace MigrationSupport.WPF
             _x2 = x2;
             _y2 = y2;
             parent = panel;
+            parent.SizeChanged += panel_SizeChanged;
             ResizeScale();
         }
 
