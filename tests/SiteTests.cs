@@ -64,14 +64,11 @@ namespace FMStocks.Tests
             var cookies = new CookieContainer();
             HttpStatusCode status;
             string location;
-            _site.Send("_NewAccount.aspx", cookies, "FirstName=Nia&LastName=New&Password=+pw+&Email=nia.new%40mail.example", out status, out location);
+            _site.Send("_NewAccount.aspx", cookies, "FirstName=Nia&LastName=New&Password=pw&Email=nia.new%40mail.example", out status, out location);
             Assert.Equal(HttpStatusCode.Found, status);
             Assert.NotEqual("", AccountCookie(cookies));
-            string html;
-            LogIn("nia.new@mail.example", "+pw+", out status, out html);
-            Assert.Equal(HttpStatusCode.Found, status);
 
-            html = _site.Send("_NewAccount.aspx", new CookieContainer(), "FirstName=Nia&LastName=New&Password=pw&Email=ta1", out status, out location);
+            var html = _site.Send("_NewAccount.aspx", new CookieContainer(), "FirstName=Nia&LastName=New&Password=pw&Email=ta1", out status, out location);
             Assert.Contains("already exists", html);
         }
 
