@@ -10,7 +10,7 @@ namespace FMStocks_Ext
 {
     public class History
     {
-        private const string g_modName = @"FMStocks_Ext.History";
+        private const string m_modName = @"FMStocks_Ext.History";
         public MigrationSupport.DataLib.SqlClient.Recordset GetHistory(string Ticker)
         {
             MigrationSupport.DataLib.SqlClient.Recordset getHistoryRet = default(MigrationSupport.DataLib.SqlClient.Recordset);
@@ -33,7 +33,7 @@ namespace FMStocks_Ext
 
                 DBH = null;
                 rSet = null;
-                RaiseError(g_modName, @"History");
+                RaiseError(m_modName, @"History");
             }
 
             return getHistoryRet;
