@@ -48,11 +48,11 @@ namespace SylaLio_Bus
                 {
 
                     case "EVENTS":
-                        m_SendEvents = System.SystemExtensions.ToBool((object)FMStocks_DB.Helpers.GetValue(Entry));
+                        m_SendEvents = System.SystemExtensions.ToBool(FMStocks_DB.Helpers.GetValue(Entry));
                         break;
 
                     case "DISABLEORDERING":
-                        m_SendEvents = !System.SystemExtensions.ToBool((object)FMStocks_DB.Helpers.GetValue(Entry));
+                        m_SendEvents = !System.SystemExtensions.ToBool(FMStocks_DB.Helpers.GetValue(Entry));
                         break;
 
                     default:
