@@ -7,7 +7,7 @@ using Xunit;
 
 namespace FMStocks.Tests
 {
-    /// <summary>Starts the site the way the README does (004_DemoFMSWebcsh/run-site.sh) and talks HTTP to it.</summary>
+    /// <summary>Starts the site the way the README does (DemoFMSWeb_csh/run-site.sh) and talks HTTP to it.</summary>
     public class WebFixture : IDisposable
     {
         private const int Port = 18080;
@@ -17,7 +17,7 @@ namespace FMStocks.Tests
         {
             var root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "FMStocks.sln"))) root = Path.GetDirectoryName(root);
-            _site = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(root, "004_DemoFMSWebcsh", "run-site.sh") + "\" " + Port)
+            _site = Process.Start(new ProcessStartInfo("bash", "\"" + Path.Combine(root, "DemoFMSWeb_csh", "run-site.sh") + "\" " + Port)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
