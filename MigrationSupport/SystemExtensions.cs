@@ -1431,12 +1431,12 @@ namespace System
 					return (int)(Date2.Date - Date1.Date).TotalDays;
 
 				case Utils.DateInterval.WeekOfYear:
-					Date1 = Date1.AddDays(0 - (int)Date1.DayOfWeek);
-					Date2 = Date2.AddDays(0 - (int)Date2.DayOfWeek);
-					return (int)(long)((int)Math.Round((double)(int)Date2.Subtract(Date1).TotalDays) / 7L);
+					Date1 = Date1.AddDays(-(int)Date1.DayOfWeek);
+					Date2 = Date2.AddDays(-(int)Date2.DayOfWeek);
+					return (int)Date2.Subtract(Date1).TotalDays / 7;
 
 				case Utils.DateInterval.Weekday:
-					return (int)(long)((int)Math.Round((double)(int)timespan.TotalDays) / 7L);
+					return (int)timespan.TotalDays / 7;
 
 				case Utils.DateInterval.Hour:
 					return (int)(Date2.Ticks / TimeSpan.TicksPerHour - Date1.Ticks / TimeSpan.TicksPerHour);

@@ -1278,7 +1278,7 @@ namespace MigrationSupport.ADO
         protected virtual bool RaiseWillChangeField(Field[] aField)
         {
             WillChangeFieldEvent wevt = new WillChangeFieldEvent(aField, (Recordset) this);
-            WillChangeField((object)this, wevt);
+            WillChangeField(this, wevt);
             return wevt.adStatus == EventStatusEnum.adStatusOK;
         }
 
@@ -1294,7 +1294,7 @@ namespace MigrationSupport.ADO
         protected virtual void RaiseFieldChangeComplete(Field[] afield)
         {
             FieldChangeCompleteEvent evt = new FieldChangeCompleteEvent(afield, this);
-            FieldChangeComplete((object)this, new FieldChangeCompleteEvent(afield, this));
+            FieldChangeComplete(this, new FieldChangeCompleteEvent(afield, this));
         }
 
         protected virtual bool RaiseWillChangeRecord(EventReasonEnum reason, int count = 1)
@@ -1302,7 +1302,7 @@ namespace MigrationSupport.ADO
             if (WillChangeRecord == null)
                 return true;
             WillChangeRecordEvent fe = new WillChangeRecordEvent(reason, count, this);
-            WillChangeRecord((object)this, fe);
+            WillChangeRecord(this, fe);
             return fe.adStatus == EventStatusEnum.adStatusOK;
         }
 
@@ -1311,7 +1311,7 @@ namespace MigrationSupport.ADO
             if (RecordChangeComplete == null)
                 return;
             RecordChangeCompleteEvent fe = new RecordChangeCompleteEvent(reason, count, this);
-            RecordChangeComplete((object)this, fe);
+            RecordChangeComplete(this, fe);
         }
 
         protected virtual bool RaiseRecordsetChangeComplete(EventReasonEnum reason)
@@ -1319,7 +1319,7 @@ namespace MigrationSupport.ADO
             if (RecordsetChangeComplete == null)
                 return true;
             RecordsetChangeCompleteEvent fe = new RecordsetChangeCompleteEvent(reason, this);
-            RecordsetChangeComplete((object)this, fe);
+            RecordsetChangeComplete(this, fe);
             return fe.adStatus == EventStatusEnum.adStatusOK;
         }
 

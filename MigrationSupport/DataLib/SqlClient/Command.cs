@@ -12,7 +12,7 @@ namespace MigrationSupport.DataLib.SqlClient
             : base()
         {
             _command = new SqlCommand();
-            _parameterCol = new ParameterCollection((object)_command as SqlCommand);
+            _parameterCol = new ParameterCollection(_command as SqlCommand);
         }
 
         public override Connection Connection
