@@ -40,7 +40,7 @@ namespace DemoFMSWeb_csh
                 Controls[1].RenderControl(writer);
                 writer.Write("\r\n\r\n<p class=\"section\">Sell Confirmation</p><br>\r\n");
 
-                if (SystemExtensions.ToInt((object)SystemExtensions.TrimB(Request["TxID"])) > 0)
+                if (SystemExtensions.ToInt(SystemExtensions.TrimB(Request["TxID"])) > 0)
                 {
                     writer.Write("\r\n   <p><b>Order summary</b><br>\r\n   Symbol: ");
                     writer.Write(HttpUtility.HtmlEncode(Request["Ticker"]));

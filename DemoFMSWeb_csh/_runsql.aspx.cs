@@ -101,7 +101,7 @@ namespace DemoFMSWeb_csh
                                 foreach (Field field in rs.Fields)
                                 {
                                     f = field;
-                                    Response.Write("\t<td>" + HttpUtility.HtmlEncode(SystemExtensions.ToStr((object)f.Value)) + "</td>");
+                                    Response.Write("\t<td>" + HttpUtility.HtmlEncode(SystemExtensions.ToStr(f.Value)) + "</td>");
                                 }
                                 Response.Write("</tr>\r\n");
                                 rs.MoveNext();
