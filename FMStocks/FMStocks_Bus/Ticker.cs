@@ -72,7 +72,7 @@ namespace FMStocks_Bus
 		public MigrationSupport.DataLib.SqlClient.Recordset ListByCompany(string company)
 		{
 			FMStocks_DB.Ticker o_TickerDb = null;
-			MigrationSupport.DataLib.SqlClient.Recordset lListByName = null;
+			MigrationSupport.DataLib.SqlClient.Recordset lListByCompany = null;
 			MigrationSupport.DataLib.SqlClient.Recordset result;
 			try
 			{
@@ -81,11 +81,11 @@ namespace FMStocks_Bus
 
 				o_TickerDb = new FMStocks_DB.Ticker();
 
-				lListByName = o_TickerDb.ListByCompany(company);
+				lListByCompany = o_TickerDb.ListByCompany(company);
 
 				o_TickerDb = null;
 
-				result = lListByName;
+				result = lListByCompany;
 
 			}
 			catch (System.Exception recException)
@@ -94,7 +94,7 @@ namespace FMStocks_Bus
 				o_TickerDb = null;
 
 				FMStocks_DB.Helpers.RaiseError(m_modName, "ListByCompany(" + company + ")", string.Empty, 0, false);
-				result = lListByName;
+				result = lListByCompany;
 			}
 
 			return result;
@@ -130,14 +130,14 @@ namespace FMStocks_Bus
 				{
 					company =ldF.Fields["Company"].Value;
 					Exchange =ldF.Fields["Exchange"].Value;
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])<(System.Decimal) 1000)), "MarketCap", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])) + "M", "< $1B", "Total market capitalization less than $1 Billion.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])<(System.Decimal) 100)), "Sales", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])) + "M", "< $100M", "Gross revenue (total sales) less than $100 Million.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"]) > (System.Decimal) 7)), "Price", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"])), "> $7/share", "Stock price greater than $7 per share.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])< 1000)), "MarketCap", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])) + "M", "< $1B", "Total market capitalization less than $1 Billion.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])< 100)), "Sales", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])) + "M", "< $100M", "Gross revenue (total sales) less than $100 Million.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"]) > 7)), "Price", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"])), "> $7/share", "Stock price greater than $7 per share.");
 					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["DailyDollarVol"]) > 1)), "Daily dollar volume", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["DailyDollarVol"])) + "M", "> $1M per day", "At least $100M in shares move on an average day.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"]) > (System.Decimal) 25)), "Sales growth", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"])) + "%", "> 25%", "Gross revenue growth of 25% trailing-twelve months (TTM).");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["EPSGrowth"]) > (System.Decimal) 25)), "Earnings growth", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["EPSGrowth"])) + "%", "> 25%", "Earnings-per-share growth over TTM.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["NetProfitMargin"]) > (System.Decimal) 7)), "Profit margin", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["NetProfitMargin"])) + "%", "> 7%", "Net profit margin at least 7%.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["InsiderShares"]) > (System.Decimal) 10)), "Insider holdings", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["InsiderShares"])) + "%", "> 10%", "At least 10% of the shares should be held by insiders.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"]) > 25)), "Sales growth", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"])) + "%", "> 25%", "Gross revenue growth of 25% trailing-twelve months (TTM).");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["EPSGrowth"]) > 25)), "Earnings growth", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["EPSGrowth"])) + "%", "> 25%", "Earnings-per-share growth over TTM.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["NetProfitMargin"]) > 7)), "Profit margin", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["NetProfitMargin"])) + "%", "> 7%", "Net profit margin at least 7%.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["InsiderShares"]) > 10)), "Insider holdings", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["InsiderShares"])) + "%", "> 10%", "At least 10% of the shares should be held by insiders.");
 					ldF.MoveNext();
 				}
 
