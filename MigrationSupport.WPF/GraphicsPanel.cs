@@ -391,7 +391,7 @@ namespace MigrationSupport.WPF {
         }
 
         #region TOOLS
-        // Corrects color of whatever is passed in to CorrectColor, primarily taking care of transparent, etc...
+        // Corrects color of whatever is passed in to FixColor, primarily taking care of transparent, etc...
         public Color FixColor(Color c) {
             // This is a total hack, primarily colors in VB6 are OLECOLOR, which are in BGR format, and we want RGB,
             // however green is just... green.
@@ -423,18 +423,18 @@ namespace MigrationSupport.WPF {
             base.OnRender(dc);
             int x = 0 , y = 0;
             if (_hasBorder ) {
-                Pen sdl = new Pen(SystemColors.ControlLightBrush, 1 );
-                Pen dad = new Pen(SystemColors.ControlDarkDarkBrush, 1);
-                Pen d = new Pen(SystemColors.ControlDarkBrush, 1);
-                Pen l = new Pen(SystemColors.ControlLightLightBrush, 1);
-                dc.DrawLine(dad, new Point(0,0), new Point(0,Height));
-                dc.DrawLine(dad, new Point(0,0), new Point(Width,0));
-                dc.DrawLine(d, new Point(1,1), new Point(1,Height));
-                dc.DrawLine(d, new Point(1,1), new Point(Width,1));
-                dc.DrawLine(l, new Point(Width,0), new Point(Width,Height));
-                dc.DrawLine(l, new Point(Width,Height), new Point(0,Height));
-                dc.DrawLine(sdl, new Point(Width - 1,1), new Point(Width - 1, Height -1));
-                dc.DrawLine(sdl, new Point(Width - 1,Height -1), new Point(1,Height - 1));
+                Pen lightPen = new Pen(SystemColors.ControlLightBrush, 1 );
+                Pen darkDarkPen = new Pen(SystemColors.ControlDarkDarkBrush, 1);
+                Pen darkPen = new Pen(SystemColors.ControlDarkBrush, 1);
+                Pen lightLightPen = new Pen(SystemColors.ControlLightLightBrush, 1);
+                dc.DrawLine(darkDarkPen, new Point(0,0), new Point(0,Height));
+                dc.DrawLine(darkDarkPen, new Point(0,0), new Point(Width,0));
+                dc.DrawLine(darkPen, new Point(1,1), new Point(1,Height));
+                dc.DrawLine(darkPen, new Point(1,1), new Point(Width,1));
+                dc.DrawLine(lightLightPen, new Point(Width,0), new Point(Width,Height));
+                dc.DrawLine(lightLightPen, new Point(Width,Height), new Point(0,Height));
+                dc.DrawLine(lightPen, new Point(Width - 1,1), new Point(Width - 1, Height -1));
+                dc.DrawLine(lightPen, new Point(Width - 1,Height -1), new Point(1,Height - 1));
                 x = 2;
                 y = 2;
             }
