@@ -130,8 +130,8 @@ namespace FMStocks_Bus
 				{
 					company =ldF.Fields["Company"].Value;
 					Exchange =ldF.Fields["Exchange"].Value;
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])< 1000)), "MarketCap", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])) + "M", "< $1B", "Total market capitalization less than $1 Billion.");
-					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])< 100)), "Sales", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])) + "M", "< $100M", "Gross revenue (total sales) less than $100 Million.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"]) < 1000)), "MarketCap", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["MarketCap"])) + "M", "< $1B", "Total market capitalization less than $1 Billion.");
+					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"]) < 100)), "Sales", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Sales"])) + "M", "< $100M", "Gross revenue (total sales) less than $100 Million.");
 					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"]) > 7)), "Price", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["Price"])), "> $7/share", "Stock price greater than $7 per share.");
 					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["DailyDollarVol"]) > 1)), "Daily dollar volume", "$" + System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["DailyDollarVol"])) + "M", "> $1M per day", "At least $100M in shares move on an average day.");
 					FormatItem(rs, (System.SystemExtensions.ToInt(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"]) > 25)), "Sales growth", System.SystemExtensions.ToStr(FMStocks_DB.Helpers.NullsToZero(ldF.Fields["SalesGrowth"])) + "%", "> 25%", "Gross revenue growth of 25% trailing-twelve months (TTM).");
